@@ -1,0 +1,21 @@
+public class ACrystalPartEventTooltipsAction : CardAction
+{
+	public bool hardMode;
+
+	public override List<Tooltip> GetTooltips(State s)
+	{
+		List<Tooltip> list = new List<Tooltip>();
+		list.Add(new TTGlossary("parttrait.breakable"));
+		// Brittle is listed only in hard mode, always after breakable.
+		if (hardMode)
+		{
+			list.Add(new TTGlossary("parttrait.brittle"));
+		}
+		return list;
+	}
+
+	public override void Begin(G g, State s, Combat c)
+	{
+		timer = 0.0;
+	}
+}

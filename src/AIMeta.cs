@@ -1,0 +1,6 @@
+[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
+public class AIMeta: Attribute
+{
+    public bool omitFromScreenshots = false;
+    public Type? homeZone;
+}

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.Linq;
+using FSPRO;
+
+namespace CobaltCore;
+
+/// <summary>
+/// Cycles which part of the given type is active, leaving exactly one of that type enabled.
+/// </summary>
+public class ATogglePart : CardAction
+{
+	private class Res
+	{
+		public Ship target;
+
+		public int currentPartX;
+
+		public int nextPartX;
+	}
+
+	public bool mute;
+
+	public bool targetPlayer = true;
+
+	public PType partType;
+
+	public override void Begin(G g, State s, Combat c)
+	{
+		Res nextEnabledPartX = GetNextEnabledPartX(s, c);
+		if (nextEnabledPartX != null)
+		{
+			List<Part> parts = nextEnabledPartX.target.parts;
+			for (int i = 0; i < parts.Count; i++)
+			{
+				if (parts[i].type == partType)
+				{
+					parts[i].active = i == nextEnabledPartX.nextPartX;
+				}
+			}
+		}
+		Audio.Play(Event.TogglePart);
+	}
+
+	private Res? GetNextEnabledPartX(State s, Combat c)
+	{
+		Ship ship = (targetPlayer ? s.ship : c.otherShip);
+		if (ship == null)
+		{
+			return null;
+		}
+		List<int> list = (from kv in ship.parts.Select((Part p, int i) => new
+			{
+				part = p,
+				x = i
+			})
+			where kv.part.type == partType
+			select kv.x).ToList();
+		if (list.Count == 0)
+		{
+			return null;
+		}
+		// With no active part of this type currentPartX is -1, the search gives -1, and the first
+		// part of the type is enabled.
+		int currentPartX = ship.parts.FindIndex((Part p) => p.type == partType && p.active);
+		// Wraps around: with bays at indices 1, 4 and 6 and 6 active, the next is 1.
+		int num = (list.FindIndex((int x) => x == currentPartX) + 1) % list.Count;
+		return new Res
+		{
+			target = ship,
+			currentPartX = currentPartX,
+			nextPartX = list[num]
+		};
+	}
+
+	public override List<Tooltip> GetTooltips(State s)
+	{
+		if (s.route is Combat c && GetNextEnabledPartX(s, c) is Res res)
+		{
+			res.target.parts[res.nextPartX].hilightToggle = true;
+			// With no active part currentPartX is -1, and this indexing throws.
+			res.target.parts[res.currentPartX].hilightToggle = true;
+		}
+		return new List<Tooltip>();
+	}
+}

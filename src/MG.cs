@@ -1,0 +1,216 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+
+public class MG : Game
+{
+	public GraphicsDeviceManager graphics;
+
+	public SpriteBatch sb;
+
+	public Matrix cameraMatrix;
+
+	public RenderTarget2D renderTarget;
+
+	public RenderTarget2D upscaleRenderTarget;
+
+	public static MG inst;
+
+	public int PIX_SCALE = 4;
+
+	public int PIX_W = 480;
+
+	public int PIX_H = 270;
+
+	private G g;
+
+	public Queue<(string, Action)> loadingQueue;
+
+	public double loadingQueueCount;
+
+	public double loadingStartedAt;
+
+	public bool IsActiveFix => FocusFix.IsActiveFix(this) ?? IsActive;
+
+	public MG()
+	{
+		inst = this;
+		graphics = new GraphicsDeviceManager(this);
+		base.Content.RootDirectory = "Content";
+	}
+
+	protected override void Initialize()
+	{
+		base.Initialize();
+		// Zero inactive sleep time keeps the game running at full rate when unfocused.
+		base.InactiveSleepTime = new TimeSpan(0L);
+		bool inst = false;
+		if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
+		{
+			inst = true;
+		}
+		// Fixed time step on macOS only; other platforms use a variable step.
+		base.IsFixedTimeStep = inst;
+		graphics.HardwareModeSwitch = false;
+		graphics.ApplyChanges();
+		sb = new SpriteBatch(base.GraphicsDevice);
+		g = new G
+		{
+			mg = this
+		};
+		g.settings = Settings.LoadOrNew();
+		loadingQueue = MakeLoadingQueue();
+		loadingQueueCount = loadingQueue.Count;
+		loadingStartedAt = Mutil.NowMs();
+	}
+
+	public Queue<(string, Action)> MakeLoadingQueue()
+	{
+		// Asset loading runs one task per frame so the loading screen can draw progress.
+		Queue<(string, Action)> queue = DB.MakeInitQueue(!FeatureFlags.Debug);
+		queue.Enqueue(("loading fmod", delegate
+		{
+			Audio.inst = new Audio();
+		}));
+		queue.Enqueue(("load savegame, settings", delegate
+		{
+			g.LoadSavegameOnStartup();
+			g.settings.Save();
+			g.state?.Save();
+			DB.SetLocale(g.settings.locale, g.settings.highResFont);
+			if (!FeatureFlags.Debug)
+			{
+				g.metaRoute = new MainMenu
+				{
+					subRoute = new Splash()
+				};
+			}
+			if (FeatureFlags.Debug)
+			{
+				g.e = new Editor();
+				g.e.IMGUI_Setup(this);
+			}
+		}));
+		queue.Enqueue(("gc", delegate
+		{
+			GC.Collect();
+		}));
+		return queue;
+	}
+
+	public void UpdateRenderPipelineIfNeeded()
+	{
+		bool flag = FeatureFlags.NX || (g.settings?.fullscreen ?? false);
+		DisplayMode currentDisplayMode = base.GraphicsDevice.Adapter.CurrentDisplayMode;
+		// Windowed mode leaves a 100 px margin for borders and taskbar.
+		int num = (flag ? 0 : 100);
+		// Largest whole scale that fits: a 1920x1080 fullscreen gives min(4, 4) = 4.
+		int num2 = Math.Min((currentDisplayMode.Width - num) / PIX_W, (currentDisplayMode.Height - num) / PIX_H);
+		int num3 = num2;
+		int num4 = 4;
+		// Internal render target never drops below 4x, even when the window itself is drawn at a
+		// smaller scale.
+		if (num2 < num4)
+		{
+			num2 = num4;
+		}
+		PIX_SCALE = num2;
+		int num5 = num3;
+		int num6 = ((!flag) ? (PIX_W * num5) : currentDisplayMode.Width);
+		int num7 = ((!flag) ? (PIX_H * num5) : currentDisplayMode.Height);
+		int num8 = PIX_SCALE * PIX_W;
+		int num9 = PIX_SCALE * PIX_H;
+		// Render target and back buffer are rebuilt only when a size or fullscreen mode changes,
+		// not every frame.
+		if (num6 != graphics.PreferredBackBufferWidth || num7 != graphics.PreferredBackBufferHeight || renderTarget == null || renderTarget.Width != num8 || renderTarget.Height != num9 || graphics.IsFullScreen != flag)
+		{
+			graphics.PreferredBackBufferWidth = (flag ? currentDisplayMode.Width : (PIX_W * num5));
+			graphics.PreferredBackBufferHeight = (flag ? currentDisplayMode.Height : (PIX_H * num5));
+			// Upscale target is dropped so it gets recreated at the new size.
+			upscaleRenderTarget?.Dispose();
+			upscaleRenderTarget = null;
+			renderTarget?.Dispose();
+			renderTarget = new RenderTarget2D(base.GraphicsDevice, PIX_SCALE * PIX_W, PIX_SCALE * PIX_H);
+			g.e?.UpdateImguiTex(this);
+			if (graphics.IsFullScreen != flag)
+			{
+				graphics.ToggleFullScreen();
+			}
+			graphics.ApplyChanges();
+			Log.Line($"Updated gfx pipeline: rt {renderTarget.Width}x{renderTarget.Height}, upscale {upscaleRenderTarget?.Width}x{upscaleRenderTarget?.Height}, backbuffer {graphics.PreferredBackBufferWidth}x{graphics.PreferredBackBufferHeight}");
+		}
+	}
+
+	protected override void Draw(GameTime gameTime)
+	{
+		double num = Mutil.NowMs();
+		g.BetweenFramesQueue();
+		UpdateRenderPipelineIfNeeded();
+		if (loadingQueue != null)
+		{
+			DrawLoadingScreen();
+		}
+		else
+		{
+			g.e?.stats.Clear();
+			double num2 = gameTime.ElapsedGameTime.TotalSeconds;
+			// Frame time is capped at 1 second so long stalls don't make huge simulation jumps.
+			if (num2 > 1.0)
+			{
+				num2 = 1.0;
+			}
+			global::Draw.spriteBatchGroups = 0;
+			g.Render(num2);
+			global::Draw.mgReportedDrawCalls = (int)base.GraphicsDevice.Metrics.DrawCount;
+			global::Draw.spritesThisFrame = (int)base.GraphicsDevice.Metrics.SpriteCount;
+			Editor editor = g.e;
+			if (editor != null)
+			{
+				editor.lastFrameBusyTime = Mutil.NowMs() - num;
+				editor.DrawEditor(g, gameTime, IsActiveFix);
+			}
+		}
+		base.Draw(gameTime);
+	}
+
+	private void DrawLoadingScreen()
+	{
+		if (loadingQueue?.Count > 0)
+		{
+			DB.DoLoadingTaskAndLogIt(loadingQueue.Dequeue());
+		}
+		else
+		{
+			Log.Line($"Loading finished in {Mutil.NowMs() - loadingStartedAt:n2}ms");
+			loadingQueue = null;
+		}
+		// Progress from 0 to 1; loadingQueueCount is set before loading starts.
+		double percentDone = ((double)loadingQueueCount - (double)(loadingQueue?.Count ?? 0)) / (double)loadingQueueCount;
+		g.DrawLoadScreen(percentDone);
+	}
+
+	public void TakeScreenshot(string path, Microsoft.Xna.Framework.Rectangle? rect = null)
+	{
+		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		using FileStream stream = File.Open(path, FileMode.Create);
+		if (rect.HasValue)
+		{
+			Microsoft.Xna.Framework.Rectangle r = rect.Value;
+			// The rect is given in game pixels and is scaled to render-target pixels.
+			r = new Microsoft.Xna.Framework.Rectangle(r.X * PIX_SCALE, r.Y * PIX_SCALE, r.Width * PIX_SCALE, r.Height * PIX_SCALE);
+			using Texture2D texture2D = new Texture2D(base.GraphicsDevice, r.Width, r.Height, mipMap: false, renderTarget.Format);
+			Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[r.Width * r.Height];
+			renderTarget.GetData(0, r, array, 0, array.Length);
+			texture2D.SetData(array);
+			texture2D.SaveAsPng(stream, texture2D.Width, texture2D.Height);
+		}
+		else
+		{
+			renderTarget.SaveAsPng(stream, renderTarget.Width, renderTarget.Height);
+		}
+		stream.Flush();
+	}
+}

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework.Graphics;
+using torberel.text;
+using Microsoft.Xna.Framework;
+
+/// <summary>
+/// Route shown on entering a new zone. It runs a warp phase for WARP_DURATION seconds, then a title
+/// phase that closes the route once titleTimer passes TITLE_DURATION.
+/// </summary>
+public class ZoneIntro : Route
+{
+	public static double WARP_DURATION = (double)4f;
+	public static double TITLE_DURATION = (double)4f;
+	public static double SONG_DELAY = (double)1f;
+	public static List<Spr> warpBg = new List<Spr>()
+	{
+		Spr.bg_zone_warp
+	};
+	public static List<Spr> starsBlur = new List<Spr>()
+	{
+		Spr.effects_stars_blur_x
+	};
+	public static List<Spr> starsNearBlur = new List<Spr>()
+	{
+		Spr.bg_star_near_blur_x
+	};
+
+	public double warpTimer;
+
+	public double titleTimer;
+
+	public bool playedWarpSound;
+
+	public override bool GetShowCornerMenu()
+	{
+		return false;
+	}
+
+	public override bool GetShowCockpit()
+	{
+		return false;
+	}
+
+	public override bool GetShowCursor()
+	{
+		return false;
+	}
+
+	public override MusicState? GetMusic(G g)
+	{
+		// Music stays silent until the title phase is SONG_DELAY seconds in. titleTimer stays at 0
+		// during the warp, so the whole warp is silent too.
+		return (this.titleTimer < SONG_DELAY) ? new MusicState
+		{
+			scene = Song.Silence,
+			combat = 1.0,
+			ignoreSeekSpeed = true
+		} : new MusicState
+		{
+			scene = g.state.map.GetSongIdForMap(g.state),
+			noTransition = true,
+			combat = 1.0,
+			ignoreSeekSpeed = true
+		};
+	}
+
+	public override void Render(G g)
+	{
+		// The flag makes the warp sound play only on the first rendered frame.
+		if (!this.playedWarpSound)
+		{
+			this.playedWarpSound = true;
+			Audio.Play(FSPRO.Event.WarpZone, true);
+		}
+		// Returning early here means titleTimer only starts advancing after the warp ends.
+		if (this.warpTimer < WARP_DURATION)
+		{
+			this.RenderWarp(g);
+			this.warpTimer += g.dt;
+			return;
+		}
+		this.titleTimer += g.dt;
+		// amt goes from 0 to 1 over the first second of the title phase. The black overlay uses
+		// alpha 1 - amt, so the screen fades in from black.
+		double amt = Mutil.RemapClamped(0.0f, 1f, 0.0f, 1f, this.titleTimer);
+		// Text alpha: the first term steps to 1 right after 1s, and the second fades from 1 to 0
+		// between 3.5s and 4s. For example, titleTimer 3.75 gives 0.5.
+		double num = Math.Min(Mutil.RemapClamped(1f, 1.00001, 0.0f, 1f, this.titleTimer), Mutil.RemapClamped(3.5f, 4f, 1f, 0.0f, this.titleTimer));
+		Vec vec1 = G.screenSize;
+		string text1 = MapRoute.MapName(g, g.state.map);
+		double x = vec1.x / 2f;
+		double y1 = vec1.y / 2f - 3f;
+		Font dbFont = DB.stapler;
+		Color? nullable = new Color?(Colors.white.fadeAlpha(num));
+		TAlign? talign1 = new TAlign?(TAlign.Center);
+		Draw.Text(text1, x, y1, dbFont, nullable, new Color?(), new double?(), new double?(), talign1);
+		Color color = new Color("ff85e1");
+		string text2 = Loc.T("zoneIntro.enteringNewZone", "ENTERING NEW ZONE");
+		double x1 = (double)vec1.x / 2f;
+		double y2 = (double)vec1.y / 2f - 12f;
+		Color? nullable1 = new Color?(color.fadeAlpha(num));
+		TAlign? talign2 = new TAlign?(TAlign.Center);
+		Draw.Text(text2, x1, y2, (Font)null, nullable1, new Color?(), new double?(), new double?(), talign2);
+		// Drawn after both texts so the fade from black covers them too. It reaches 100 units past
+		// every screen edge.
+		Draw.Rect(-100f, -100f, vec1.x + 100f, vec1.y + 100f, new Color?(Colors.black.fadeAlpha(1f - amt)));
+		// Demo maps leave as soon as the title phase begins. This needs warpTimer to have overshot
+		// WARP_DURATION, not just equal it.
+		if (g.state.map is MapDemo && this.warpTimer > WARP_DURATION)
+		{
+			this.Leave(g);
+			return;
+		}
+		if (this.titleTimer > TITLE_DURATION)
+		{
+			this.Leave(g);
+		}
+	}
+
+	public void Leave(G g)
+	{
+		g.CloseRoute(this);
+	}
+
+	public void RenderWarp(G g)
+	{
+		Draw.Fill(new Color?(new Color(4278212218U)));
+		Voronois.ScatterVoronoi(g, ZoneIntro.warpBg, new Vec(1024f, 300f), 0.0f, G.screenSize, G.screenSize / 2f, new Vec?(new Vec(-300f, 0.0f) * g.state.map.age + new Vec(0.0f, 100f)), new Vec?(), new Vec?(), BlendMode.Screen, new Color?(new Color(4281532467U)));
+		Voronois.ScatterVoronoi(g, ZoneIntro.warpBg, new Vec(1024f, 300f), 0.0f, G.screenSize, G.screenSize / 2f, new Vec?(new Vec(-700f, 0.0f) * g.state.map.age), new Vec?(), new Vec?(), BlendMode.Screen, new Color?(new Color(4278212218U)));
+		Voronois.ScatterVoronoi(g, ZoneIntro.starsBlur, new Vec(960f, 540f), 0.0f, G.screenSize, G.screenSize / 2f, new Vec?(new Vec(-480f, 0.0f) * g.state.map.age), new Vec?(), new Vec?(), BlendMode.Screen);
+		Voronois.ScatterVoronoi(g, ZoneIntro.starsNearBlur, Vec.One * 200f, 1.5f, G.screenSize, G.screenSize / 2f, new Vec?(new Vec(-1400f, 0.0f) * g.state.map.age), new Vec?(), new Vec?(), BlendMode.Screen, new Color?(new Color(4278212218U).gain(2.0)));
+		// Warp progress runs 0 to 1 across WARP_DURATION, and the modulo keeps it below 1.
+		double progress = this.warpTimer / WARP_DURATION % 1.0;
+		// The fifth-power curve makes the ship rush in, hang near the centre, then rush out. The
+		// inner term is 0 at progress ≈0.4545, which gives x ≈ 0.5·width + 4.5.
+		double x = (0.5 + Math.Pow(-1.0 + 2.0 * progress * 1.1, 5.0)) * (double)G.screenSize.x - 100.0 * progress + 50.0;
+		// Grows from 0 to 200 only during the last 5% of progress. It feeds the glow sprite's size
+		// vector.
+		double num1 = Mutil.RemapClamped(0.95, 1.0, 0.0, 1.0, progress) * 200.0;
+		Spr? sprId = new Spr?(Spr.bg_ship_warp);
+		double x1 = x;
+		double y1 = (double)G.screenSize.y / 2f;
+		bool flipX = false;
+		bool flipY = false;
+		double rotation = 0.0f;
+		Vec? origin = new Vec?(new Vec(1.0f, 0.5f));
+		BlendState blend1 = BlendMode.Screen;
+		Vec? scale = new Vec?();
+		Vec? shear = new Vec?();
+		Rect? sourceRect = new Rect?();
+		Color? color = new Color?();
+		Draw.Sprite(sprId, x1, y1, flipX, flipY, rotation, scale, origin, shear, sourceRect, color, blend1);
+		Vec vec1 = new Vec(-1400.0, 0.0) * g.state.map.age;
+		BGComponents.RegularGlowMono(g, vec1, g.state.map.GetVanillaGlowColor());
+		// Shake is set again on every warp frame.
+		g.state.shake = 1.0;
+		Spr? sprId1 = new Spr?(Spr.bg_warp_glow);
+		double x3 = (double)G.screenSize.x / 2f;
+		double y2 = (double)G.screenSize.y / 2f;
+		bool flipX1 = false;
+		bool flipY1 = false;
+		double rotation1 = 0.0f;
+		Vec? nullable1 = new Vec?(new Vec(0.5f, 0.5f));
+		Vec? nullable2 = new Vec?(new Vec(500.0, num1));
+		BlendState blend2 = BlendMode.Screen;
+		SamplerState linearClamp = SamplerState.LinearClamp;
+		Vec? scale1 = new Vec?();
+		Vec? shear1 = nullable1;
+		Vec? origin1 = nullable2;
+		Rect? sourceRect1 = new Rect?();
+		Color? color1 = new Color?();
+		Draw.Sprite(sprId1, x3, y2, flipX1, flipY1, rotation1, scale1, shear1, origin1, sourceRect1, color1, blend2, linearClamp);
+	}
+}
