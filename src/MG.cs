@@ -201,7 +201,7 @@ public class MG : Game
 			Microsoft.Xna.Framework.Rectangle r = rect.Value;
 			// The rect is given in game pixels and is scaled to render-target pixels.
 			r = new Microsoft.Xna.Framework.Rectangle(r.X * PIX_SCALE, r.Y * PIX_SCALE, r.Width * PIX_SCALE, r.Height * PIX_SCALE);
-			using Texture2D texture2D = new Texture2D(base.GraphicsDevice, r.Width, r.Height, mipMap: false, renderTarget.Format);
+			using Texture2D texture2D = new Texture2D(base.GraphicsDevice, r.Width, r.Height, mipmap: false, renderTarget.Format);
 			Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[r.Width * r.Height];
 			renderTarget.GetData(0, r, array, 0, array.Length);
 			texture2D.SetData(array);

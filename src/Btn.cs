@@ -1,0 +1,11 @@
+/// <summary>
+/// Gamepad buttons.
+/// </summary>
+public enum Btn
+{
+	A,
+	B,
+	X,
+	Y,
+	Start
+}

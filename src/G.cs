@@ -1,0 +1,215 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+
+/// <summary>
+/// The game's frame: the run's state, the screen shown, the UI boxes laid out this frame, input
+/// and tooltips. MG creates one and calls Render every frame; without a window (mg null) the
+/// frame runs with nothing drawn.
+/// </summary>
+public class G
+{
+	public static Vec screenSize = new Vec(480.0, 270.0);
+
+	public MG? mg;
+
+	public Settings settings = new Settings();
+
+	public State state = new State();
+
+	/// <summary>
+	/// A screen out of the run (the main menu and what it opens), shown instead of the run's
+	/// route while set.
+	/// </summary>
+	public Route? metaRoute;
+
+	public Editor? e;
+
+	/// <summary>
+	/// Changes to make between frames, when nothing is being drawn.
+	/// </summary>
+	public List<GChangeLocale> queue = new List<GChangeLocale>();
+
+	public double dt;
+
+	public double time;
+
+	public Tooltips tooltips = new Tooltips();
+
+	public List<Box> boxes = new List<Box>();
+
+	public List<Box> boxStack = new List<Box>();
+
+	private Box? hoverLast;
+
+	public void BetweenFramesQueue()
+	{
+		List<GChangeLocale> list = queue.ToList();
+		queue.Clear();
+		foreach (GChangeLocale item in list)
+		{
+			item.Run(this);
+		}
+	}
+
+	public void LoadSavegameOnStartup()
+	{
+		state = State.Load() ?? new State();
+	}
+
+	public Route? CurrentRoute() => metaRoute ?? state.route;
+
+	public void Render(double dt)
+	{
+		this.dt = dt;
+		time += dt;
+		BeginFrame();
+		Input.Update(WindowScale());
+		boxes.Clear();
+		boxStack.Clear();
+		Push(null, new Rect(0.0, 0.0, screenSize.x, screenSize.y));
+		Route? route = CurrentRoute();
+		if (metaRoute == null)
+		{
+			state.Update(this);
+		}
+		route?.Render(this);
+		Audio.inst?.Update(route?.GetMusic(this));
+		tooltips.Render(this);
+		Pop();
+		InputPhase();
+		EndFrame();
+	}
+
+	/// <summary>
+	/// The share of the load queue done, as a bar.
+	/// </summary>
+	public void DrawLoadScreen(double percentDone)
+	{
+		BeginFrame();
+		Draw.Fill(Colors.menuBg);
+		Draw.Rect(140.0, 130.0, 200.0, 8.0, Colors.healthBarBbg);
+		Draw.Rect(140.0, 130.0, 200.0 * Math.Clamp(percentDone, 0.0, 1.0), 8.0, Colors.healthBarShield);
+		Draw.Text(Loc.T("loading", "LOADING"), 240.0, 118.0, null, Colors.textMain, null, null, null, TAlign.Center);
+		EndFrame();
+	}
+
+	private Vec WindowScale()
+	{
+		if (mg == null)
+		{
+			return Vec.One;
+		}
+		PresentationParameters presentationParameters = mg.GraphicsDevice.PresentationParameters;
+		return new Vec(presentationParameters.BackBufferWidth / screenSize.x, presentationParameters.BackBufferHeight / screenSize.y);
+	}
+
+	private void BeginFrame()
+	{
+		if (mg != null)
+		{
+			mg.GraphicsDevice.SetRenderTarget(mg.renderTarget);
+			mg.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.Black);
+			Vec vec = (state.shake > 0.0 && !settings.reduceMotion) ? (Mutil.RandVel() * state.shake).round() : Vec.Zero;
+			mg.cameraMatrix = Matrix.CreateTranslation((float)vec.x, (float)vec.y, 0f) * Matrix.CreateScale(mg.PIX_SCALE);
+		}
+		Draw.StartAutoBatchFrame();
+	}
+
+	private void EndFrame()
+	{
+		Draw.EndAutoBatchFrame();
+		if (mg != null)
+		{
+			mg.GraphicsDevice.SetRenderTarget(null);
+			mg.sb.Begin(SpriteSortMode.Deferred, BlendState.Opaque, SamplerState.LinearClamp);
+			mg.sb.Draw(mg.renderTarget, mg.GraphicsDevice.Viewport.Bounds, Microsoft.Xna.Framework.Color.White);
+			mg.sb.End();
+		}
+	}
+
+	/// <summary>
+	/// Opens a UI box inside the box on top of the stack; rect is relative to that box. The box
+	/// is hovered if it was the one under the mouse last frame.
+	/// </summary>
+	public Box Push(UIKey? key = null, Rect? rect = null, Rect? rectForReticle = null, bool autoFocus = false, bool noHoverSound = false, bool gamepadUntargetable = false, ReticleMode reticleMode = ReticleMode.Quad, OnMouseDown? onMouseDown = null, OnMouseDownRight? onMouseDownRight = null, OnInputPhase? onInputPhase = null, OnAfterUI? onAfterUI = null, int depth = 0, UIKey? rightHint = null, UIKey? leftHint = null, UIKey? upHint = null, UIKey? downHint = null, bool noInput = false)
+	{
+		Vec vec = (boxStack.Count > 0) ? boxStack[^1].rect.xy : Vec.Zero;
+		Box box = new Box
+		{
+			key = key,
+			rect = (rect ?? new Rect(0.0, 0.0, 0.0, 0.0)) + vec,
+			rectForReticle = rectForReticle,
+			autoFocus = autoFocus,
+			noHoverSound = noHoverSound,
+			gamepadUntargetable = gamepadUntargetable,
+			reticleMode = reticleMode,
+			onMouseDown = onMouseDown,
+			onMouseDownRight = onMouseDownRight,
+			onInputPhase = onInputPhase,
+			onAfterUI = onAfterUI,
+			depth = depth + ((boxStack.Count > 0) ? boxStack[^1].depth : 0),
+			rightHint = rightHint,
+			leftHint = leftHint,
+			upHint = upHint,
+			downHint = downHint,
+			noInput = noInput
+		};
+		box._isHover = hoverLast != null && SameBox(hoverLast, box);
+		boxes.Add(box);
+		boxStack.Add(box);
+		return box;
+	}
+
+	public void Pop()
+	{
+		boxStack.RemoveAt(boxStack.Count - 1);
+	}
+
+	private static bool SameBox(Box a, Box b) => a.key.HasValue ? (a.key == b.key) : (!b.key.HasValue && a.rect.Equals(b.rect));
+
+	/// <summary>
+	/// After the frame's boxes are laid out: finds the box under the mouse (deepest, then last
+	/// drawn), hands it the click, then runs each box's input phase.
+	/// </summary>
+	private void InputPhase()
+	{
+		hoverLast = boxes.Where((Box b) => b.IsFocusable() && b.rect.Contains(Input.mousePos)).OrderBy((Box b) => b.depth).LastOrDefault();
+		if (hoverLast != null)
+		{
+			if (Input.GetMouseDown())
+			{
+				hoverLast.onMouseDown?.OnMouseDown(this, hoverLast);
+			}
+			if (Input.GetMouseDownRight())
+			{
+				hoverLast.onMouseDownRight?.OnMouseDownRight(this, hoverLast);
+			}
+		}
+		foreach (Box item in boxes.ToList())
+		{
+			item.onInputPhase?.OnInputPhase(this, item);
+			item.onAfterUI?.OnAfterUI(this, item);
+		}
+	}
+
+	/// <summary>
+	/// Closes a screen: the menu screen it is, or the one the main menu shows, or the run's route
+	/// (the run then goes on at its map).
+	/// </summary>
+	public void CloseRoute(Route r)
+	{
+		if (metaRoute == r)
+		{
+			metaRoute = null;
+		}
+		else if (metaRoute is MainMenu mainMenu && mainMenu.subRoute == r)
+		{
+			mainMenu.subRoute = null;
+		}
+		else if (state.route == r)
+		{
+			state.CloseRoute(this, r);
+		}
+	}
+}

@@ -1,0 +1,2 @@
+namespace CobaltCore { }
+namespace Cobalt.Core { }

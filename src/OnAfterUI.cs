@@ -1,0 +1,4 @@
+public interface OnAfterUI
+{
+	void OnAfterUI(G g, Box b);
+}

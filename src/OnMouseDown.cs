@@ -1,0 +1,4 @@
+public interface OnMouseDown
+{
+	void OnMouseDown(G g, Box b);
+}

@@ -1,0 +1,4 @@
+public interface OnMouseDownRight
+{
+	void OnMouseDownRight(G g, Box b);
+}

@@ -1,0 +1,5 @@
+public enum ReticleMode
+{
+	Quad,
+	None
+}

@@ -1,0 +1,15 @@
+public enum Song
+{
+	Silence,
+	Title,
+	Map,
+	Combat,
+	Elite,
+	Boss,
+	Birthday,
+	CobaltDeath,
+	Defiance,
+	EpochAlt,
+	Polytrope,
+	SelfDefense
+}

@@ -1,0 +1,6 @@
+public enum TAlign
+{
+	Left,
+	Center,
+	Right
+}

@@ -1,0 +1,25 @@
+/// <summary>
+/// A glossary entry: the locale's "glossary.{key}.name" and "glossary.{key}.desc", the description
+/// filled with vals.
+/// </summary>
+public class TTGlossary : Tooltip
+{
+	public string key;
+
+	public object?[] vals;
+
+	public bool flipIconY;
+
+	public TTGlossary(string key, params object?[] vals)
+	{
+		this.key = key;
+		this.vals = vals;
+	}
+
+	public override string GetText()
+	{
+		string text = Loc.T("glossary." + key + ".name", key);
+		string text2 = Loc.T("glossary." + key + ".desc", "", vals);
+		return (text2.Length == 0) ? ("<c=textBold>" + text + "</c>") : ("<c=textBold>" + text + "</c>\n" + text2);
+	}
+}
