@@ -92,13 +92,27 @@ public static class DB
 		orderby int.Parse(kv.Key.Substring(prefix.Length))
 		select kv.Value).ToList();
 
+	/// <summary>
+	/// A locale's strings: every file in Content/Locales/{locale}/, merged.
+	/// </summary>
 	public static Locale LoadLocale(string locale)
 	{
-		string path = ContentPath("Locales", locale + ".json");
-		return File.Exists(path) ? (JsonConvert.DeserializeObject<Locale>(File.ReadAllText(path)) ?? new Locale()) : new Locale
+		Locale locale2 = new Locale
 		{
 			locale = locale
 		};
+		string path = ContentPath("Locales", locale);
+		if (Directory.Exists(path))
+		{
+			foreach (string item in Directory.GetFiles(path, "*.json").Order())
+			{
+				foreach (KeyValuePair<string, string> item2 in JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(item)) ?? new Dictionary<string, string>())
+				{
+					locale2.strings[item2.Key] = item2.Value;
+				}
+			}
+		}
+		return locale2;
 	}
 
 	public static void SetLocale(string locale, bool highResFont)

@@ -1,5 +1,5 @@
 /// <summary>
-/// One language's strings, read from Content/Locales/{locale}.json.
+/// One language's strings, read from the files in Content/Locales/{locale}/.
 /// </summary>
 public class Locale
 {
