@@ -34,7 +34,7 @@ public class AI
     public virtual void DrawUnderPart(G g, Ship ship, int partIdx, Vec v) { }
     public virtual bool HasCoolerExplosion() => false;
     public virtual bool DoWarpInAnimation() => true;
-    public virtual string GetLocName() => Loc.GetLocString($"enemy.{Key()}.name");
+    public virtual string GetLocName() => DontLoc() ? Name() : Loc.T($"enemy.{Key()}.name", Name());
     
     /// <summary>
     /// Cycles through the generators by counter, wrapping with modulo, so counter 4 with three

@@ -54,6 +54,13 @@ public struct Color
 		return (num <= 0.0) ? this : new Color(r / num, g / num, b / num, a);
 	}
 
+	/// <summary>
+	/// Component-wise sums and products (flashes add up; tints multiply).
+	/// </summary>
+	public static Color operator +(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
+
+	public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
+
 	public static Color Lerp(Color a, Color b, double t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 
 	/// <summary>

@@ -74,7 +74,10 @@ public static class Colors
 	public static Color menuBg = new Color("0b0e1a");
 
 	/// <summary>
-	/// The colour a text tag names, or null for an unknown name.
+	/// The colour a text tag names (a field here, a deck's colour, or "rrggbb"), or null for an
+	/// unknown name.
 	/// </summary>
-	public static Color? ByName(string name) => (typeof(Colors).GetField(name)?.GetValue(null) as Color?);
+	public static Color? ByName(string name) => (typeof(Colors).GetField(name)?.GetValue(null) as Color?)
+		?? ((Enum.TryParse(name, out Deck deck) && DB.decks.TryGetValue(deck, out DeckDef? def)) ? def.color : (Color?)null)
+		?? ((name.Length == 6 && name.All(Uri.IsHexDigit)) ? new Color(name) : (Color?)null);
 }

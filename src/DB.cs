@@ -7,6 +7,45 @@ using Newtonsoft.Json;
 /// </summary>
 public static class DB
 {
+	/// <summary>
+	/// Every card class by its name, read from the game's own classes.
+	/// </summary>
+	public static Dictionary<string, Type> cards = (from t in typeof(Card).Assembly.GetTypes()
+		where t.IsSubclassOf(typeof(Card)) && !t.IsAbstract
+		select t).ToDictionary((Type t) => t.Name);
+
+	/// <summary>
+	/// What each card class's CardMeta says (a default one where it has none), keyed by name.
+	/// </summary>
+	public static Dictionary<string, CardMeta> cardMetas = cards.ToDictionary((KeyValuePair<string, Type> kv) => kv.Key, delegate(KeyValuePair<string, Type> kv)
+	{
+		CardMeta meta = (CardMeta?)Attribute.GetCustomAttribute(kv.Value, typeof(CardMeta), inherit: false) ?? new CardMeta();
+		meta.key = kv.Key;
+		return meta;
+	});
+
+	/// <summary>
+	/// Filled white discs by diameter in pixels (1 to 64), made at load: stars are drawn with them.
+	/// </summary>
+	public static Dictionary<int, Texture2D> circles = new Dictionary<int, Texture2D>();
+
+	private static void MakeCircles(GraphicsDevice graphicsDevice)
+	{
+		for (int d = 1; d <= 64; d++)
+		{
+			Microsoft.Xna.Framework.Color[] data = new Microsoft.Xna.Framework.Color[d * d];
+			double r = d / 2.0;
+			for (int i = 0; i < d * d; i++)
+			{
+				double x = i % d + 0.5 - r;
+				double y = i / d + 0.5 - r;
+				data[i] = (x * x + y * y <= r * r) ? Microsoft.Xna.Framework.Color.White : Microsoft.Xna.Framework.Color.Transparent;
+			}
+			circles[d] = new Texture2D(graphicsDevice, d, d);
+			circles[d].SetData(data);
+		}
+	}
+
 	public static Dictionary<Spr, Texture2D> sprites = new Dictionary<Spr, Texture2D>();
 
 	/// <summary>
@@ -26,6 +65,38 @@ public static class DB
 
 	public static string[] locales = new string[1] { "en" };
 
+	/// <summary>
+	/// Part skins to sprites: every "parts_{skin}" sprite under its skin name. partsOff is what an
+	/// inactive part draws; no separate "off" art exists, so it holds the same sprites.
+	/// </summary>
+	public static Dictionary<string, Spr> parts = SpriteMapping.strToId.Where((KeyValuePair<string, Spr> kv) => kv.Key.StartsWith("parts_")).ToDictionary((KeyValuePair<string, Spr> kv) => kv.Key.Substring("parts_".Length), (KeyValuePair<string, Spr> kv) => kv.Value);
+
+	public static Dictionary<string, Spr> partsOff = new Dictionary<string, Spr>(parts);
+
+	public static Dictionary<Status, StatusDef> statuses = StatusDef.MakeAll();
+
+	public static Dictionary<Deck, DeckDef> decks = DeckDef.MakeAll();
+
+	/// <summary>
+	/// The story's nodes (events, talk, shops), from Content/story.json.
+	/// </summary>
+	public static Story story = new Story();
+
+	/// <summary>
+	/// Midrow art by name (the part after "drones_", e.g. "asteroid"), for skinned objects.
+	/// </summary>
+	public static Dictionary<string, Spr> drones = Enum.GetValues<Spr>().Where((Spr s) => s.ToString().StartsWith("drones_")).ToDictionary((Spr s) => s.ToString().Substring(7), (Spr s) => s);
+
+	/// <summary>
+	/// A missile's art by type; there is no art of its own, so each shows its icon.
+	/// </summary>
+	public static Dictionary<MissileType, Spr> missiles = Enum.GetValues<MissileType>().ToDictionary((MissileType t) => t, (MissileType t) => t == MissileType.punch ? Spr.drones_missile_punch : Missile.missileData[t].icon);
+
+	/// <summary>
+	/// The planets and far things scattered behind fights; no art for them exists.
+	/// </summary>
+	public static List<Spr> spaceThings = new List<Spr>();
+
 	public static string ContentPath(params string[] path) => Path.Combine(AppContext.BaseDirectory, "Content", Path.Combine(path));
 
 	/// <summary>
@@ -36,10 +107,19 @@ public static class DB
 	{
 		Queue<(string, Action)> queue = new Queue<(string, Action)>();
 		queue.Enqueue(("sprites", LoadSprites));
+		queue.Enqueue(("story", delegate
+		{
+			story = Story.Load(ContentPath("story.json"));
+		}));
 		queue.Enqueue(("locale en", delegate
 		{
 			english = LoadLocale("en");
 			currentLocale = english;
+			// The shipped locales: a folder each under Content/Locales, English first.
+			locales = (from dir in Directory.GetDirectories(ContentPath("Locales"))
+				select Path.GetFileName(dir) into l
+				orderby l != "en", l
+				select l).ToArray();
 		}));
 		return queue;
 	}
@@ -64,6 +144,7 @@ public static class DB
 		Draw.pixel = new Texture2D(graphicsDevice, 1, 1);
 		Draw.pixel.SetData(new Microsoft.Xna.Framework.Color[1] { Microsoft.Xna.Framework.Color.White });
 		Font.MakeAtlas(graphicsDevice);
+		MakeCircles(graphicsDevice);
 		placeholderBlank = new Texture2D(graphicsDevice, 1, 1);
 		placeholder = new Texture2D(graphicsDevice, 16, 16);
 		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[256];
@@ -79,6 +160,46 @@ public static class DB
 		{
 			sprites[key] = key.ToString().StartsWith("bg_") ? placeholderBlank : placeholder;
 		}
+		// The logbook tints its marks by deck and lights them by win: solid blocks of the size of
+		// its slots, so the tint shows.
+		sprites[Spr.miscUI_combo_bar] = Solid(graphicsDevice, 8, 4);
+		sprites[Spr.miscUI_combo_difficulty] = Solid(graphicsDevice, 8, 2);
+		sprites[Spr.miscUI_log_card] = Solid(graphicsDevice, 6, 8);
+	}
+
+	private static Texture2D Solid(GraphicsDevice gd, int w, int h)
+	{
+		Texture2D texture = new Texture2D(gd, w, h);
+		texture.SetData(Enumerable.Repeat(Microsoft.Xna.Framework.Color.White, w * h).ToArray());
+		return texture;
+	}
+
+	private static readonly Dictionary<int, string> intStrings = new Dictionary<int, string>();
+
+	private static readonly Dictionary<(string, string), string> joined = new Dictionary<(string, string), string>();
+
+	/// <summary>
+	/// A number's text, made once: status counts are drawn every frame.
+	/// </summary>
+	public static string IntStringCache(int i)
+	{
+		if (!intStrings.TryGetValue(i, out string? value))
+		{
+			value = (intStrings[i] = i.ToString());
+		}
+		return value;
+	}
+
+	/// <summary>
+	/// Two keys joined into one ("a.b"), made once.
+	/// </summary>
+	public static string Join(string a, string b)
+	{
+		if (!joined.TryGetValue((a, b), out string? value))
+		{
+			value = (joined[(a, b)] = a + "." + b);
+		}
+		return value;
 	}
 
 	public static Texture2D? GetTexture(Spr id) => sprites.GetValueOrDefault(id) ?? placeholder;

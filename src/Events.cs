@@ -612,14 +612,14 @@ public static class Events
 	public static List<Choice> CrystalPartEvent(State s)
 	{
 		List<Choice> crystalPartOptions = new List<Choice>();
-		// On hard events both crystal parts get the plus1Evenif4 damage modifier. Both are always
+		// On hard events both crystal parts are brittle (the tooltips say so). Both are always
 		// breakable by stun.
 		var CrystalCannonPart = new Part()
 		{
 			type = PType.cannon,
 			skin = "cannon_freezeB",
 			key = "freddyCannon",
-			damageModifier = s.GetHardEvents() ? PDamMod.plus1Evenif4 : PDamMod.none,
+			damageModifier = s.GetHardEvents() ? PDamMod.brittle : PDamMod.none,
 			stunModifier = PStunMod.breakable
 		};
 		var CrystalMissilePart = new Part()
@@ -627,7 +627,7 @@ public static class Events
 			type = PType.missiles,
 			skin = "missiles_freezeB",
 			key = "freddyMissiles",
-			damageModifier = s.GetHardEvents() ? PDamMod.plus1Evenif4 : PDamMod.none,
+			damageModifier = s.GetHardEvents() ? PDamMod.brittle : PDamMod.none,
 			stunModifier = PStunMod.breakable
 		};
 		crystalPartOptions.Add(new Choice()

@@ -36,6 +36,8 @@ public class G
 
 	public Tooltips tooltips = new Tooltips();
 
+	public Tutorial tutorial = new Tutorial();
+
 	public List<Box> boxes = new List<Box>();
 
 	public List<Box> boxStack = new List<Box>();
@@ -52,9 +54,23 @@ public class G
 		}
 	}
 
+	/// <summary>
+	/// The run's route when the state was last saved: a new route saves the state again.
+	/// </summary>
+	private Route? savedRoute;
+
+	/// <summary>
+	/// The savegame, or a fresh one. Debug mode shows the run at once, so it starts one when the
+	/// save holds none (the first ship, the first three unlocked characters).
+	/// </summary>
 	public void LoadSavegameOnStartup()
 	{
 		state = State.Load() ?? new State();
+		if (FeatureFlags.Debug && !state.IsRunInProgress())
+		{
+			state.StartRun(StarterShip.ships.Keys.First(), state.storyVars.GetUnlockedChars().Take(NewRunOptions.CREW_SIZE).ToList(), 0, (uint)Mutil.NextRandInt());
+		}
+		savedRoute = state.route;
 	}
 
 	public Route? CurrentRoute() => metaRoute ?? state.route;
@@ -74,10 +90,23 @@ public class G
 			state.Update(this);
 		}
 		route?.Render(this);
+		// During a run, the artifacts show over every place that shows the cockpit.
+		if (metaRoute == null && route != null && route.GetShowCockpit())
+		{
+			ArtifactRow.Render(this);
+		}
 		Audio.inst?.Update(route?.GetMusic(this));
 		tooltips.Render(this);
 		Pop();
 		InputPhase();
+		if (state.route != savedRoute)
+		{
+			savedRoute = state.route;
+			if (state.IsRunInProgress())
+			{
+				state.Save();
+			}
+		}
 		EndFrame();
 	}
 
@@ -194,7 +223,7 @@ public class G
 	}
 
 	/// <summary>
-	/// Closes a screen: the menu screen it is, or the one the main menu shows, or the run's route
+	/// Closes a screen: the menu screen it is, or the one the main menu shows, or the one over a fight or a dialogue, or the run's route
 	/// (the run then goes on at its map).
 	/// </summary>
 	public void CloseRoute(Route r)
@@ -206,6 +235,14 @@ public class G
 		else if (metaRoute is MainMenu mainMenu && mainMenu.subRoute == r)
 		{
 			mainMenu.subRoute = null;
+		}
+		else if (state.route is Combat combat && combat.routeOverride == r)
+		{
+			combat.routeOverride = null;
+		}
+		else if (state.GetDialogue() is Dialogue dialogue && dialogue.subRoute == r)
+		{
+			dialogue.subRoute = null;
 		}
 		else if (state.route == r)
 		{

@@ -20,7 +20,7 @@ public class LocaleScreenshotTask
         {
             var path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "cobaltcore_" + this.name, this.current + ".png");
             Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
-            g.mg.TakeScreenshot(path, new Microsoft.Xna.Framework.Rectangle?());
+            g.mg?.TakeScreenshot(path, new Microsoft.Xna.Framework.Rectangle?());
         }
         if (this.queue.Count > 0)
         {

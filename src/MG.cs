@@ -192,6 +192,18 @@ public class MG : Game
 		g.DrawLoadScreen(percentDone);
 	}
 
+	/// <summary>
+	/// Quitting by closing the window keeps the run too, as the menu's quit does.
+	/// </summary>
+	protected override void OnExiting(object sender, ExitingEventArgs args)
+	{
+		if (loadingQueue == null)
+		{
+			g.state.Save();
+		}
+		base.OnExiting(sender, args);
+	}
+
 	public void TakeScreenshot(string path, Microsoft.Xna.Framework.Rectangle? rect = null)
 	{
 		Directory.CreateDirectory(Path.GetDirectoryName(path));

@@ -23,6 +23,7 @@ public class MainMenu : Route, OnMouseDown
 			list.Add((1, Loc.T("mainMenu.continue", "Continue")));
 		}
 		list.Add((0, Loc.T("mainMenu.newRun", "New Run")));
+		list.Add((2, Loc.T("mainMenu.logbook", "Logbook")));
 		list.Add((3, Loc.T("mainMenu.quit", "Quit")));
 		return list;
 	}
@@ -56,6 +57,9 @@ public class MainMenu : Route, OnMouseDown
 			break;
 		case 1:
 			g.metaRoute = null;
+			break;
+		case 2:
+			subRoute = new LogBook();
 			break;
 		case 3:
 			Quit(g);

@@ -49,9 +49,9 @@ public static class Mutil
 	/// The share of distance left after dt seconds at the given rate, for frame-rate-independent
 	/// smoothing.
 	/// </summary>
-	public static double DeltaRate(double rate, double dt) => 1.0 - Math.Exp(-rate * dt);
+	public static double DeltaRate(double rate, double dt) => Math.Exp(-rate * dt);
 
-	public static double LerpDelta(double from, double to, double rate, double dt) => from + (to - from) * DeltaRate(rate, dt);
+	public static double LerpDelta(double from, double to, double rate, double dt) => to + (from - to) * DeltaRate(rate, dt);
 
 	/// <summary>
 	/// Smooths toward the target, then snaps once within a tenth of a pixel.
@@ -89,7 +89,7 @@ public static class Mutil
 	/// <summary>
 	/// Picks one of the weighted options with a roll from 0 to 1 (the weights add up to 1).
 	/// </summary>
-	public static T Roll<T>(double roll, params (double, T)[] options)
+	public static T Roll<T>(this double roll, params (double, T)[] options)
 	{
 		double num = 0.0;
 		foreach ((double, T) option in options)
@@ -104,7 +104,13 @@ public static class Mutil
 	}
 
 	/// <summary>
+	/// The same pick over an AI's weighted fight modifiers, written as a list (its entries give no
+	/// type to infer T from).
+	/// </summary>
+	public static FightModifier? Roll(double roll, List<(double, FightModifier?)> options) => Roll(roll, options.ToArray());
+
+	/// <summary>
 	/// A full copy through the save serializer, types included.
 	/// </summary>
-	public static T DeepCopy<T>(T obj) => JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(obj, JSONSettings.settings), JSONSettings.settings);
+	public static T DeepCopy<T>(T obj) => JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(obj, typeof(T), JSONSettings.settings), JSONSettings.settings);
 }

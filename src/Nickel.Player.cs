@@ -744,7 +744,7 @@ public class AAncientShiftsSize : CardAction
 					skin = "scaffolding_ancient",
 					key = "l.scaffold",
 					flip = false
-				}, blockedUpgrade: false
+				}, ignoreWalls: false
 			);
 			c.otherShip.InsertPart(
 				s, "center", "center", true, new Part()
@@ -753,7 +753,7 @@ public class AAncientShiftsSize : CardAction
 					skin = "scaffolding_ancient",
 					key = "r.scaffold",
 					flip = false
-				}, blockedUpgrade: false
+				}, ignoreWalls: false
 			);
 			// wideMode must follow the actual parts, since the next PickNextIntent branches on it.
 			if (c.otherShip.ai is MediumAncient mediumAncient)

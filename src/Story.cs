@@ -11,6 +11,30 @@ public class Story
 	private List<KeyValuePair<string, StoryNode>> _candidateCache = new List<KeyValuePair<string, StoryNode>>(2000);
 	private List<KeyValuePair<string, StoryNode>> _priorityCache = new List<KeyValuePair<string, StoryNode>>(2000);
 
+	/// <summary>
+	/// The nodes of a story data file (node key -> node); a line with no text key gets
+	/// "{node}:{index}", the key of its text in the locale.
+	/// </summary>
+	public static Story Load(string path)
+	{
+		Story story = new Story();
+		if (File.Exists(path))
+		{
+			story.all = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, StoryNode>>(File.ReadAllText(path)) ?? story.all;
+		}
+		foreach (KeyValuePair<string, StoryNode> item in story.all)
+		{
+			for (int i = 0; i < item.Value.lines.Count; i++)
+			{
+				if (string.IsNullOrEmpty(item.Value.lines[i].key))
+				{
+					item.Value.lines[i].key = item.Key + ":" + i;
+				}
+			}
+		}
+		return story;
+	}
+
 	public StoryNode GetNode(string key)
 	{
 		if (key == null)

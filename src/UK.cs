@@ -4,6 +4,15 @@
 public enum UK
 {
 	None,
+	card,
+	card_screen_button,
+	artifact_reward,
+	map_node,
+	newRun_ship,
+	newRun_char,
+	newRun_difficulty,
+	newRun_start,
+	newRun_back,
 	menu_item,
 	part,
 	status,
@@ -11,5 +20,12 @@ public enum UK
 	char_mini,
 	logbook_back,
 	logbook_card,
-	logbook_combo
+	logbook_combo,
+	demoEnding_continue,
+	editor_button,
+	dialogue_next,
+	dialogue_choice,
+	combat_endTurn,
+	combat_move,
+	combat_droneMove
 }

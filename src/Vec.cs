@@ -46,6 +46,8 @@ public struct Vec
 
 	public static Vec operator /(Vec a, double b) => new Vec(a.x / b, a.y / b);
 
+	public static Vec operator /(Vec a, Vec b) => new Vec(a.x / b.x, a.y / b.y);
+
 	public static bool operator ==(Vec a, Vec b) => a.x == b.x && a.y == b.y;
 
 	public static bool operator !=(Vec a, Vec b) => !(a == b);

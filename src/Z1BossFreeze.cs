@@ -307,7 +307,7 @@ public class ACrystalInsertRight : CardAction
 			// The new key is one past the dictionary size. With crystal_1..3 registered, it
 			// becomes crystal_4, and it stays unique only while keys are added in that order.
 			var newKey = $"crystal_{bossAi.crystalAttackDamage.Count() + 1}";
-			c.otherShip.InsertPart(s, "wing_freezeRingB", after: "cannon_main", addingToEnd: true, newPart: Z1BossFreeze.GetNewCrystal(newKey));
+			c.otherShip.InsertPart(s, "wing_freezeRingB", centerKey: "cannon_main", after: true, insertPart: Z1BossFreeze.GetNewCrystal(newKey));
 			// The entry is registered after insertion, so the next insert counts it and later
 			// reforms and growth pick it up.
 			bossAi.crystalAttackDamage.Add(newKey, bossAi.initialCrystalDamage);

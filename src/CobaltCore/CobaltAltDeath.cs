@@ -12,11 +12,17 @@ public class CobaltAltDeath : CardAction
     public bool didLine = false;
     public bool didLeave = false;
 
+    /// <summary>
+    /// The run before the swap (its ship and crew), kept for the finale's win.
+    /// </summary>
+    public RunSummary? run;
+
     public override bool CanSkipTimerIfLastEvent() => false;
 
     public override void Begin(G g, State s, Combat c)
     {
         timer = 1;
+        run = RunSummary.Of(s, won: false);
     }
 
     public override void Update(G g, State s, Combat c)
@@ -48,6 +54,7 @@ public class CobaltAltDeath : CardAction
         {
             didLeave = true;
             LeaveToFinaleZone(s);
+            ((MapFinale)s.map).run = run;
             return;
         }
     }

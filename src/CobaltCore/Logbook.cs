@@ -295,6 +295,12 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
 
     public override MusicState? GetMusic(G g) => Music.@void;
 
+    public void OnMouseDown(G g, Box b)
+    {
+        if (b.key == UK.logbook_back)
+            LeaveScreen(g);
+    }
+
     public void OnInputPhase(G g, Box b)
     {
         // Gamepad B and Escape close the screen the same way the back button does.

@@ -23,6 +23,18 @@ public class TheCobaltV2 : AI
 		return true;
 	}
 
+	/// <summary>
+	/// Destroyed in its second phase, it plays the alternate death instead of the fight's end (END).
+	/// </summary>
+	public override void Update(G g, State s, Combat c, Ship ownShip)
+	{
+		if (phase == 2 && ownShip.hull <= 0 && specialExplosion == null)
+		{
+			specialExplosion = 0;
+			c.QueueImmediate(new CobaltAltDeath { canRunAfterKill = true });
+		}
+	}
+
 	public override Song? GetSong(State s)
 	{
 		return Song.Boss;

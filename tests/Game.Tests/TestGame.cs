@@ -1,5 +1,8 @@
 using System.Runtime.CompilerServices;
 
+// Input, the locale and the save folder are shared by every G: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The game as the tests run it: no window (Draw draws nothing), the data loaded by the load queue
 /// as MG runs it, and the saves in a folder of the test run's own.

@@ -1,0 +1,32 @@
+/// <summary>
+/// The singularity at the end of the road, and the black hole drawn wherever it breaks through.
+/// </summary>
+public class BGTheCobalt : BG
+{
+	private static Color ringColor = new Color(0.3, 0.4, 1.0);
+
+	/// <summary>
+	/// A black disc of the radius, ringed by a pulsing blue glow; scale sets the glow's strength.
+	/// </summary>
+	public static void DrawSingularity(G g, double t, Vec pos, double scale, double radius)
+	{
+		if (radius <= 0.0)
+		{
+			return;
+		}
+		double num = 1.0 + 0.1 * Math.Sin(t * 4.0);
+		Glow.Draw(pos, radius * 4.0 * num, ringColor.gain(scale));
+		Draw.Sprite(Spr.effects_circle_512_edgeGlow, pos.x, pos.y, originRel: new Vec(0.5, 0.5), scale: Vec.One * (radius * 2.4 / 512.0), color: ringColor.gain(scale), blend: BlendMode.Screen);
+		Draw.Sprite(Spr.effects_circles_circle_512, pos.x, pos.y, originRel: new Vec(0.5, 0.5), scale: Vec.One * (radius * 2.0 / 512.0), color: Colors.black);
+	}
+
+	public override void Render(G g, double t, Vec offset)
+	{
+		Color color = new Color(0.05, 0.05, 0.15);
+		Draw.Fill(color);
+		BGComponents.NormalStars(g, t, offset);
+		BGComponents.RegularNebula(g, offset, color.gain(2.0));
+		DrawSingularity(g, t, new Vec(240.0, 80.0) + offset * 2 / 8, 0.5, 40.0);
+		BGComponents.RegularGlowMono(g, offset, ringColor.gain(0.2));
+	}
+}

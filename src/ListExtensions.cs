@@ -1,0 +1,28 @@
+/// <summary>
+/// Lookups that give null or wrap around instead of throwing.
+/// </summary>
+public static class ListExtensions
+{
+	public static V? GetOrNull<K, V>(this Dictionary<K, V> dict, K? key) where K : notnull where V : struct
+	{
+		if (key != null && dict.TryGetValue(key, out V value))
+		{
+			return value;
+		}
+		return null;
+	}
+
+	public static T? GetOrNull<T>(this List<T> list, int index) where T : struct
+	{
+		if (index >= 0 && index < list.Count)
+		{
+			return list[index];
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The element at index modulo the count, so any int picks one (negative ones too).
+	/// </summary>
+	public static T GetModulo<T>(this List<T> list, int index) => list[Mutil.Mod(index, list.Count)];
+}

@@ -1,0 +1,8 @@
+public enum MidgroundArt
+{
+	None,
+	Asteroids,
+	JaggedRocks,
+	ScrapField,
+	SpaceStation
+}

@@ -1,2 +1,0 @@
-namespace CobaltCore { }
-namespace Cobalt.Core { }

@@ -1,0 +1,6 @@
+public enum Rarity
+{
+	common,
+	uncommon,
+	rare
+}

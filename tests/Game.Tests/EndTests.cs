@@ -1,0 +1,100 @@
+using CobaltCore;
+
+/// <summary>
+/// The run's end: a defeat or the finale's win counted in bigStats by crew, the alternate death
+/// leading into the finale, and the win's memory choice.
+/// </summary>
+public class EndTests
+{
+	private static readonly List<Deck> Crew = new List<Deck> { Deck.peri, Deck.dizzy, Deck.riggs };
+
+	private static void RunUntil(G g, Func<bool> done, double dt = 0.1)
+	{
+		for (int i = 0; i < 3000 && !done(); i++)
+		{
+			TestGame.Frame(g, dt);
+		}
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void ADefeatIsCountedForItsCrewAndKeptInTheSave()
+	{
+		G g = new G();
+		string key = BigStats.MakeComboKey("artemis", Crew);
+		for (int run = 1; run <= 2; run++)
+		{
+			g.state.StartRun("artemis", Crew, 2, 11);
+			g.state.ChangeRoute(() => Combat.Make(g.state, new SimpleMissiler()));
+			g.metaRoute = null;
+			TestGame.Frame(g);
+			g.state.ship.hull = 0;
+			RunUntil(g, () => g.metaRoute is MainMenu);
+			Assert.False(g.state.IsRunInProgress());
+			Assert.Equal(run, g.state.bigStats.combos[key].runs);
+		}
+		Assert.Equal(0, g.state.bigStats.combos[key].wins);
+		Assert.Null(g.state.bigStats.combos[key].maxDifficultyWin);
+		State saved = State.Load();
+		Assert.Equal(2, saved.bigStats.combos[key].runs);
+		Assert.Null(saved.route);
+	}
+
+	[Fact]
+	public void WinsKeepTheHighestDifficultyAndKeysIgnoreCrewOrder()
+	{
+		BigStats stats = new BigStats();
+		foreach ((int difficulty, bool won) in new[] { (2, true), (1, true), (3, false) })
+		{
+			stats.RecordRun(new RunSummary { ship = "ares", decks = [Deck.riggs, Deck.peri, Deck.dizzy], difficulty = difficulty, won = won });
+		}
+		ComboStats combo = Assert.Single(stats.combos).Value;
+		Assert.Equal((3, 2, 2), (combo.runs, combo.wins, combo.maxDifficultyWin));
+		Assert.Equal(BigStats.MakeComboKey("ares", Crew), stats.combos.Keys.Single());
+		Assert.Equal(BigStats.MakeComboKeyJustChars(["riggs", "dizzy", "peri"]), BigStats.MakeComboKeyJustChars(["peri", "riggs", "dizzy"]));
+		(string ship, Deck[] decks) = BigStats.ParseComboKey(stats.combos.Keys.Single()).Value;
+		Assert.Equal("ares", ship);
+		Assert.Equal(Crew.Order(), decks);
+		Assert.Equal(string.Join(",", decks), BigStats.MakeComboKeyJustChars(Crew.Select(d => d.Key())));
+		Assert.Null(BigStats.ParseComboKey("no ship or crew"));
+		Assert.Null(BigStats.ParseComboKey("ares:dizzy,nobody"));
+	}
+
+	[Fact]
+	public void TheCobaltsDeathLeadsToTheFinaleWhoseWinRaisesAMemoryAndCountsTheWin()
+	{
+		G g = new G();
+		State s = g.state;
+		s.StartRun("artemis", Crew, 1, 5);
+		s.storyVars.memoryUnlockLevel[Deck.dizzy] = 1;
+		TheCobaltV2 cobalt = new TheCobaltV2();
+		s.ChangeRoute(() => Combat.Make(s, cobalt));
+		TestGame.Frame(g);
+		Combat fight = (Combat)s.route;
+		cobalt.phase = 2;
+		fight.otherShip.hull = 0;
+		// The alternate death: the swap into its ship, then the finale zone's map.
+		RunUntil(g, () => s.route is MapRoute);
+		MapFinale finale = Assert.IsType<MapFinale>(s.map);
+		Assert.Equal(Crew, finale.run.decks);
+		Assert.Equal(Deck.colorless, Assert.Single(s.characters).deckType);
+		TestGame.Frame(g);
+		TestGame.Click(g, g.boxes.Single(b => b.key == new UIKey(UK.map_node, 0)));
+		RunUntil(g, () => s.route is Combat { otherShip.ai: FinaleFrienemy });
+		Combat last = (Combat)s.route;
+		TestGame.Frame(g);
+		last.otherShip.hull = 0;
+		RunUntil(g, () => s.route is Dialogue d && d.CurrentChoices(g) != null, 0.25);
+		Dialogue win = (Dialogue)s.route;
+		int choice = win.CurrentChoices(g).FindIndex(c => c.key == ".runWin_dizzy");
+		TestGame.Frame(g);
+		TestGame.Click(g, g.boxes.Single(b => b.key == new UIKey(UK.dialogue_choice, choice)));
+		RunUntil(g, () => g.metaRoute is MainMenu, 0.25);
+		Assert.Equal(2, s.storyVars.memoryUnlockLevel[Deck.dizzy]);
+		Assert.Equal(1, s.storyVars.winCount);
+		Assert.Equal(Crew, s.characters.Select(c => c.deckType.Value));
+		ComboStats won = s.bigStats.combos[BigStats.MakeComboKey("artemis", Crew)];
+		Assert.Equal((1, 1, 1), (won.runs, won.wins, won.maxDifficultyWin));
+		Assert.False(s.IsRunInProgress());
+	}
+}

@@ -1,0 +1,131 @@
+using System.Reflection;
+
+/// <summary>
+/// A new run from the main menu, its zone maps and travel between their nodes.
+/// </summary>
+public class RunTests
+{
+	private static Box BoxOf(G g, UIKey key) => g.boxes.Single(b => b.key == key);
+
+	[Fact]
+	public void NewRunFromMenuReachesFirstMapAndTravelsToANode()
+	{
+		G g = new G();
+		MainMenu menu = new MainMenu();
+		g.metaRoute = menu;
+		TestGame.Frame(g);
+		TestGame.Click(g, BoxOf(g, new UIKey(UK.menu_item, 0)));
+		NewRunOptions options = Assert.IsType<NewRunOptions>(menu.subRoute);
+		TestGame.Frame(g);
+		Assert.Null(BoxOf(g, UK.newRun_start).onMouseDown);
+		List<Deck> unlocked = g.state.storyVars.GetUnlockedChars();
+		foreach (Deck d in unlocked.Take(4))
+		{
+			TestGame.Click(g, BoxOf(g, new UIKey(UK.newRun_char, (int)d)));
+		}
+		Assert.Equal(unlocked.Take(3), options.crew);
+		TestGame.Click(g, BoxOf(g, new UIKey(UK.newRun_ship, 1)));
+		TestGame.Click(g, BoxOf(g, new UIKey(UK.newRun_difficulty, 2)));
+		TestGame.Click(g, BoxOf(g, UK.newRun_start));
+		Assert.Null(g.metaRoute);
+		Assert.IsType<ZoneIntro>(g.state.route);
+		Assert.Equal(StarterShip.ships.Keys.ElementAt(1), g.state.ship.key);
+		Assert.Equal(2, g.state.GetDifficulty());
+		Assert.Equal(unlocked.Take(3), g.state.characters.Select(c => c.deckType!.Value));
+		int starterCards = StarterShip.ships[g.state.ship.key].cards.Count + unlocked.Take(3).Sum(d => StarterDeck.starterSets[d].cards.Count);
+		Assert.Equal(starterCards, g.state.deck.Count);
+		Assert.IsType<MapFirst>(g.state.map);
+		for (int i = 0; i < 40 && g.state.route is ZoneIntro; i++)
+		{
+			TestGame.Frame(g, 0.25);
+		}
+		Assert.IsType<MapRoute>(g.state.route);
+		TestGame.Frame(g);
+		int target = g.state.map.GetReachableNodes()[0];
+		TestGame.Click(g, BoxOf(g, new UIKey(UK.map_node, target)));
+		Assert.Equal(target, g.state.map.currentNode);
+		Assert.IsType<Combat>(g.state.route);
+	}
+
+	[Fact]
+	public void SameSeedGivesTheSameRunAndAnotherSeedAnother()
+	{
+		string Run(uint seed)
+		{
+			State s = new State();
+			s.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, seed);
+			string map = string.Join(",", s.map.nodes.Select(n => (n.ai?.Key() ?? "event") + string.Join("/", n.next)));
+			return map + "|" + s.rngAi.NextInt() + "|" + s.rngShuffle.NextInt() + "|" + s.rngCardOfferings.NextInt();
+		}
+		Assert.Equal(Run(12345), Run(12345));
+		Assert.NotEqual(Run(12345), Run(54321));
+	}
+
+	[Theory]
+	[InlineData(typeof(MapFirst))]
+	[InlineData(typeof(MapLawless))]
+	[InlineData(typeof(MapThree))]
+	public void EachZoneFightsItsOwnEnemiesAndEndsAtItsBoss(Type zone)
+	{
+		State s = new State();
+		for (uint seed = 1; seed <= 20; seed++)
+		{
+			MapBase map = (MapBase)Activator.CreateInstance(zone)!;
+			map.Populate(s, new Rand(seed));
+			foreach (MapNode node in map.nodes.Where(n => n.ai != null))
+			{
+				Assert.Equal(zone, node.ai!.GetType().GetCustomAttribute<AIMeta>()!.homeZone);
+			}
+			MapNode boss = map.nodes.Single(n => n.next.Count == 0);
+			Assert.Equal(BattleType.Boss, boss.battleType);
+			Assert.NotNull(boss.ai);
+			Assert.All(map.nodes.Where(n => n != boss), n => Assert.NotEmpty(n.next));
+			Assert.All(map.nodes.Where(n => n.row > 0), n => Assert.Contains(map.nodes.IndexOf(n), map.nodes.SelectMany(m => m.next)));
+		}
+		Assert.Contains(MapBase.EnemiesOfZone(typeof(MapFirst)), ai => MapBase.GetBattleType(s, ai) == BattleType.Boss);
+		Assert.Contains(MapBase.EnemiesOfZone(typeof(MapFirst)), ai => ai is WideCruiser);
+		Assert.DoesNotContain(MapBase.EnemiesOfZone(typeof(MapFirst)), ai => ai is AsteroidBoss);
+	}
+
+	[Fact]
+	public void DifficultyTurnsOnItsRulesAndThoseBelowIt()
+	{
+		State s = new State();
+		bool[] Flags() => new[] { s.GetHardEvents(), s.GetHarderEnemies(), s.GetHarderElites(), s.GetHarderBosses(), s.GetWeirdWithIt() };
+		s.difficulty = 0;
+		Assert.All(Flags(), Assert.False);
+		s.difficulty = NewRunOptions.difficulties.Count - 1;
+		Assert.All(Flags(), Assert.True);
+		s.difficulty = 1;
+		Assert.Equal(new[] { true, true, false, false, false }, Flags());
+	}
+
+	[Fact]
+	public void TravelOnlyToReachableNodesAndTheBossLeadsToTheNextZone()
+	{
+		G g = new G();
+		g.state.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 7);
+		g.state.route = new MapRoute();
+		MapRoute map = (MapRoute)g.state.route;
+		MapBase zone = g.state.map;
+		int far = zone.nodes.FindIndex(n => n.row == 2);
+		map.Travel(g, far);
+		Assert.Null(zone.currentNode);
+		Assert.IsType<MapRoute>(g.state.route);
+		int first = zone.GetReachableNodes()[0];
+		map.Travel(g, first);
+		Assert.Equal(zone.nodes[first].next, zone.GetReachableNodes());
+		int boss = zone.nodes.FindIndex(n => n.next.Count == 0);
+		zone.currentNode = boss;
+		Combat c = Assert.IsType<Combat>(g.state.route);
+		c.otherShip.hull = 0;
+		g.CloseRoute(c);
+		Assert.IsType<MapRoute>(g.state.route);
+		Assert.Contains(g.state.rewardsQueue.actions, a => a is AArtifactOffering);
+		g.state.rewardsQueue.actions.Clear();
+		TestGame.Frame(g);
+		Assert.IsType<ZoneIntro>(g.state.route);
+		Assert.IsType<MapLawless>(g.state.map);
+		Assert.Null(g.state.map.currentNode);
+	}
+}
