@@ -1,7 +1,7 @@
 /// <summary>
 /// Pull up the admin tools: draw 2 cards. A draws 3; B costs nothing.
 /// </summary>
-[CardMeta(deck = Deck.hacker, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.hacker, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class AdminDeployCard : Card
 {
 	public override string Name() => "Admin Deploy";

@@ -2,7 +2,7 @@
 /// Launch an attack drone in front of the missile bay. A costs nothing; B's drone has a bubble
 /// shield.
 /// </summary>
-[CardMeta(deck = Deck.goat, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.goat, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class AttackDroneCard : Card
 {
 	public override string Name() => "Attack Drone";

@@ -1,8 +1,8 @@
 using FMOD;
 
 /// <summary>
-/// Sound effects and music through FMOD Studio. No FMOD banks or audio device ship with this build:
-/// the FMOD stand-in in stubs/ names the events and plays nothing.
+/// Sound effects and music: each sound and the song a route asks for (GetMusic) go to FMOD Studio.
+/// No FMOD banks or audio device ship with this build: the stand-in in stubs/ keeps and logs them.
 /// </summary>
 public class Audio
 {
@@ -10,29 +10,47 @@ public class Audio
 
 	public MusicState? music;
 
-	public List<GUID> playedThisFrame = new List<GUID>();
+	private HashSet<GUID> playedThisFrame = new HashSet<GUID>();
 
+	private HashSet<GUID> autoThisFrame = new HashSet<GUID>();
+
+	private HashSet<GUID> autoLastFrame = new HashSet<GUID>();
+
+	/// <summary>
+	/// A unique sound plays at most once a frame, however many ask for it.
+	/// </summary>
 	public static void Play(GUID? evt, bool unique = false)
 	{
-		if (evt.HasValue && inst != null && (!unique || !inst.playedThisFrame.Contains(evt.Value)))
+		if (evt.HasValue && inst != null && inst.playedThisFrame.Add(evt.Value) | !unique)
 		{
-			inst.playedThisFrame.Add(evt.Value);
 			Studio.PlayOneShot(evt.Value);
 		}
 	}
 
 	/// <summary>
-	/// For a sound asked for every frame while something lasts: plays it once, not again until a
-	/// frame passes without it.
+	/// For a sound asked for every frame while something lasts: it plays when first asked for, and
+	/// again only after a frame that didn't ask.
 	/// </summary>
 	public static void Auto(GUID evt)
 	{
-		Play(evt, unique: true);
+		if (inst != null && inst.autoThisFrame.Add(evt) && !inst.autoLastFrame.Contains(evt))
+		{
+			Play(evt);
+		}
 	}
 
+	/// <summary>
+	/// Once a frame: the frame's song goes to the engine when it changes.
+	/// </summary>
 	public void Update(MusicState? next)
 	{
 		playedThisFrame.Clear();
-		music = next;
+		(autoLastFrame, autoThisFrame) = (autoThisFrame, autoLastFrame);
+		autoThisFrame.Clear();
+		if (!next.Equals(music))
+		{
+			music = next;
+			Studio.SetMusic(next.HasValue ? $"{next.Value.scene}:{next.Value.combat:0.##}" : null);
+		}
 	}
 }

@@ -29,9 +29,12 @@ public class BGBinaryStar : BG
 		BGComponents.NormalStars(g, t, offset);
 		BGComponents.RegularNebula(g, offset, color);
 		double num = t * 0.2;
-		Vec vec = new Vec(240.0, 60.0) + offset * 2 / 8;
-		BGComponents.BigGlowingStar(vec + new Vec(Math.Cos(num), Math.Sin(num) * 0.3) * 60.0, color2.gain(0.6));
-		BGComponents.BigGlowingStar(vec - new Vec(Math.Cos(num), Math.Sin(num) * 0.3) * 60.0, color3.gain(0.6));
+		Vec vec = new Vec(240.0, 25.0) + offset * 2 / 8;
+		Vec vec2 = new Vec(Math.Cos(num) * 150.0, Math.Sin(num) * 10.0);
+		BGComponents.Disc(vec + vec2, 24.0, color2.gain(0.15), BlendMode.Add);
+		BGComponents.Disc(vec + vec2, 14.0, color2);
+		BGComponents.Disc(vec - vec2, 18.0, color3.gain(0.15), BlendMode.Add);
+		BGComponents.Disc(vec - vec2, 10.0, color3);
 		Glow.Draw(vec, 400.0, color2.gain(0.3));
 		BGComponents.RegularGlowMono(g, offset, color2.gain(0.2));
 		if (flare > 0.0)

@@ -10,7 +10,7 @@ public class BGCobaltFight : BG
 		BGComponents.NormalStars(g, t, offset);
 		BGComponents.RegularNebula(g, offset, color.gain(2.0));
 		BGComponents.Lightning(g, offset * 4 / 8, new Color(0.3, 0.4, 1.0));
-		BGTheCobalt.DrawSingularity(g, t, new Vec(240.0, 40.0) + offset * 2 / 8, 1.0, 70.0);
+		BGTheCobalt.DrawSingularity(g, t, new Vec(240.0, 20.0) + offset * 2 / 8, 1.0, 60.0);
 		BGComponents.PlayerShipHusks(g, offset, color.gain(0.8));
 		BGComponents.RegularGlowMono(g, offset, new Color(0.3, 0.4, 1.0).gain(0.3));
 	}

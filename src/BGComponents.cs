@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 
 public static class BGComponents
@@ -182,6 +183,13 @@ public static class BGComponents
             Draw.Sprite(Spr.effects_circle_128_edgeGlow, pos.x, pos.y, color:color, originRel:new(0.5,0.5), blend:BlendMode.Screen, scale: Vec.One * size / 128);
             Draw.Sprite(circle, pos.x, pos.y, color: color.gain(1), originRel: new(0.5, 0.5));
         }
+    }
+    /// <summary>
+    /// A plain filled disc of the radius around pos, stretched from the biggest of DB.circles.
+    /// </summary>
+    public static void Disc(Vec pos, double radius, Color color, BlendState? blend = null){
+        if(radius > 0 && DB.circles.TryGetValue(64, out var circle))
+            Draw.Sprite(circle, pos.x, pos.y, originRel: new(0.5, 0.5), scale: Vec.One * radius / 32, color: color, blend: blend);
     }
     public static void BigGlowingStar(Vec sunPos, Color sunColor){
         Draw.Sprite(Spr.effects_circle_512_edgeGlow, sunPos.x, sunPos.y, color:sunColor.gain(0.83), originRel:new(0.5,0.5), blend:BlendMode.Screen);

@@ -16,8 +16,8 @@ public class BGTheCobalt : BG
 		}
 		double num = 1.0 + 0.1 * Math.Sin(t * 4.0);
 		Glow.Draw(pos, radius * 4.0 * num, ringColor.gain(scale));
-		Draw.Sprite(Spr.effects_circle_512_edgeGlow, pos.x, pos.y, originRel: new Vec(0.5, 0.5), scale: Vec.One * (radius * 2.4 / 512.0), color: ringColor.gain(scale), blend: BlendMode.Screen);
-		Draw.Sprite(Spr.effects_circles_circle_512, pos.x, pos.y, originRel: new Vec(0.5, 0.5), scale: Vec.One * (radius * 2.0 / 512.0), color: Colors.black);
+		BGComponents.Disc(pos, radius * 1.2 * num, ringColor.gain(scale), BlendMode.Screen);
+		BGComponents.Disc(pos, radius, Colors.black);
 	}
 
 	public override void Render(G g, double t, Vec offset)

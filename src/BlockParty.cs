@@ -1,7 +1,7 @@
 /// <summary>
 /// A wall of shields: 2 shield and 2 temp shield for 2 energy. A costs 1; B gives 3 shield.
 /// </summary>
-[CardMeta(deck = Deck.dizzy, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.dizzy, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class BlockParty : Card
 {
 	public override string Name() => "Block Party";

@@ -1,7 +1,7 @@
 /// <summary>
 /// Shield and shoot at once: 1 shield and 1 damage. A hits for 2; B shields for 2.
 /// </summary>
-[CardMeta(deck = Deck.dizzy, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.dizzy, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class BlockShot : Card
 {
 	public override string Name() => "Block Shot";

@@ -391,7 +391,7 @@ public class Combat : Route, OnMouseDown
 		{
 			endTimer = (endTimer ?? 0.0) + g.dt;
 			// An action still running holds the end (the alternate death plays out this way).
-			if (endTimer >= END_DURATION && routeOverride == null && currentCardAction == null)
+			if (endTimer >= END_DURATION && routeOverride == null && currentCardAction == null && ExplosionOver(s.ship) && ExplosionOver(otherShip))
 			{
 				End(g);
 			}
@@ -447,6 +447,8 @@ public class Combat : Route, OnMouseDown
 			}
 		}
 	}
+
+	private static bool ExplosionOver(Ship ship) => ship.hull > 0 || ship.deathProgress >= 1.0;
 
 	/// <summary>
 	/// The fight is over: the cards go back to the deck (not the temporary ones), the ship's
@@ -618,21 +620,31 @@ public class Combat : Route, OnMouseDown
 		}
 	}
 
+	/// <summary>
+	/// The hand's card under the mouse last frame: it rises to be read.
+	/// </summary>
+	private int? hoveredCard;
+
 	private void RenderHand(G g, bool canAct)
 	{
 		State s = g.state;
 		int n = hand.Count;
 		double spacing = n <= 1 ? 0.0 : Math.Min(Card.SIZE.x + 2.0, 300.0 / (n - 1));
 		double startX = 240.0 - (spacing * (n - 1) + Card.SIZE.x) / 2.0;
+		int? nowHovered = null;
 		for (int i = 0; i < n; i++)
 		{
 			Card card = hand[i];
-			bool hovered = g.boxes.Any((Box b) => b.key == new UIKey(UK.card, card.uuid) && b._isHover);
+			bool hovered = hoveredCard == card.uuid;
 			card.targetPos = new Vec(startX + i * spacing, hovered ? 170.0 : 200.0);
 			card.pos = new Vec(Mutil.LerpDelta(card.pos.x, card.targetPos.x, 12.0, g.dt), Mutil.LerpDelta(card.pos.y, card.targetPos.y, 12.0, g.dt));
 			bool playable = canAct && !card.GetDataWithOverrides(s).unplayable && card.GetDataWithOverrides(s).cost <= energy;
-			card.Render(g, null, false, new UIKey(UK.card, card.uuid), this, hilight: hovered && playable, dim: !playable);
+			if (card.Render(g, null, false, new UIKey(UK.card, card.uuid), this, hilight: hovered && playable, dim: !playable).IsHover())
+			{
+				nowHovered = card.uuid;
+			}
 		}
+		hoveredCard = nowHovered;
 	}
 
 	public void OnMouseDown(G g, Box b)

@@ -49,11 +49,9 @@ public static class DB
 	public static Dictionary<Spr, Texture2D> sprites = new Dictionary<Spr, Texture2D>();
 
 	/// <summary>
-	/// What a sprite with no art draws: a faint outline, or nothing for backgrounds.
+	/// What a sprite with no art draws: a plain light rectangle, so that layout shows.
 	/// </summary>
 	public static Texture2D? placeholder;
-
-	public static Texture2D? placeholderBlank;
 
 	public static Font pinch = new Font(1);
 
@@ -107,6 +105,7 @@ public static class DB
 	{
 		Queue<(string, Action)> queue = new Queue<(string, Action)>();
 		queue.Enqueue(("sprites", LoadSprites));
+		queue.Enqueue(("status icons", StatusDef.MakeIconPlaceholders));
 		queue.Enqueue(("story", delegate
 		{
 			story = Story.Load(ContentPath("story.json"));
@@ -145,20 +144,10 @@ public static class DB
 		Draw.pixel.SetData(new Microsoft.Xna.Framework.Color[1] { Microsoft.Xna.Framework.Color.White });
 		Font.MakeAtlas(graphicsDevice);
 		MakeCircles(graphicsDevice);
-		placeholderBlank = new Texture2D(graphicsDevice, 1, 1);
-		placeholder = new Texture2D(graphicsDevice, 16, 16);
-		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[256];
-		for (int i = 0; i < 256; i++)
-		{
-			if (i % 16 == 0 || i % 16 == 15 || i < 16 || i >= 240)
-			{
-				array[i] = new Microsoft.Xna.Framework.Color(40, 48, 72, 160);
-			}
-		}
-		placeholder.SetData(array);
+		placeholder = Solid(graphicsDevice, 16, 16, new Microsoft.Xna.Framework.Color(72, 74, 80, 90));
 		foreach (Spr key in SpriteMapping.mapping.Keys)
 		{
-			sprites[key] = key.ToString().StartsWith("bg_") ? placeholderBlank : placeholder;
+			sprites[key] = placeholder;
 		}
 		// The logbook tints its marks by deck and lights them by win: solid blocks of the size of
 		// its slots, so the tint shows.
@@ -167,10 +156,10 @@ public static class DB
 		sprites[Spr.miscUI_log_card] = Solid(graphicsDevice, 6, 8);
 	}
 
-	private static Texture2D Solid(GraphicsDevice gd, int w, int h)
+	private static Texture2D Solid(GraphicsDevice gd, int w, int h, Microsoft.Xna.Framework.Color? color = null)
 	{
 		Texture2D texture = new Texture2D(gd, w, h);
-		texture.SetData(Enumerable.Repeat(Microsoft.Xna.Framework.Color.White, w * h).ToArray());
+		texture.SetData(Enumerable.Repeat(color ?? Microsoft.Xna.Framework.Color.White, w * h).ToArray());
 		return texture;
 	}
 

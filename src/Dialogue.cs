@@ -236,7 +236,8 @@ public class Dialogue : Route, OnMouseDown
 			return;
 		}
 		shout.Update(g);
-		Box box = g.Push(new UIKey(UK.dialogue_next), new Rect(0.0, 0.0, G.screenSize.x, G.screenSize.y), null, false, true, false, ReticleMode.Quad, this);
+		// Over a fight the dialogue takes every click until it closes.
+		g.Push(new UIKey(UK.dialogue_next), new Rect(0.0, 0.0, G.screenSize.x, G.screenSize.y), null, false, true, false, ReticleMode.Quad, this, null, null, null, 100);
 		Rect panel = new Rect(90.0, 170.0, 300.0, 64.0);
 		Draw.Rect(panel.x, panel.y, panel.w, panel.h, Colors.black.fadeAlpha(0.85));
 		Draw.Rect(panel.x, panel.y, panel.w, 1.0, Colors.statusBorderColor);
@@ -257,7 +258,7 @@ public class Dialogue : Route, OnMouseDown
 			double y = 166.0 - heights.Sum() - 2.0 * choices.Count;
 			for (int i = 0; i < choices.Count; i++)
 			{
-				Box choiceBox = g.Push(new UIKey(UK.dialogue_choice, i), new Rect(90.0, y, 300.0, heights[i]), null, i == 0, false, false, ReticleMode.Quad, this, null, null, null, 1);
+				Box choiceBox = g.Push(new UIKey(UK.dialogue_choice, i), new Rect(90.0, y, 300.0, heights[i]), null, i == 0, false, false, ReticleMode.Quad, this, null, null, null, 101);
 				bool hover = choiceBox.IsHover();
 				Draw.Rect(choiceBox.rect.x, choiceBox.rect.y, choiceBox.rect.w, choiceBox.rect.h, hover ? Colors.buttonBoxHover : Colors.buttonBoxNormal);
 				Draw.Text(choices[i].label, choiceBox.rect.x + 4.0, choiceBox.rect.y + 4.0, null, hover ? Colors.textBold : Colors.textMain, null, null, 292.0);

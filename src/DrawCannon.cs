@@ -1,7 +1,7 @@
 /// <summary>
 /// Shoot for 1 and draw a card. A hits for 2; B draws 2.
 /// </summary>
-[CardMeta(deck = Deck.riggs, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.riggs, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class DrawCannon : Card
 {
 	public override string Name() => "Draw Cannon";

@@ -2,7 +2,7 @@
 /// Shift every drone 1 space (the other way when flipped) and gain 1 droneshift. A costs nothing;
 /// B gives 2 droneshift.
 /// </summary>
-[CardMeta(deck = Deck.goat, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.goat, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class DroneShiftCard : Card
 {
 	public override string Name() => "Drone Shift";

@@ -1,7 +1,7 @@
 /// <summary>
 /// A 1-damage shot that stuns the part it hits. A costs nothing; B hits for 2.
 /// </summary>
-[CardMeta(deck = Deck.eunice, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.eunice, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class EMPSlug : Card
 {
 	public override string Name() => "EMP Slug";

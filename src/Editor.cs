@@ -57,13 +57,13 @@ public class Editor : OnMouseDown
 		mg.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.Transparent);
 		mg.cameraMatrix = Matrix.CreateScale(mg.PIX_SCALE);
 		Draw.StartAutoBatchFrame();
-		Draw.Rect(330.0, 2.0, 148.0, 12 + stats.Count * 7 + 44, Colors.black.fadeAlpha(0.75));
-		Draw.Text(Loc.T("editor.title", "EDITOR"), 334.0, 5.0, null, Colors.textBold);
+		Draw.Rect(330.0, 16.0, 148.0, 12 + stats.Count * 7 + 44, Colors.black.fadeAlpha(0.75));
+		Draw.Text(Loc.T("editor.title", "EDITOR"), 334.0, 19.0, null, Colors.textBold);
 		for (int i = 0; i < stats.Count; i++)
 		{
-			Draw.Text(stats[i], 334.0, 14 + i * 7, null, Colors.textMain);
+			Draw.Text(stats[i], 334.0, 28 + i * 7, null, Colors.textMain);
 		}
-		double y = 18 + stats.Count * 7;
+		double y = 32 + stats.Count * 7;
 		Button(g, isActive, 0, new Vec(334.0, y), (localeTask != null) ? Loc.T("editor.localeShotsBusy", "Locale shots: {0}", localeTask.current) : Loc.T("editor.localeShots", "Screenshot every locale"));
 		Button(g, isActive, 1, new Vec(334.0, y + 19.0), (enemyTask != null) ? Loc.T("editor.enemyShotsBusy", "Enemy shots: {0}", enemyTask.current?.Name) : Loc.T("editor.enemyShots", "Screenshot every enemy"));
 		Draw.EndAutoBatchFrame();

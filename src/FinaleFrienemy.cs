@@ -60,7 +60,7 @@ public class FinaleFrienemy : AI
 	public override void Update(G g, State s, Combat c, Ship ownShip)
 	{
 		// Hidden until the fight's intro is over, then the warp-in beam plays for two seconds.
-		if (hideEnemy && c.introTimer <= 0.0)
+		if (hideEnemy && c.introTimer >= Combat.INTRO_DURATION)
 		{
 			hideEnemy = false;
 			spawnAnimation = 1.0;

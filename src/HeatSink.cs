@@ -1,7 +1,7 @@
 /// <summary>
 /// Vent 2 heat and gain 1 shield. A costs nothing; B vents 3.
 /// </summary>
-[CardMeta(deck = Deck.eunice, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.eunice, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class HeatSink : Card
 {
 	public override string Name() => "Heat Sink";

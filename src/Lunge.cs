@@ -1,7 +1,7 @@
 /// <summary>
 /// Move 1 space (the other way when flipped), then shoot for 2. A hits for 3; B moves 2.
 /// </summary>
-[CardMeta(deck = Deck.peri, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.peri, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class Lunge : Card
 {
 	public override string Name() => "Lunge";

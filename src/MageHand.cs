@@ -1,7 +1,7 @@
 /// <summary>
 /// Draw a card, and spend 1 shard to draw 2 more. A costs nothing; B draws 2 without shard.
 /// </summary>
-[CardMeta(deck = Deck.shard, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.shard, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class MageHand : Card
 {
 	public override string Name() => "Mage Hand";

@@ -306,6 +306,8 @@ public class Missile : StuffBase
 	{
 		
 		int num = missileData[missileType].baseDamage;
+		// Seeking missiles hit the column they steer to.
+		int impact = missileData[missileType].seeking ? GetSeekerImpact(s, c) : this.x;
 		
 		switch (missileType)
 		{
@@ -341,7 +343,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = this.x, outgoingDamage = num, targetPlayer = this.targetPlayer
+					worldX = impact, outgoingDamage = num, targetPlayer = this.targetPlayer
 				}
 			};
 
@@ -351,7 +353,7 @@ public class Missile : StuffBase
 				new AMissileHit
 				{
 					// Push of 3 columns in the sign of xDir; an xDir of 0 gives no push.
-					worldX = this.x, outgoingDamage = num, targetPlayer = this.targetPlayer, xPush = Math.Sign((double)this.xDir) * 3
+					worldX = impact, outgoingDamage = num, targetPlayer = this.targetPlayer, xPush = Math.Sign((double)this.xDir) * 3
 				}
 			};
 
@@ -369,7 +371,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = this.x, outgoingDamage = num, targetPlayer = this.targetPlayer, status = new Status?(Status.drawLessNextTurn), statusAmount = 1
+					worldX = impact, outgoingDamage = num, targetPlayer = this.targetPlayer, status = new Status?(Status.drawLessNextTurn), statusAmount = 1
 				}
 			};
 

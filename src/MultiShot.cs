@@ -1,7 +1,7 @@
 /// <summary>
 /// Two 1-damage shots. A fires three; B fires two 2-damage shots for 2 energy.
 /// </summary>
-[CardMeta(deck = Deck.peri, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.peri, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class MultiShot : Card
 {
 	public override string Name() => "Multi Shot";

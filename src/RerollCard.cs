@@ -2,7 +2,7 @@
 /// Shuffle the hand's order and draw a card, then move 1 space at random. A costs nothing; B draws
 /// 2.
 /// </summary>
-[CardMeta(deck = Deck.hacker, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.hacker, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class RerollCard : Card
 {
 	public override string Name() => "Reroll";

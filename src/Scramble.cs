@@ -1,7 +1,7 @@
 /// <summary>
 /// Move 2 spaces in a random direction and gain 1 evade. A costs nothing; B gives 2 evade.
 /// </summary>
-[CardMeta(deck = Deck.riggs, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.riggs, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class Scramble : Card
 {
 	public override string Name() => "Scramble";

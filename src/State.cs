@@ -217,13 +217,13 @@ public class State
 
 	public bool GetHardEvents() => difficulty >= 1;
 
-	public bool GetHarderEnemies() => difficulty >= 2;
+	public bool GetHarderEnemies() => difficulty >= 1;
 
-	public bool GetHarderElites() => difficulty >= 3;
+	public bool GetHarderElites() => difficulty >= 2;
 
-	public bool GetHarderBosses() => difficulty >= 4;
+	public bool GetHarderBosses() => difficulty >= 3;
 
-	public bool GetWeirdWithIt() => difficulty >= 5;
+	public bool GetWeirdWithIt() => difficulty >= 3;
 
 	public List<Artifact> EnumerateAllArtifacts() => artifacts.ToList();
 

@@ -86,4 +86,29 @@ public class StatusDef
 		}
 		return defs;
 	}
+
+	/// <summary>
+	/// With no art, each status's icon is made here as an 8x8 square in its colour, so the status
+	/// row tells statuses apart. Needs the window's graphics device (none in tests).
+	/// </summary>
+	public static void MakeIconPlaceholders()
+	{
+		Microsoft.Xna.Framework.Graphics.GraphicsDevice? gd = MG.inst?.GraphicsDevice;
+		if (gd == null)
+		{
+			return;
+		}
+		foreach (StatusDef def in DB.statuses.Values)
+		{
+			Microsoft.Xna.Framework.Graphics.Texture2D tex = new Microsoft.Xna.Framework.Graphics.Texture2D(gd, 8, 8);
+			Microsoft.Xna.Framework.Color[] data = new Microsoft.Xna.Framework.Color[64];
+			for (int i = 0; i < 64; i++)
+			{
+				bool edge = i % 8 == 0 || i % 8 == 7 || i < 8 || i >= 56;
+				data[i] = (edge ? Colors.black : def.color).ToMgColor();
+			}
+			tex.SetData(data);
+			DB.sprites[def.icon] = tex;
+		}
+	}
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// Gain 1 shard. A costs nothing; B gains 2.
 /// </summary>
-[CardMeta(deck = Deck.shard, rarity = Rarity.common, dontOffer = true, upgradesTo = [Upgrade.A, Upgrade.B])]
+[CardMeta(deck = Deck.shard, rarity = Rarity.common, upgradesTo = [Upgrade.A, Upgrade.B])]
 public class UnpoweredShardCard : Card
 {
 	public override string Name() => "Unpowered Shard";

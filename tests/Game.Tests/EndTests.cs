@@ -97,4 +97,28 @@ public class EndTests
 		Assert.Equal((1, 1, 1), (won.runs, won.wins, won.maxDifficultyWin));
 		Assert.False(s.IsRunInProgress());
 	}
+
+	[Fact]
+	public void TheDemosOneZoneEndsInTheDemoEndingAndBackAtTheMenu()
+	{
+		G g = new G();
+		State s = g.state;
+		FeatureFlags.Demo = DemoMode.Standard;
+		try
+		{
+			s.StartRun("artemis", Crew, 0, 8);
+		}
+		finally
+		{
+			FeatureFlags.Demo = null;
+		}
+		MapDemo demo = Assert.IsType<MapDemo>(s.map);
+		demo.currentNode = demo.nodes.Count - 1;
+		s.route = new MapRoute();
+		RunUntil(g, () => s.route is DemoEnding);
+		TestGame.Frame(g);
+		TestGame.Click(g, g.boxes.Single(b => b.key == UK.demoEnding_continue));
+		Assert.IsType<MainMenu>(g.metaRoute);
+		Assert.Equal(1, s.bigStats.combos[BigStats.MakeComboKey("artemis", Crew)].runs);
+	}
 }

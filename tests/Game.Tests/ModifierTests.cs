@@ -128,7 +128,7 @@ public class ModifierTests
 	}
 
 	[Fact]
-	public void FieldsFillOnlyFreeMidrowColumnsAndEveryBackgroundDraws()
+	public void MinefieldFillsTheMidrowAndEveryBackgroundDrawsInAFight()
 	{
 		(G g, Combat c) = Fight(new MMinefield { mineFillChance = 1.0 });
 		Assert.Equal(90, c.stuff.Count);

@@ -7,6 +7,15 @@ public class RunTests
 {
 	private static Box BoxOf(G g, UIKey key) => g.boxes.Single(b => b.key == key);
 
+	/// <summary>
+	/// A click, then a frame with the button up, so the next click is a new press.
+	/// </summary>
+	private static void Click(G g, UIKey key)
+	{
+		TestGame.Click(g, BoxOf(g, key));
+		TestGame.Frame(g);
+	}
+
 	[Fact]
 	public void NewRunFromMenuReachesFirstMapAndTravelsToANode()
 	{
@@ -14,19 +23,19 @@ public class RunTests
 		MainMenu menu = new MainMenu();
 		g.metaRoute = menu;
 		TestGame.Frame(g);
-		TestGame.Click(g, BoxOf(g, new UIKey(UK.menu_item, 0)));
+		Click(g, new UIKey(UK.menu_item, 0));
 		NewRunOptions options = Assert.IsType<NewRunOptions>(menu.subRoute);
 		TestGame.Frame(g);
 		Assert.Null(BoxOf(g, UK.newRun_start).onMouseDown);
 		List<Deck> unlocked = g.state.storyVars.GetUnlockedChars();
 		foreach (Deck d in unlocked.Take(4))
 		{
-			TestGame.Click(g, BoxOf(g, new UIKey(UK.newRun_char, (int)d)));
+			Click(g, new UIKey(UK.newRun_char, (int)d));
 		}
 		Assert.Equal(unlocked.Take(3), options.crew);
-		TestGame.Click(g, BoxOf(g, new UIKey(UK.newRun_ship, 1)));
-		TestGame.Click(g, BoxOf(g, new UIKey(UK.newRun_difficulty, 2)));
-		TestGame.Click(g, BoxOf(g, UK.newRun_start));
+		Click(g, new UIKey(UK.newRun_ship, 1));
+		Click(g, new UIKey(UK.newRun_difficulty, 2));
+		Click(g, UK.newRun_start);
 		Assert.Null(g.metaRoute);
 		Assert.IsType<ZoneIntro>(g.state.route);
 		Assert.Equal(StarterShip.ships.Keys.ElementAt(1), g.state.ship.key);
@@ -42,7 +51,7 @@ public class RunTests
 		Assert.IsType<MapRoute>(g.state.route);
 		TestGame.Frame(g);
 		int target = g.state.map.GetReachableNodes()[0];
-		TestGame.Click(g, BoxOf(g, new UIKey(UK.map_node, target)));
+		Click(g, new UIKey(UK.map_node, target));
 		Assert.Equal(target, g.state.map.currentNode);
 		Assert.IsType<Combat>(g.state.route);
 	}

@@ -27,4 +27,30 @@ public class StartTests
 		TestGame.Click(g, newRun);
 		Assert.IsType<NewRunOptions>(menu.subRoute);
 	}
+
+	/// <summary>
+	/// The window itself (under Xvfb where there is no desktop): frames are stepped until the load
+	/// queue ends, and the main menu shows over its splash.
+	/// </summary>
+	[Fact]
+	public void WindowRunsTheLoadQueueThenShowsTheMainMenu()
+	{
+		using MG mg = new MG();
+		try
+		{
+			mg.RunOneFrame();
+			for (int i = 0; i < 100 && mg.loadingQueue != null; i++)
+			{
+				mg.RunOneFrame();
+			}
+			Assert.Null(mg.loadingQueue);
+			G g = (G)typeof(MG).GetField("g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(mg)!;
+			Assert.IsType<Splash>(Assert.IsType<MainMenu>(g.metaRoute).subRoute);
+			Assert.NotNull(DB.GetTexture(Spr.parts_scaffolding));
+		}
+		finally
+		{
+			MG.inst = null;
+		}
+	}
 }

@@ -16,13 +16,19 @@ public class StoryTests
 	}
 
 	/// <summary>
-	/// Clicks through the dialogue's lines until its choices show (or it closes).
+	/// Clicks on the text panel until the dialogue's choices show (or it closes).
 	/// </summary>
 	private static void ReadLines(G g, Dialogue d)
 	{
-		for (int i = 0; i < 20 && g.state.GetDialogue() == d && !g.boxes.Any(b => b.key?.k == UK.dialogue_choice); i++)
+		for (int i = 0; i < 20; i++)
 		{
-			TestGame.Click(g, BoxOf(g, UK.dialogue_next));
+			TestGame.Frame(g);
+			if (g.state.GetDialogue() != d || g.boxes.Any(b => b.key?.k == UK.dialogue_choice))
+			{
+				return;
+			}
+			Input.fakeClick = new Vec(240.0, 200.0);
+			TestGame.Frame(g);
 		}
 	}
 
@@ -45,7 +51,7 @@ public class StoryTests
 		Assert.Equal("DraculaTime", d.key);
 		TestGame.Frame(g);
 		Assert.False(d.CurrentShout()!.IsDonePrinting());
-		Assert.Empty(g.boxes.Where(b => b.key?.k == UK.dialogue_choice));
+		Assert.DoesNotContain(g.boxes, b => b.key?.k == UK.dialogue_choice);
 		ReadLines(g, d);
 		Assert.Contains("DraculaTime", s.storyVars.visitedNodes);
 		Assert.Contains("DraculaTime", s.storyVars.oncePerRunTags);
@@ -146,8 +152,8 @@ public class StoryTests
 		{
 			G g = NewRun();
 			State s = g.state;
-			s.rngCurrentEvent = new Rand(seed);
-			double roll = new Rand(seed).Next();
+			s.rngCurrentEvent = new Rand(seed * 2654435761u);
+			double roll = new Rand(seed * 2654435761u).Next();
 			Dialogue d = new Dialogue(s, "CafeSmuggler");
 			s.route = d;
 			Choice yes = Choice.BuildChoices(s, "CafeSmuggler")[0];

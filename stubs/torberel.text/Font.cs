@@ -1,5 +1,9 @@
 using Microsoft.Xna.Framework.Graphics;
 
+// Stand-in for torberel.text, the outside text library the game draws its text with (Font, TAlign).
+// Its fonts can't be had here: this one is a small pixel font of its own.
+namespace torberel.text;
+
 /// <summary>
 /// A pixel font: glyphs of 3x5 pixels baked into a texture at load (there is no font art), drawn
 /// at a whole-pixel scale. Lower case is drawn with the capitals; other characters as '?'.

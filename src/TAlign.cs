@@ -1,6 +1,0 @@
-public enum TAlign
-{
-	Left,
-	Center,
-	Right
-}
