@@ -61,7 +61,7 @@ public class AAddCard : CardAction
 			CardDestination.Discard => "discard",
 			_ => (callItTheDeckNotTheDrawPile || s.route is not Combat) ? "deck" : "drawPile"
 		};
-		List<Tooltip> list = [new TTGlossary("action.addCard." + where, amount), new TTCard { card = card, showCardTraitTooltips = showCardTraitTooltips }];
+		List<Tooltip> list = [new TTGlossary("action.addCard." + where, amount), new TTCard { card = card }];
 		if (showCardTraitTooltips)
 		{
 			list.AddRange(card.GetAllTooltips(s));

@@ -6,7 +6,7 @@ public class BGCrystalNebula : BG
 	public override void Render(G g, double t, Vec offset)
 	{
 		Color color = new Color(0.4, 0.1, 0.8);
-		Draw.Fill(color.gain(0.3));
+		Draw.Fill(color.gain(0.45));
 		BGComponents.NormalStars(g, t, offset);
 		BGComponents.RegularNebula(g, offset, color.gain(0.6));
 		BGComponents.Crystals(g, offset, color.gain(0.5));

@@ -1,7 +1,7 @@
 /// <summary>
-/// The shopkeeper's cracked glasses: the first turn of every fight gives 1 overdrive.
+/// The shopkeeper's cracked glasses (a boss prize too): the first turn of every fight gives 1 overdrive.
 /// </summary>
-[ArtifactMeta]
+[ArtifactMeta(pools = [ArtifactPool.Boss])]
 public class BrokenGlasses : Artifact
 {
 	public override void OnTurnStart(State state, Combat combat)

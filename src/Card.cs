@@ -98,8 +98,6 @@ public class Card : OnMouseDownRight
 		return data;
 	}
 
-	public int GetCurrentCost(State s) => GetDataWithOverrides(s).cost;
-
 	/// <summary>
 	/// The actions a play runs: a flipped flippable card moves, shifts and spawns the other way.
 	/// Every action learns which deck played it.
@@ -134,15 +132,7 @@ public class Card : OnMouseDownRight
 	/// An attack's damage as the card shows and deals it: the base plus the player's overdrive
 	/// and powerdrive while in a fight.
 	/// </summary>
-	public int GetDmg(State s, int baseDamage, bool targetPlayer = false)
-	{
-		if (s.route is not Combat || s.ship == null)
-		{
-			return baseDamage;
-		}
-		Ship ship = s.route is Combat c && targetPlayer ? c.otherShip : s.ship;
-		return Math.Max(0, baseDamage + ship.Get(Status.overdrive) + ship.Get(Status.powerdrive));
-	}
+	public int GetDmg(State s, int baseDamage) => (s.route is Combat) ? Math.Max(0, baseDamage + s.ship.Get(Status.overdrive) + s.ship.Get(Status.powerdrive)) : baseDamage;
 
 	public Card CopyWithNewId()
 	{
@@ -183,10 +173,10 @@ public class Card : OnMouseDownRight
 		Draw.Rect(r.x + 2.0, r.y + 12.0, r.w - 4.0, r.h - 14.0, Colors.healthBarBbg.fadeAlpha(fade));
 		// Art placeholder behind the name band: the sprite tinted as the card asks.
 		Color tint = data.artTint != null ? new Color(data.artTint) : Colors.white;
-		Draw.Sprite(data.art ?? Spr.cards_Desktop, r.x + 2.0, r.y + 12.0, flipX: flipped && data.flippable, scale: new Vec((r.w - 4.0) / 16.0, 28.0 / 16.0), color: tint.fadeAlpha(0.5 * fade));
+		Draw.Sprite(data.art ?? Spr.cards_Desktop, r.x + 2.0, r.y + 12.0, flipX: flipped && data.flippable, scale: new Vec((r.w - 4.0) / 16.0, 18.0 / 16.0), color: tint.fadeAlpha(0.5 * fade));
 		if (data.artOverlay.HasValue)
 		{
-			Draw.Sprite(data.artOverlay.Value, r.x + 2.0, r.y + 12.0, scale: new Vec((r.w - 4.0) / 16.0, 28.0 / 16.0), color: Colors.white.fadeAlpha(0.5 * fade));
+			Draw.Sprite(data.artOverlay.Value, r.x + 2.0, r.y + 12.0, scale: new Vec((r.w - 4.0) / 16.0, 18.0 / 16.0), color: Colors.white.fadeAlpha(0.5 * fade));
 		}
 		// Cost in the top-left corner, name beside it.
 		int baseCost = GetData(s).cost;
@@ -203,7 +193,7 @@ public class Card : OnMouseDownRight
 			Draw.Text(upgrade.ToString(), r.x + r.w - 2.0, r.y + r.h - 8.0, null, Colors.card.fadeAlpha(fade), null, null, null, TAlign.Right);
 		}
 		// Body: the card's text if it has one, else one row per action (icon and amount).
-		double y = r.y + 42.0;
+		double y = r.y + 33.0;
 		if (data.description != null)
 		{
 			Draw.Text(data.description, r.x + 3.0, y, null, Colors.textMain.fadeAlpha(fade), null, null, r.w - 6.0);
@@ -229,12 +219,7 @@ public class Card : OnMouseDownRight
 		Draw.Text(traits, r.x + 3.0, r.y + r.h - 8.0, null, Colors.keyword.fadeAlpha(fade), null, null, r.w - 12.0);
 		if (hover && showTooltips)
 		{
-			List<Tooltip> tooltips = GetAllTooltips(s);
-			if (canFlip)
-			{
-				tooltips.Insert(0, new TTText(Loc.T("card.flipHint", "Right-click to flip.")));
-			}
-			g.tooltips.Add(new Vec(r.x + r.w + 3.0, r.y), tooltips);
+			g.tooltips.Add(new Vec(r.x + r.w + 3.0, r.y), GetAllTooltips(s));
 		}
 		g.Pop();
 		return box;
@@ -254,7 +239,8 @@ public class Card : OnMouseDownRight
 	}
 
 	/// <summary>
-	/// One action's row on the card face; returns the height it took.
+	/// One action's row on the card face (there is no icon art: the row names the action in short
+	/// text, with its amount); returns the height it took.
 	/// </summary>
 	private static double DrawActionRow(State s, CardAction action, double x, double y, double w, double fade)
 	{
@@ -262,29 +248,24 @@ public class Card : OnMouseDownRight
 		{
 			return dummy.halfAction ? 4.0 : 8.0;
 		}
-		Icon? icon = action.GetIcon(s);
-		Color color = action.disabled ? Colors.textFaint : Colors.textMain;
-		string label = (icon is Icon ic) ? IconLabel(ic.path) : action.Key().TrimStart('A');
-		if (icon is Icon ic2 && ic2.number is int n)
+		int? number = (action.GetIcon(s) is Icon icon) ? icon.number : null;
+		(string name, string amount) = action switch
 		{
-			label = label + " " + n;
-		}
+			AStatus st => ((st.targetPlayer ? "" : "FOE ") + st.status.GetLocName(), st.mode == AStatusMode.Set ? " =" + st.statusAmount : (st.statusAmount > 0 ? " +" : " ") + st.statusAmount),
+			AMove mv => ((mv.targetPlayer ? "" : "FOE ") + "MOVE", " " + (mv.isRandom ? "?" : (mv.dir < 0 ? "<" : ">")) + Math.Abs(mv.dir)),
+			ADroneMove dm => ("DRONES", " " + (dm.dir < 0 ? "<" : ">") + Math.Abs(dm.dir)),
+			AAttack at => ("ATTACK" + (at.stunEnemy ? " STUN" : "") + (at.weaken ? " WEAK" : ""), " " + at.damage),
+			_ => (string.Concat(action.Key().Substring(1).Select((char ch, int i) => (i > 0 && char.IsUpper(ch)) ? " " + ch : ch.ToString())), number is int n ? " " + n : "")
+		};
+		int room = (int)(w / 4.0) - amount.Length;
+		string label = ((name.Length > room) ? name.Substring(0, Math.Max(0, room)) : name).ToUpperInvariant() + amount;
+		Color color = action.disabled ? Colors.textFaint : Colors.textMain;
 		if (action.shardcost.HasValue)
 		{
-			label = "<c=boldPink>" + action.shardcost.Value + "*</c> " + label;
+			Draw.Text(action.shardcost.Value + "*", x + w, y, null, Colors.boldPink.fadeAlpha(fade), null, null, null, TAlign.Right);
 		}
-		Draw.Text(label, x, y, null, color.fadeAlpha(fade), action.disabled ? Colors.textFaint.fadeAlpha(fade) : null, null, w);
+		Draw.Text(label, x, y, null, color.fadeAlpha(fade), action.disabled ? Colors.textFaint.fadeAlpha(fade) : null);
 		return 8.0;
-	}
-
-	/// <summary>
-	/// There is no icon art: the icon is named in short text from its sprite's name.
-	/// </summary>
-	private static string IconLabel(Spr spr)
-	{
-		string name = spr.ToString();
-		int cut = name.IndexOf('_');
-		return (cut >= 0 ? name.Substring(cut + 1) : name).Replace("_", " ");
 	}
 
 	public static List<string> GetTraitNames(CardData data)

@@ -17,10 +17,7 @@ public class CardBrowse : Route, OnMouseDown
 
 	public enum Source
 	{
-		Deck,
-		DrawPile,
-		DiscardPile,
-		ExhaustPile
+		Deck
 	}
 
 	private const int COLS = 6;
@@ -59,14 +56,8 @@ public class CardBrowse : Route, OnMouseDown
 
 	public List<Card> GetCards(State s)
 	{
-		Combat? c = s.route as Combat;
-		IEnumerable<Card> cards = browseSource switch
-		{
-			Source.DrawPile => s.deck.OrderBy((Card x) => x.GetLocName()),
-			Source.DiscardPile => c?.discard ?? [],
-			Source.ExhaustPile => c?.exhausted ?? [],
-			_ => (c == null) ? s.deck : s.deck.Concat(c.hand).Concat(c.discard).Concat(c.exhausted)
-		};
+		// During a fight the deck is all of its piles.
+		IEnumerable<Card> cards = (s.route is Combat c) ? s.deck.Concat(c.hand).Concat(c.discard).Concat(c.exhausted) : s.deck;
 		return cards.Where((Card card) => Passes(s, card)).ToList();
 	}
 
@@ -100,13 +91,7 @@ public class CardBrowse : Route, OnMouseDown
 	{
 		Mode.UpgradeCard => Loc.T("cardBrowse.upgrade", "Select a card to upgrade."),
 		Mode.RemoveCard => Loc.T("cardBrowse.remove", "Select a card to remove."),
-		_ => browseAction?.GetCardSelectText(s) ?? browseSource switch
-		{
-			Source.DrawPile => Loc.T("cardBrowse.drawPile", "Draw pile"),
-			Source.DiscardPile => Loc.T("cardBrowse.discardPile", "Discard pile"),
-			Source.ExhaustPile => Loc.T("cardBrowse.exhaustPile", "Exhaust pile"),
-			_ => Loc.T("cardBrowse.deck", "Deck")
-		}
+		_ => browseAction?.GetCardSelectText(s) ?? Loc.T("cardBrowse.deck", "Deck")
 	};
 
 	public override void Render(G g)

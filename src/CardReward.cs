@@ -23,10 +23,10 @@ public class CardReward : Route, OnMouseDown
 		{
 			Draw.Text(Loc.T("cardReward.none", "There are no cards to offer."), G.screenSize.x / 2.0, 110.0, null, Colors.textFaint, null, null, null, TAlign.Center);
 		}
-		double x0 = G.screenSize.x / 2.0 - (cards.Count * 66.0 - 7.0) / 2.0;
+		CardUtils.FanOut(cards, new Vec(G.screenSize.x / 2.0, 80.0), 66, 440.0, instant: true);
 		for (int i = 0; i < cards.Count; i++)
 		{
-			cards[i].Render(g, new Vec(x0 + i * 66.0, 80.0), key: new UIKey(UK.card, i), onMouseDown: this);
+			cards[i].Render(g, null, key: new UIKey(UK.card, i), onMouseDown: this);
 		}
 		if (canSkip || cards.Count == 0)
 		{

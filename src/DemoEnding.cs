@@ -1,5 +1,3 @@
-using Microsoft.Xna.Framework.Input;
-
 /// <summary>
 /// The demo variant's last screen, after its one zone's story ends: a thank-you, then back to the
 /// main menu with the run counted.

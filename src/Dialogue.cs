@@ -110,10 +110,6 @@ public class Dialogue : Route, OnMouseDown
 			flipped = l.flipped,
 			delay = l.delay
 		}).ToList();
-		if (shouts.Count == 0 && node.choiceFunc != null)
-		{
-			shouts.Add(new Shout());
-		}
 		if (shouts.Count > 0)
 		{
 			shouts[^1].choiceFunc = node.choiceFunc;

@@ -3,7 +3,7 @@ using System.Reflection;
 /// <summary>
 /// The editor's enemy screenshot pass: a fight against each enemy not marked
 /// AIMeta.omitFromScreenshots, in name order, shot once its intro has played, into a desktop folder
-/// named by start time. The run's route comes back when the pass is done.
+/// named by start time.
 /// </summary>
 public class EnemyScreenshotTask
 {
@@ -20,9 +20,7 @@ public class EnemyScreenshotTask
 
 	public double timer;
 
-	public Route? routeBefore;
-
-	public bool started;
+	public State? stateBefore;
 
 	public static List<Type> Enemies() => (from t in typeof(AI).Assembly.GetTypes()
 		where t.IsSubclassOf(typeof(AI)) && !t.IsAbstract && !(t.GetCustomAttribute<AIMeta>()?.omitFromScreenshots ?? false)
@@ -31,11 +29,7 @@ public class EnemyScreenshotTask
 
 	public void Update(G g)
 	{
-		if (!started)
-		{
-			started = true;
-			routeBefore = g.state.route;
-		}
+		stateBefore ??= Mutil.DeepCopy(g.state);
 		timer -= g.dt;
 		if (timer > 0.0)
 		{
@@ -50,13 +44,15 @@ public class EnemyScreenshotTask
 		{
 			current = queue.Dequeue();
 			AI ai = (AI)Activator.CreateInstance(current)!;
+			// Each fight starts from the run as it was, so no fight's outcome leaks into the next.
+			g.state = Mutil.DeepCopy(stateBefore!);
 			g.state.ChangeRoute(() => Combat.Make(g.state, ai));
 			timer = SHOT_DELAY;
 		}
 		else
 		{
 			current = null;
-			g.state.route = routeBefore;
+			g.state = stateBefore;
 		}
 	}
 

@@ -70,8 +70,8 @@ public class FinaleFrienemy : AI
 		{
 			finalPhase = true;
 		}
-		// Beaten: the run is won and the crew comes back; the fight holds while its long death
-		// plays, then the finale zone offers the win's dialogue.
+		// Beaten: the run is won and the crew comes back; once its long death has played, the
+		// finale zone offers the win's dialogue.
 		if (!beaten && ownShip.hull <= 0)
 		{
 			beaten = true;
@@ -88,11 +88,6 @@ public class FinaleFrienemy : AI
 					}).ToList();
 				}
 			}
-			c.QueueImmediate(new ADelay
-			{
-				time = Ship.FINALE_DEATH_DURATION,
-				canRunAfterKill = true
-			});
 		}
 	}
 

@@ -90,6 +90,10 @@ public class G
 			state.Update(this);
 		}
 		route?.Render(this);
+		if (metaRoute == null && state.flash.a > 0.0)
+		{
+			Draw.Fill(state.flash, BlendMode.Add);
+		}
 		// During a run, the artifacts show over every place that shows the cockpit.
 		if (metaRoute == null && route != null && route.GetShowCockpit())
 		{

@@ -61,7 +61,7 @@ public class MapBase
 		age = 0.0;
 		List<AI> normals = GetEnemies(s, BattleType.Normal);
 		List<AI> elites = GetEnemies(s, BattleType.Elite);
-		List<AI> bosses = GetEnemies(s, BattleType.Boss);
+		List<AI> bosses = GetBosses(s);
 		if (elites.Count == 0)
 		{
 			elites = normals;
@@ -167,6 +167,8 @@ public class MapBase
 	/// Whether the zone's boss has been met: the ship stands on the last row.
 	/// </summary>
 	public bool IsAtBoss() => currentNode is int i && nodes[i].next.Count == 0;
+
+	public virtual List<AI> GetBosses(State s) => GetEnemies(s, BattleType.Boss);
 
 	/// <summary>
 	/// The zone's enemies of one kind, one of each, in name order.

@@ -102,9 +102,14 @@ public class MapRoute : Route, OnMouseDown
 	public bool TakeRewards(G g)
 	{
 		State s = g.state;
+		if (s.rewardsQueue.actions.Count == 0)
+		{
+			return false;
+		}
+		Combat fake = Combat.Make(s, new FakeCombatForCardRewards());
 		while (s.rewardsQueue.Dequeue() is CardAction action)
 		{
-			Route? r = action.BeginOrRouteHelper(g, s, Combat.Make(s, new FakeCombatForCardRewards()));
+			Route? r = action.BeginOrRouteHelper(g, s, fake);
 			if (r != null)
 			{
 				s.route = r;

@@ -1,3 +1,5 @@
+using Microsoft.Xna.Framework.Input;
+
 /// <summary>
 /// The new run's choices: ship, crew and difficulty.
 /// </summary>
@@ -64,6 +66,10 @@ public class NewRunOptions : Route, OnMouseDown
 			SharedArt.ButtonText(g, new Vec(320.0, 34 + i * 20), new UIKey(UK.newRun_difficulty, i), Loc.T(difficulties[i].locKey), difficulties[i].color, null, false, this, null, null, null, null, false, false, i == difficulty, false, null, null, null, Loc.T(difficulties[i].descKey), 0, 100.0);
 		}
 		SharedArt.ButtonText(g, new Vec(12.0, 240.0), UK.newRun_back, Loc.T("newRun.back", "BACK"), null, null, false, this, null, null, null, null, false, false, false, false, Btn.B, null, null, null, 0, 60.0);
+		if (Input.GetKeyDown(Keys.Escape))
+		{
+			g.CloseRoute(this);
+		}
 		SharedArt.ButtonText(g, new Vec(400.0, 240.0), UK.newRun_start, Loc.T("newRun.start", "START"), null, null, !CanStart(), this, null, null, null, null, false, false, false, false, null, null, null, null, 0, 68.0);
 	}
 

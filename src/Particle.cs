@@ -33,7 +33,7 @@ public class Particle
 			return true;
 		}
 		age += dt;
-		vel = vel + (dragVel - vel) * Mutil.DeltaRate(dragCoef, dt);
+		vel = vel + (dragVel - vel) * (1.0 - Mutil.DeltaRate(dragCoef, dt));
 		pos = pos + vel * dt;
 		return age < lifetime;
 	}

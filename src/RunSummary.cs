@@ -30,10 +30,11 @@ public class RunSummary
 	{
 		State s = g.state;
 		RunSummary run = Of(s, won);
-		// After the alternate death the run counts for the ship it had before.
+		// After the alternate death the run counts for the ship and crew it had before.
 		if (s.map is MapFinale { run: RunSummary before })
 		{
 			run.ship = before.ship;
+			run.decks = before.decks;
 		}
 		s.bigStats.RecordRun(run);
 		if (won)

@@ -1,7 +1,7 @@
 /// <summary>
 /// Bolted-on scrap: each hit the player's ship takes gives it 1 temp shield.
 /// </summary>
-[ArtifactMeta]
+[ArtifactMeta(pools = [ArtifactPool.Boss])]
 public class ScrapArmor : Artifact
 {
 	public override void OnPlayerTakeNormalDamage(State state, Combat combat, int rawAmount, Part? part)

@@ -25,11 +25,10 @@ public class ShowCards : Route, OnMouseDown
 		}), G.screenSize.x / 2.0, 30.0, DB.stapler, Colors.textBold, null, null, null, TAlign.Center);
 		IEnumerable<Card> all = (s.route is Combat c) ? s.deck.Concat(c.hand).Concat(c.discard).Concat(c.exhausted) : s.deck;
 		List<Card> cards = cardIds.Select((int id) => all.FirstOrDefault((Card card) => card.uuid == id)).OfType<Card>().ToList();
-		double spacing = Math.Min(66.0, 440.0 / Math.Max(1, cards.Count));
-		double x0 = G.screenSize.x / 2.0 - ((cards.Count - 1) * spacing + Card.SIZE.x) / 2.0;
-		for (int i = 0; i < cards.Count; i++)
+		CardUtils.FanOut(cards, new Vec(G.screenSize.x / 2.0, 80.0), 66, 400.0, instant: true);
+		foreach (Card card in cards)
 		{
-			cards[i].Render(g, new Vec(x0 + i * spacing, 80.0), fake: true);
+			card.Render(g, null, fake: true);
 		}
 		SharedArt.ButtonText(g, new Vec(G.screenSize.x / 2.0 - 30.0, 200.0), new UIKey(UK.card_screen_button, 0), Loc.T("showcards.continue", "Continue"), onMouseDown: this, width: 60.0);
 		if (Input.GetKeyDown(Keys.Escape) || Input.GetKeyDown(Keys.Enter))

@@ -111,6 +111,7 @@ public class State
 			artifacts.AddRange(StarterDeck.starterSets[d].artifacts.Select(Mutil.DeepCopy));
 		}
 		storyVars.ResetForNewRun();
+		storyVars.cardsOwned.UnionWith(deck.Select((Card c) => c.Key()));
 		rewardsQueue = new ActionQueue();
 		EnterZone(MapBase.FirstZone());
 	}
@@ -144,8 +145,7 @@ public class State
 	}
 
 	/// <summary>
-	/// Closing a place of the run goes back to its map; a won fight queues its rewards first. The
-	/// run is saved there.
+	/// Closing a place of the run goes back to its map; a won fight queues its rewards first.
 	/// </summary>
 	public void CloseRoute(G g, Route r)
 	{
@@ -164,7 +164,6 @@ public class State
 			}
 		}
 		route = new MapRoute();
-		Save();
 	}
 
 	/// <summary>
@@ -183,7 +182,7 @@ public class State
 		{
 			rewardsQueue.Queue(new AArtifactOffering
 			{
-				amount = 3,
+				amount = (GetDifficulty() >= 2) ? 2 : 3,
 				canSkip = true,
 				limitPools = new List<ArtifactPool> { ArtifactPool.Common }
 			});

@@ -56,14 +56,12 @@ public class StuffBase
 	public virtual List<CardAction>? GetActionsOnShotWhileInvincible(State s, Combat c, bool wasPlayer, int damage) => null;
 
 	/// <summary>
-	/// The burst drawn when it is destroyed.
+	/// The burst drawn when it is destroyed: rocks crumble, the rest explode.
 	/// </summary>
 	public virtual void DoDestroyedEffect(State s, Combat c)
 	{
-		c.fx.Add(new DroneExplosion
-		{
-			pos = new Vec(x * 16.0, 60.0) + new Vec(7.5, 4.0)
-		});
+		Vec pos = new Vec(x * 16.0, 60.0) + new Vec(7.5, 4.0);
+		c.fx.Add(this is Asteroid or Geode ? new AsteroidExplosion { pos = pos } : new DroneExplosion { pos = pos });
 	}
 
 	/// <summary>

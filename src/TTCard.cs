@@ -5,8 +5,6 @@ public class TTCard : Tooltip
 {
 	public Card card = new Card();
 
-	public bool showCardTraitTooltips;
-
 	public override string GetText() => card.GetFullDisplayName();
 
 	public override Vec Render(G g, Vec v, bool dontDraw = false)

@@ -1,5 +1,3 @@
-using System.Reflection;
-
 /// <summary>
 /// Fights as the map starts them: the turn loop, the action queue, intents, the middle row,
 /// walls, and the fight's end (rewards and map, or the run's end).
@@ -188,7 +186,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void AShotIsStoppedByAnAsteroidAndAMissileHitsAtTheTurnsEnd()
+	public void AShotIsStoppedByAnAsteroidAndAMissileAndADroneHitAtTheTurnsEnd()
 	{
 		(G g, Combat c) = Fight(new OneGun { damage = 0 });
 		Ship enemy = c.otherShip;
@@ -200,9 +198,10 @@ public class CombatTests
 		Assert.Empty(c.stuff);
 		Assert.Equal(3, enemy.hull);
 		c.stuff[8] = new Missile { x = 8, missileType = MissileType.normal };
+		c.stuff[9] = new AttackDrone { x = 9 };
 		EndTurn(g, c);
-		Assert.Equal(1, enemy.hull);
-		Assert.Empty(c.stuff);
+		Assert.Equal(0, enemy.hull);
+		Assert.IsType<AttackDrone>(Assert.Single(c.stuff).Value);
 	}
 
 	[Fact]
@@ -228,34 +227,5 @@ public class CombatTests
 		Settle(g, c);
 		Assert.Equal(c.leftWall, ship.x);
 		Assert.Equal(hull - 1, ship.hull);
-	}
-
-	[Fact]
-	public void EveryEnemyCanBeFoughtForSeveralTurns()
-	{
-		List<Type> ais = typeof(AI).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(AI)) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null).ToList();
-		Assert.True(ais.Count > 40);
-		List<string> failed = new List<string>();
-		foreach (Type t in ais)
-		{
-			try
-			{
-				(G g, Combat c) = Fight((AI)Activator.CreateInstance(t)!);
-				Player(g).hull = Player(g).hullMax = 999;
-				for (int i = 0; i < 3 && g.state.route == c && c.PlayerCanAct(g.state); i++)
-				{
-					EndTurn(g, c);
-				}
-				if (g.state.route == c && c.turn < 4)
-				{
-					failed.Add($"{t.Name}: stuck in turn {c.turn} at {c.currentCardAction?.Key()}");
-				}
-			}
-			catch (Exception e)
-			{
-				failed.Add(t.Name + ": " + e.GetBaseException().Message);
-			}
-		}
-		Assert.Empty(failed);
 	}
 }

@@ -10,7 +10,7 @@ public class DebugTests
 	private static void Press(G g, Editor e, int button) => e.OnMouseDown(g, new Box { key = new UIKey(UK.editor_button, button) });
 
 	[Fact]
-	public void TheEnemyPassFightsEachEnemyNotOmittedInNameOrderThenReturnsToTheRun()
+	public void TheEnemyPassFightsEachEnemyNotOmittedInNameOrderThenRestoresTheRun()
 	{
 		List<Type> enemies = EnemyScreenshotTask.Enemies();
 		Assert.Contains(typeof(SimpleMissiler), enemies);
@@ -21,14 +21,18 @@ public class DebugTests
 		Assert.Equal(enemies.OrderBy(t => t.Name), enemies);
 		G g = new G();
 		g.state.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 3);
-		Route before = g.state.route;
+		string before = Newtonsoft.Json.JsonConvert.SerializeObject(g.state, JSONSettings.settings);
 		Editor e = new Editor();
 		g.e = e;
 		Press(g, e, 1);
 		List<Type> fought = new List<Type>();
-		for (int i = 0; i < 5000 && e.enemyTask != null; i++)
+		for (int i = 0; i < 5000; i++)
 		{
 			e.DrawEditor(g, new GameTime(), true);
+			if (e.enemyTask == null)
+			{
+				break;
+			}
 			if (g.state.route is Combat c && fought.LastOrDefault() != c.otherShip.ai.GetType())
 			{
 				fought.Add(c.otherShip.ai.GetType());
@@ -37,7 +41,7 @@ public class DebugTests
 		}
 		Assert.Null(e.enemyTask);
 		Assert.Equal(enemies, fought);
-		Assert.Same(before, g.state.route);
+		Assert.Equal(before, Newtonsoft.Json.JsonConvert.SerializeObject(g.state, JSONSettings.settings));
 	}
 
 	[Fact]

@@ -37,6 +37,34 @@ public class EnemyTests
 		Assert.True(c.turn >= 4 || c.IsOver(s), $"{typeName} stalled on turn {c.turn}");
 	}
 
+	[Fact]
+	public void KickingTheBallIntoTheLeftGoalWinsTheMatchAndTheFoeLeaves()
+	{
+		G g = new G();
+		State s = g.state;
+		s.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 4242);
+		Combat c = Combat.Make(s, new FootballFoe());
+		s.route = c;
+		for (int i = 0; i < 200 && !c.PlayerCanAct(s); i++)
+			TestGame.Frame(g, 0.1);
+		int ballX = c.stuff.Single(kv => kv.Value is Football).Key;
+		// A player's shot kicks the ball left, into the player's goal 4 columns away.
+		c.Queue(new AKickMiette { x = ballX, dir = -6, motherDidIt = true });
+		string? talk = null;
+		for (int i = 0; i < 200 && c.otherShip.escapeTimer == null; i++)
+		{
+			if (c.routeOverride is Dialogue d)
+			{
+				talk = d.key;
+				g.CloseRoute(d);
+			}
+			TestGame.Frame(g, 0.1);
+		}
+		Assert.Equal("SashaYouWin", talk);
+		Assert.NotNull(c.otherShip.escapeTimer);
+		Assert.DoesNotContain(c.stuff.Values, t => t is FootballGoal { isPlayerGoal: true });
+	}
+
 	private static Ship MakeShip(int x, params (PType type, string key)[] parts) => new Ship
 	{
 		x = x,

@@ -110,31 +110,51 @@ public class RunTests
 	}
 
 	[Fact]
-	public void TravelOnlyToReachableNodesAndTheBossLeadsToTheNextZone()
+	public void TravelToAFightAndAnEventThenTheBossLeadsToTheNextZone()
 	{
 		G g = new G();
-		g.state.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 7);
-		g.state.route = new MapRoute();
-		MapRoute map = (MapRoute)g.state.route;
-		MapBase zone = g.state.map;
-		int far = zone.nodes.FindIndex(n => n.row == 2);
-		map.Travel(g, far);
+		State s = g.state;
+		s.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 7);
+		s.route = new MapRoute();
+		MapBase zone = s.map;
+		((MapRoute)s.route).Travel(g, zone.nodes.FindIndex(n => n.row == 2));
 		Assert.Null(zone.currentNode);
-		Assert.IsType<MapRoute>(g.state.route);
+		Assert.IsType<MapRoute>(s.route);
 		int first = zone.GetReachableNodes()[0];
-		map.Travel(g, first);
+		((MapRoute)s.route).Travel(g, first);
 		Assert.Equal(zone.nodes[first].next, zone.GetReachableNodes());
+		Combat c = Assert.IsType<Combat>(s.route);
+		c.otherShip.hull = 0;
+		for (int i = 0; i < 600 && s.route == c; i++)
+		{
+			TestGame.Frame(g, 0.05);
+		}
+		List<Route?> shown = new List<Route?>();
+		for (int i = 0; i < 10 && !(s.route is MapRoute && s.rewardsQueue.actions.Count == 0); i++)
+		{
+			TestGame.Frame(g);
+			shown.Add(s.route);
+			if (s.route is not MapRoute)
+			{
+				g.CloseRoute(s.route!);
+			}
+		}
+		Assert.Contains(shown, r => r is CardReward);
+		Assert.IsType<MapRoute>(s.route);
+		int ev = zone.GetReachableNodes().First(n => zone.nodes[n].ai == null);
+		((MapRoute)s.route).Travel(g, ev);
+		Assert.IsType<Dialogue>(s.route);
 		int boss = zone.nodes.FindIndex(n => n.next.Count == 0);
 		zone.currentNode = boss;
-		Combat c = Assert.IsType<Combat>(g.state.route);
+		c = Combat.Make(s, zone.nodes[boss].ai!);
+		s.route = c;
 		c.otherShip.hull = 0;
 		g.CloseRoute(c);
-		Assert.IsType<MapRoute>(g.state.route);
-		Assert.Contains(g.state.rewardsQueue.actions, a => a is AArtifactOffering);
-		g.state.rewardsQueue.actions.Clear();
+		Assert.Contains(s.rewardsQueue.actions, a => a is AArtifactOffering);
+		s.rewardsQueue.actions.Clear();
 		TestGame.Frame(g);
-		Assert.IsType<ZoneIntro>(g.state.route);
-		Assert.IsType<MapLawless>(g.state.map);
-		Assert.Null(g.state.map.currentNode);
+		Assert.IsType<ZoneIntro>(s.route);
+		Assert.IsType<MapLawless>(s.map);
+		Assert.Null(s.map.currentNode);
 	}
 }

@@ -23,6 +23,8 @@ public class SaveTests
 		}
 		Combat fight = Assert.IsType<Combat>(g.state.route);
 		Assert.NotEmpty(fight.hand);
+		// The new route was saved on the frame it came.
+		Assert.IsType<Combat>(State.Load().route);
 		g.state.ship.hull = 3;
 		g.metaRoute = new MainMenu();
 		TestGame.Frame(g);
@@ -75,6 +77,7 @@ public class SaveTests
 	[Fact]
 	public void SettingsFileEditsHoldAtTheNextStart()
 	{
+		Directory.CreateDirectory(Storage.SavePath());
 		File.WriteAllText(Storage.SavePath(Settings.FILE), "{\"locale\":\"zz\",\"fullscreen\":true,\"highResFont\":true,\"reduceMotion\":true}");
 		Settings s = Settings.LoadOrNew();
 		Assert.Equal(("zz", true, true, true), (s.locale, s.fullscreen, s.highResFont, s.reduceMotion));

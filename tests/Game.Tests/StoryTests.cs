@@ -257,4 +257,25 @@ public class StoryTests
 		Assert.Equal("urgent", story.Query(s, NodeType.@event));
 		Assert.Equal("talk", story.QuickLookup(s, "talk"));
 	}
+
+	[Fact]
+	public void QueryInAFightFindsNodesOnTheEnemyAndItsParts()
+	{
+		G g = NewRun();
+		State s = g.state;
+		Story story = new Story();
+		story.all["miner"] = new StoryNode
+		{
+			type = NodeType.combat,
+			allPresent = new HashSet<string> { "miner", "dizzy" },
+			enemyParts = new HashSet<string> { "cockpit" },
+			enemyHasBrittlePart = true,
+			hasArtifacts = new HashSet<string> { s.artifacts[0].Key() }
+		};
+		Assert.Null(story.Query(s, NodeType.combat));
+		s.route = Combat.Make(s, new WideCruiser());
+		Assert.Equal("miner", story.Query(s, NodeType.combat));
+		s.route = Combat.Make(s, new PaybackBruiserZ1());
+		Assert.Null(story.Query(s, NodeType.combat));
+	}
 }
