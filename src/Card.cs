@@ -145,7 +145,7 @@ public class Card : OnMouseDownRight
 	/// Draws the card face with its top-left at pos (or posOverride) and returns its box: cost,
 	/// name, art, the action icons or text, traits and upgrade.
 	/// </summary>
-	public Box Render(G g, Vec? posOverride = null, bool fake = false, UIKey? key = null, OnMouseDown? onMouseDown = null, bool hilight = false, bool dim = false, bool showTooltips = true)
+	public Box Render(G g, Vec? posOverride = null, bool fake = false, UIKey? key = null, OnMouseDown? onMouseDown = null, bool hilight = false, bool dim = false)
 	{
 		Vec v = posOverride ?? pos;
 		State s = g.state;
@@ -217,7 +217,7 @@ public class Card : OnMouseDownRight
 		// Traits along the bottom edge.
 		string traits = string.Join(" ", GetTraitNames(data).Select((string t) => t.Substring(0, Math.Min(3, t.Length)).ToUpperInvariant()));
 		Draw.Text(traits, r.x + 3.0, r.y + r.h - 8.0, null, Colors.keyword.fadeAlpha(fade), null, null, r.w - 12.0);
-		if (hover && showTooltips)
+		if (hover)
 		{
 			g.tooltips.Add(new Vec(r.x + r.w + 3.0, r.y), GetAllTooltips(s));
 		}
@@ -287,16 +287,13 @@ public class Card : OnMouseDownRight
 	/// <summary>
 	/// The card's tooltips: its traits, extra glossary entries, then what its actions explain.
 	/// </summary>
-	public List<Tooltip> GetAllTooltips(State s, bool showCardTraits = true)
+	public List<Tooltip> GetAllTooltips(State s)
 	{
 		List<Tooltip> list = new List<Tooltip>();
 		CardData data = GetDataWithOverrides(s);
-		if (showCardTraits)
+		foreach (string trait in GetTraitNames(data))
 		{
-			foreach (string trait in GetTraitNames(data))
-			{
-				list.Add(new TTGlossary("cardtrait." + trait));
-			}
+			list.Add(new TTGlossary("cardtrait." + trait));
 		}
 		foreach (string item in GetMeta().extraGlossary)
 		{

@@ -587,11 +587,11 @@ public class Combat : Route, OnMouseDown
 		SharedArt.ButtonText(g, new Vec(422.0, 216.0), UK.combat_endTurn, Loc.T("combat.endTurn", "END TURN"), null, null, !canAct, canAct ? this : null, width: 54.0);
 		if (modifier != null)
 		{
-			Box box = g.Push(null, new Rect(4.0, 4.0, 60.0, 10.0));
-			Draw.Text(modifier.Name(), 4.0, 6.0, null, Colors.keyword);
+			Box box = g.Push(null, new Rect(4.0, 22.0, 60.0, 10.0));
+			Draw.Text(modifier.Name(), 4.0, 24.0, null, Colors.keyword);
 			if (box.IsHover())
 			{
-				g.tooltips.Add(new Vec(4.0, 16.0), modifier.GetTooltips(s, this));
+				g.tooltips.Add(new Vec(4.0, 34.0), modifier.GetTooltips(s, this));
 			}
 			g.Pop();
 		}

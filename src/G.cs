@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Input;
 /// and tooltips. MG creates one and calls Render every frame; without a window (mg null) the
 /// frame runs with nothing drawn.
 /// </summary>
-public class G
+public class G : OnMouseDown
 {
 	public static Vec screenSize = new Vec(480.0, 270.0);
 
@@ -99,8 +99,16 @@ public class G
 		{
 			ArtifactRow.Render(this);
 		}
+		if (metaRoute == null && route != null && route.GetShowCornerMenu())
+		{
+			SharedArt.ButtonText(this, new Vec(2.0, 2.0), UK.corner_menu, Loc.T("cornerMenu", "MENU"), null, null, false, this, width: 30.0);
+		}
 		Audio.inst?.Update(route?.GetMusic(this));
 		tooltips.Render(this);
+		if (route?.GetShowCursor() ?? true)
+		{
+			DrawCursor(Input.mousePos.round());
+		}
 		Pop();
 		InputPhase();
 		if (state.route != savedRoute)
@@ -112,6 +120,27 @@ public class G
 			}
 		}
 		EndFrame();
+	}
+
+	/// <summary>
+	/// The corner menu opens the main menu over the run (saved first); its Continue goes back.
+	/// </summary>
+	public void OnMouseDown(G g, Box b)
+	{
+		state.Save();
+		metaRoute = new MainMenu();
+	}
+
+	/// <summary>
+	/// The mouse pointer, drawn by the game (the window hides the system's): a small arrow.
+	/// </summary>
+	private static void DrawCursor(Vec p)
+	{
+		for (int i = 0; i < 6; i++)
+		{
+			Draw.Rect(p.x - 1.0, p.y + i - 1.0, i + 2, 1.0, Colors.black);
+			Draw.Rect(p.x, p.y + i, i, 1.0, Colors.white);
+		}
 	}
 
 	/// <summary>

@@ -20,9 +20,4 @@ public static class ListExtensions
 		}
 		return null;
 	}
-
-	/// <summary>
-	/// The element at index modulo the count, so any int picks one (negative ones too).
-	/// </summary>
-	public static T GetModulo<T>(this List<T> list, int index) => list[Mutil.Mod(index, list.Count)];
 }

@@ -14,6 +14,7 @@ public enum UK
 	newRun_start,
 	newRun_back,
 	menu_item,
+	corner_menu,
 	part,
 	status,
 	healthBar,
