@@ -169,6 +169,11 @@ public class AAttack : CardAction
 
 	public override List<Tooltip> GetTooltips(State s)
 	{
+		// The player's firing cannons light up, as ASpawn lights the missile bays.
+		foreach (Part part in s.ship.parts)
+		{
+			part.hilight |= !targetPlayer && fromDroneX == null && part.type == PType.cannon && part.active;
+		}
 		List<Tooltip> list = new List<Tooltip>
 		{
 			new TTGlossary(piercing ? "action.attackPiercing" : "action.attack", $"<c=damage>{damage}</c>")

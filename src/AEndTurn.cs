@@ -25,7 +25,7 @@ public class AEndTurn : CardAction
 				}
 				else
 				{
-					c.SendCardToDiscard(s, card);
+					c.SendCardToDiscard(card);
 				}
 			}
 		}

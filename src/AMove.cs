@@ -13,11 +13,6 @@ public class AMove : CardAction
 
 	public bool isRandom;
 
-	/// <summary>
-	/// The player moved by spending evade (the move buttons), not by a card.
-	/// </summary>
-	public bool fromEvade;
-
 	public override void Begin(G g, State s, Combat c)
 	{
 		Ship ship = targetPlayer ? s.ship : c.otherShip;

@@ -11,7 +11,6 @@ public class ARemoveCard : CardAction
 		return new CardBrowse
 		{
 			mode = CardBrowse.Mode.RemoveCard,
-			browseSource = CardBrowse.Source.Deck,
 			allowCancel = allowCancel
 		};
 	}

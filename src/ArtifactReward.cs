@@ -1,25 +1,18 @@
-using FSPRO;
-using Microsoft.Xna.Framework.Input;
-
 /// <summary>
 /// The artifact reward screen: pick one of the offered artifacts, or skip it where allowed.
 /// </summary>
-public class ArtifactReward : Route, OnMouseDown
+public class ArtifactReward : RewardScreen
 {
 	public List<Artifact> artifacts = new List<Artifact>();
 
-	public bool canSkip = true;
+	public override string Title() => Loc.T("artifactReward.title", "Choose an artifact");
 
-	public override bool GetShowCockpit() => false;
+	public override string NoneText() => Loc.T("artifactReward.none", "There are no artifacts to offer.");
 
-	public override void Render(G g)
+	public override double SkipY() => 230.0;
+
+	public override int RenderOffers(G g)
 	{
-		Draw.Fill(Colors.black.fadeAlpha(0.85));
-		Draw.Text(Loc.T("artifactReward.title", "Choose an artifact"), G.screenSize.x / 2.0, 30.0, DB.stapler, Colors.textBold, null, null, null, TAlign.Center);
-		if (artifacts.Count == 0)
-		{
-			Draw.Text(Loc.T("artifactReward.none", "There are no artifacts to offer."), G.screenSize.x / 2.0, 110.0, null, Colors.textFaint, null, null, null, TAlign.Center);
-		}
 		for (int i = 0; i < artifacts.Count; i++)
 		{
 			Artifact artifact = artifacts[i];
@@ -30,28 +23,20 @@ public class ArtifactReward : Route, OnMouseDown
 			Draw.Text(Loc.T("artifact." + artifact.Key() + ".desc", ""), box.rect.x + 6.0, box.rect.y + 14.0, null, Colors.textMain, null, null, box.rect.w - 12.0);
 			g.Pop();
 		}
-		if (canSkip || artifacts.Count == 0)
-		{
-			SharedArt.ButtonText(g, new Vec(G.screenSize.x / 2.0 - 30.0, 230.0), new UIKey(UK.card_screen_button, 0), Loc.T("cardReward.skip", "Skip"), onMouseDown: this, width: 60.0);
-			if (Input.GetKeyDown(Keys.Escape))
-			{
-				g.CloseRoute(this);
-			}
-		}
+		return artifacts.Count;
 	}
 
-	public void OnMouseDown(G g, Box b)
+	public override void OnMouseDown(G g, Box b)
 	{
 		if (b.key is UIKey { k: UK.artifact_reward } key && key.v < artifacts.Count)
 		{
 			g.state.artifacts.Add(artifacts[key.v]);
-			Audio.Play(Event.Click);
+			Audio.Play(FSPRO.Event.Click);
 			g.CloseRoute(this);
 		}
-		else if (b.key is UIKey { k: UK.card_screen_button })
+		else
 		{
-			Audio.Play(Event.Click);
-			g.CloseRoute(this);
+			base.OnMouseDown(g, b);
 		}
 	}
 }

@@ -77,10 +77,6 @@ public struct Color
 		return Lerp(stops[num2], stops[num2 + 1], num - num2);
 	}
 
-	public string ToHex() => $"{Comp(r):x2}{Comp(g):x2}{Comp(b):x2}";
-
-	private static int Comp(double v) => (int)Math.Round(Math.Clamp(v, 0.0, 1.0) * 255.0);
-
 	/// <summary>
 	/// Premultiplied, as the sprite batch blends.
 	/// </summary>

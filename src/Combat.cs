@@ -188,12 +188,12 @@ public class Combat : Route, OnMouseDown
 		}
 	}
 
-	public void SendCardToDiscard(State s, Card card)
+	public void SendCardToDiscard(Card card)
 	{
 		discard.Add(card);
 	}
 
-	public void SendCardToExhaust(State s, Card card)
+	public void SendCardToExhaust(Card card)
 	{
 		exhausted.Add(card);
 	}
@@ -227,7 +227,7 @@ public class Combat : Route, OnMouseDown
 		}
 		else if (data.exhaust)
 		{
-			SendCardToExhaust(s, card);
+			SendCardToExhaust(card);
 		}
 		else if (data.recycle)
 		{
@@ -235,7 +235,7 @@ public class Combat : Route, OnMouseDown
 		}
 		else
 		{
-			SendCardToDiscard(s, card);
+			SendCardToDiscard(card);
 		}
 		foreach (Card other in hand.ToList())
 		{
@@ -502,7 +502,7 @@ public class Combat : Route, OnMouseDown
 		Update(g);
 		Vec cam = CAMERA;
 		bg.Render(g, s.time, Vec.Zero);
-		DrawWalls(g, cam);
+		DrawWalls(cam);
 		Vec playerPos = s.ship.GetWorldPos(s, this);
 		Vec enemyPos = otherShip.GetWorldPos(s, this);
 		otherShip.DrawShip(g, cam, enemyPos);
@@ -526,7 +526,7 @@ public class Combat : Route, OnMouseDown
 		routeOverride?.Render(g);
 	}
 
-	private void DrawWalls(G g, Vec cam)
+	private void DrawWalls(Vec cam)
 	{
 		if (bg.GetDrawsOwnWalls())
 		{
@@ -610,8 +610,9 @@ public class Combat : Route, OnMouseDown
 	{
 		State s = g.state;
 		double shipCenter = CAMERA.x + s.ship.x * 16.0 + s.ship.parts.Count * 8.0;
-		double x = dir < 0 ? shipCenter - s.ship.parts.Count * 8.0 - 22.0 : shipCenter + s.ship.parts.Count * 8.0 + 6.0;
-		double y = kind == UK.combat_move ? 170.0 : 184.0;
+		// One row above the risen hand card: the drone buttons outside the ship's own.
+		double x = dir * (s.ship.parts.Count * 8.0 + (kind == UK.combat_move ? 14.0 : 32.0)) + shipCenter - 8.0;
+		double y = 168.0;
 		Box box = SharedArt.ButtonText(g, new Vec(x, y), new UIKey(kind, dir), fallback, onMouseDown: this, width: 16.0);
 		if (box.IsHover())
 		{
@@ -636,7 +637,7 @@ public class Combat : Route, OnMouseDown
 		{
 			Card card = hand[i];
 			bool hovered = hoveredCard == card.uuid;
-			card.targetPos = new Vec(startX + i * spacing, hovered ? 170.0 : 200.0);
+			card.targetPos = new Vec(startX + i * spacing, hovered ? 186.0 : 200.0);
 			card.pos = new Vec(Mutil.LerpDelta(card.pos.x, card.targetPos.x, 12.0, g.dt), Mutil.LerpDelta(card.pos.y, card.targetPos.y, 12.0, g.dt));
 			bool playable = canAct && !card.GetDataWithOverrides(s).unplayable && card.GetDataWithOverrides(s).cost <= energy;
 			if (card.Render(g, null, false, new UIKey(UK.card, card.uuid), this, hilight: hovered && playable, dim: !playable).IsHover())
@@ -674,7 +675,7 @@ public class Combat : Route, OnMouseDown
 			if (s.ship.Get(Status.evade) > 0)
 			{
 				s.ship.Add(Status.evade, -1);
-				Queue(new AMove { dir = key.v, targetPlayer = true, fromEvade = true });
+				Queue(new AMove { dir = key.v, targetPlayer = true });
 			}
 			break;
 		case UK.combat_droneMove:

@@ -154,6 +154,8 @@ public static class DB
 		sprites[Spr.miscUI_combo_bar] = Solid(graphicsDevice, 8, 4);
 		sprites[Spr.miscUI_combo_difficulty] = Solid(graphicsDevice, 8, 2);
 		sprites[Spr.miscUI_log_card] = Solid(graphicsDevice, 6, 8);
+		// A part's hilight frames it (drawn 1 px out, behind the part).
+		sprites[Spr.parts_hilight] = Solid(graphicsDevice, 18, 18, new Microsoft.Xna.Framework.Color(200, 180, 90));
 	}
 
 	private static Texture2D Solid(GraphicsDevice gd, int w, int h, Microsoft.Xna.Framework.Color? color = null)

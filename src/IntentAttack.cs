@@ -18,7 +18,7 @@ public class IntentAttack : Intent
 
 	public bool fast;
 
-	public int GetDamage(State s, Combat c, Ship fromShip)
+	public int GetDamage(Ship fromShip)
 	{
 		return Math.Max(0, damage + fromShip.Get(Status.overdrive) + fromShip.Get(Status.powerdrive));
 	}
@@ -31,7 +31,7 @@ public class IntentAttack : Intent
 			{
 				fromX = actualX - fromShip.x,
 				targetPlayer = true,
-				damage = GetDamage(s, c, fromShip),
+				damage = GetDamage(fromShip),
 				status = status,
 				statusAmount = statusAmount,
 				cardOnHit = cardOnHit?.CopyWithNewId(),
@@ -47,7 +47,7 @@ public class IntentAttack : Intent
 	{
 		List<Tooltip> list = new List<Tooltip>
 		{
-			new TTGlossary(GetSingleTooltip(s, c, fromShip), $"<c=damage>{GetDamage(s, c, fromShip)}</c>", multiHit)
+			new TTGlossary(GetSingleTooltip(s, c, fromShip), $"<c=damage>{GetDamage(fromShip)}</c>", multiHit)
 		};
 		if (status.HasValue)
 		{
@@ -65,7 +65,7 @@ public class IntentAttack : Intent
 	public override void GetOtherRenderStuff(State s, Vec v)
 	{
 		Combat? c = s.route as Combat;
-		int dmg = c != null ? GetDamage(s, c, c.otherShip) : damage;
+		int dmg = c != null ? GetDamage(c.otherShip) : damage;
 		DrawNumber(multiHit > 1 ? $"{dmg}x{multiHit}" : DB.IntStringCache(dmg), v, Colors.hurt);
 	}
 }

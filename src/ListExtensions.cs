@@ -1,5 +1,5 @@
 /// <summary>
-/// Lookups that give null or wrap around instead of throwing.
+/// Lookups that give null instead of throwing.
 /// </summary>
 public static class ListExtensions
 {

@@ -15,6 +15,4 @@ public class MapNode
 	public BattleType battleType;
 
 	public bool visited;
-
-	public bool IsEvent() => ai == null;
 }

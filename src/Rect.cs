@@ -21,8 +21,6 @@ public struct Rect
 
 	public Vec xy => new Vec(x, y);
 
-	public Vec wh => new Vec(w, h);
-
 	public Vec Center() => new Vec(x + w / 2.0, y + h / 2.0);
 
 	public Rect round() => new Rect(Math.Round(x), Math.Round(y), Math.Round(w), Math.Round(h));

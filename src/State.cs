@@ -4,7 +4,7 @@
 public class State
 {
 	/// <summary>
-	/// Every run's result by crew; outlives the run (END).
+	/// Every run's result by crew; outlives the run.
 	/// </summary>
 	public BigStats bigStats = new BigStats();
 
@@ -74,7 +74,7 @@ public class State
 		flash = flash.gain(Math.Max(0.0, 1.0 - g.dt * 5.0));
 		map.age += g.dt;
 		// A dead ship (its death animation played, where one plays) loses the run, unless the route
-		// allows a dead ship (END).
+		// allows a dead ship.
 		if (route != null && ship.hull <= 0 && (ship.deathProgress ?? 1.0) >= 1.0 && !route.CanBeDeadHere())
 		{
 			RunSummary.EndRun(g, won: false);
@@ -149,7 +149,7 @@ public class State
 	/// </summary>
 	public void CloseRoute(G g, Route r)
 	{
-		// The finale is won: the run ends once the win's dialogue closes (END).
+		// The finale is won: the run ends once the win's dialogue closes.
 		if (r is Dialogue && map is MapFinale { won: true })
 		{
 			RunSummary.EndRun(g, won: true);

@@ -22,8 +22,6 @@ public struct Vec
 
 	public Vec round() => new Vec(Math.Round(x), Math.Round(y));
 
-	public Vec floor() => new Vec(Math.Floor(x), Math.Floor(y));
-
 	public double len() => Math.Sqrt(x * x + y * y);
 
 	public Vec normalized()

@@ -24,7 +24,7 @@ public class TheCobaltV2 : AI
 	}
 
 	/// <summary>
-	/// Destroyed in its second phase, it plays the alternate death instead of the fight's end (END).
+	/// Destroyed in its second phase, it plays the alternate death instead of the fight's end.
 	/// </summary>
 	public override void Update(G g, State s, Combat c, Ship ownShip)
 	{

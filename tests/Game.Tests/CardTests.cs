@@ -1,3 +1,5 @@
+using static TestGame;
+
 /// <summary>
 /// Cards as a run plays them: the starter deck in a fight, the reward and card screens after it,
 /// every card class played, and the rules cards rest on (traits, upgrades, trash, offerings,
@@ -5,31 +7,6 @@
 /// </summary>
 public class CardTests
 {
-	/// <summary>
-	/// A sturdy target: one cannon at column 8 that aims 1 damage every turn.
-	/// </summary>
-	private class Dummy : AI
-	{
-		public override Ship BuildShipForSelf(State s) => new Ship
-		{
-			x = 7,
-			hull = 30,
-			hullMax = 30,
-			ai = this,
-			parts = new List<Part>
-			{
-				new Part { type = PType.wing, key = "wing" },
-				new Part { type = PType.cannon, key = "cannon" },
-				new Part { type = PType.wing, key = "wing2" }
-			}
-		};
-
-		public override EnemyDecision PickNextIntent(State s, Combat c, Ship ownShip) => new EnemyDecision
-		{
-			intents = new List<Intent> { new IntentAttack { key = "cannon", damage = 1 } }
-		};
-	}
-
 	[CardMeta(deck = Deck.test, unreleased = true, dontLoc = true)]
 	private class Traits : Card
 	{
@@ -38,32 +15,7 @@ public class CardTests
 		public override CardData GetData(State state) => data;
 	}
 
-	private static (G, Combat) Fight(params Artifact[] artifacts)
-	{
-		G g = new G();
-		g.state.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 11);
-		g.state.artifacts.AddRange(artifacts);
-		g.state.ChangeRoute(() => Combat.Make(g.state, new Dummy()));
-		Combat c = Assert.IsType<Combat>(g.state.route);
-		Settle(g, c);
-		return (g, c);
-	}
-
-	/// <summary>
-	/// Runs frames until the player may act again or the fight is gone; a screen a card opened
-	/// over the fight is closed.
-	/// </summary>
-	private static void Settle(G g, Combat c)
-	{
-		for (int i = 0; i < 3000 && g.state.route == c && !c.PlayerCanAct(g.state); i++)
-		{
-			if (c.routeOverride != null)
-			{
-				g.CloseRoute(c.routeOverride);
-			}
-			TestGame.Frame(g, 0.1);
-		}
-	}
+	private static (G, Combat) Fight(params Artifact[] artifacts) => TestGame.Fight(new OneGun { hull = 30, damage = 1 }, 11, artifacts);
 
 	private static Card InHand(Combat c, Card card)
 	{

@@ -1,75 +1,16 @@
+using static TestGame;
+
 /// <summary>
 /// Fights as the map starts them: the turn loop, the action queue, intents, the middle row,
 /// walls, and the fight's end (rewards and map, or the run's end).
 /// </summary>
 public class CombatTests
 {
-	/// <summary>
-	/// A small enemy: one cannon at column 8 that always aims 2 damage, nothing else.
-	/// </summary>
-	private class OneGun : AI
-	{
-		public int damage = 2;
-
-		public override Ship BuildShipForSelf(State s) => new Ship
-		{
-			x = 7,
-			hull = 3,
-			hullMax = 3,
-			shieldMaxBase = 0,
-			ai = this,
-			parts = new List<Part>
-			{
-				new Part { type = PType.wing, key = "wing" },
-				new Part { type = PType.cannon, key = "cannon" },
-				new Part { type = PType.wing, key = "wing2" }
-			}
-		};
-
-		public override EnemyDecision PickNextIntent(State s, Combat c, Ship ownShip) => new EnemyDecision
-		{
-			intents = new List<Intent> { new IntentAttack { key = "cannon", damage = damage } }
-		};
-	}
-
 	private class Zap : Card
 	{
 		public override CardData GetData(State state) => new CardData { cost = 2 };
 
 		public override List<CardAction> GetActions(State s, Combat c) => [new AAttack { damage = 1 }];
-	}
-
-	private static (G, Combat) Fight(AI ai)
-	{
-		G g = new G();
-		g.state.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 7);
-		g.state.ChangeRoute(() => Combat.Make(g.state, ai));
-		Combat c = Assert.IsType<Combat>(g.state.route);
-		Settle(g, c);
-		return (g, c);
-	}
-
-	/// <summary>
-	/// Runs frames until the player may act again or the fight is gone, reading through any
-	/// dialogue shown over the fight.
-	/// </summary>
-	private static void Settle(G g, Combat c)
-	{
-		for (int i = 0; i < 2000 && g.state.route == c && !c.PlayerCanAct(g.state); i++)
-		{
-			TestGame.Frame(g, 0.1);
-			Box? next = c.routeOverride is Dialogue ? g.boxes.LastOrDefault(b => b.key?.k is UK.dialogue_choice or UK.dialogue_next) : null;
-			if (next != null)
-			{
-				TestGame.Click(g, next);
-			}
-		}
-	}
-
-	private static void EndTurn(G g, Combat c)
-	{
-		TestGame.Click(g, g.boxes.Single(b => b.key == new UIKey(UK.combat_endTurn)));
-		Settle(g, c);
 	}
 
 	private static Ship Player(G g) => g.state.ship;

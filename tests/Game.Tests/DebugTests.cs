@@ -70,8 +70,8 @@ public class DebugTests
 		}
 		finally
 		{
-			string shots = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "cobaltcore_" + task.name);
-			if (Directory.Exists(shots))
+			string desktop = Path.Combine(".", Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+			foreach (string shots in Directory.Exists(desktop) ? Directory.GetDirectories(desktop, "*_" + task.name) : [])
 			{
 				Directory.Delete(shots, true);
 			}

@@ -7,12 +7,10 @@ using Microsoft.Xna.Framework.Input;
 /// </summary>
 public class LogbookTests
 {
-	private static Box BoxOf(G g, UIKey key) => g.boxes.Single(b => b.key == key);
-
 	private static LogBook Open(G g, MainMenu menu)
 	{
 		TestGame.Frame(g);
-		TestGame.Click(g, BoxOf(g, new UIKey(UK.menu_item, 2)));
+		TestGame.Click(g, new UIKey(UK.menu_item, 2));
 		LogBook book = Assert.IsType<LogBook>(menu.subRoute);
 		TestGame.Frame(g);
 		return book;
@@ -25,7 +23,7 @@ public class LogbookTests
 		MainMenu menu = new MainMenu();
 		g.metaRoute = menu;
 		Open(g, menu);
-		TestGame.Click(g, BoxOf(g, UK.logbook_back));
+		TestGame.Click(g, UK.logbook_back);
 		Assert.Null(menu.subRoute);
 		Assert.Same(menu, g.metaRoute);
 		Open(g, menu);

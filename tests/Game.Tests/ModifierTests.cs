@@ -1,3 +1,5 @@
+using static TestGame;
+
 /// <summary>
 /// Fight modifiers and backgrounds as Combat runs them: setup at the fight's start, the
 /// environment's turn before each player turn, and the background drawn each frame.
@@ -28,29 +30,7 @@ public class ModifierTests
 		public override FightModifier? GetModifier(State s, Combat c) => mod;
 	}
 
-	private static (G, Combat) Fight(FightModifier mod)
-	{
-		G g = new G();
-		g.state.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 7);
-		g.state.ChangeRoute(() => Combat.Make(g.state, new Idle { mod = mod }));
-		Combat c = Assert.IsType<Combat>(g.state.route);
-		Settle(g, c);
-		return (g, c);
-	}
-
-	private static void Settle(G g, Combat c)
-	{
-		for (int i = 0; i < 2000 && g.state.route == c && !c.PlayerCanAct(g.state); i++)
-		{
-			TestGame.Frame(g, 0.1);
-		}
-	}
-
-	private static void EndTurn(G g, Combat c)
-	{
-		TestGame.Click(g, g.boxes.Single(b => b.key == new UIKey(UK.combat_endTurn)));
-		Settle(g, c);
-	}
+	private static (G, Combat) Fight(FightModifier mod) => TestGame.Fight(new Idle { mod = mod });
 
 	[Fact]
 	public void SolarWindMovesTheMidrowBeforeEachPlayerTurnUnderItsOwnBackground()

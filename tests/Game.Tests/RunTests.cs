@@ -5,14 +5,12 @@ using System.Reflection;
 /// </summary>
 public class RunTests
 {
-	private static Box BoxOf(G g, UIKey key) => g.boxes.Single(b => b.key == key);
-
 	/// <summary>
 	/// A click, then a frame with the button up, so the next click is a new press.
 	/// </summary>
 	private static void Click(G g, UIKey key)
 	{
-		TestGame.Click(g, BoxOf(g, key));
+		TestGame.Click(g, key);
 		TestGame.Frame(g);
 	}
 
@@ -26,7 +24,7 @@ public class RunTests
 		Click(g, new UIKey(UK.menu_item, 0));
 		NewRunOptions options = Assert.IsType<NewRunOptions>(menu.subRoute);
 		TestGame.Frame(g);
-		Assert.Null(BoxOf(g, UK.newRun_start).onMouseDown);
+		Assert.Null(g.boxes.Single(b => b.key == new UIKey(UK.newRun_start)).onMouseDown);
 		List<Deck> unlocked = g.state.storyVars.GetUnlockedChars();
 		foreach (Deck d in unlocked.Take(4))
 		{

@@ -9,8 +9,6 @@ public class SaveTests
 {
 	private static string Json(object o) => JsonConvert.SerializeObject(o, JSONSettings.settings);
 
-	private static Box BoxOf(G g, UIKey key) => g.boxes.Single(b => b.key == key);
-
 	[Fact]
 	public void ARunQuitMidFightComesBackEqualAndContinueResumesIt()
 	{
@@ -28,7 +26,7 @@ public class SaveTests
 		g.state.ship.hull = 3;
 		g.metaRoute = new MainMenu();
 		TestGame.Frame(g);
-		TestGame.Click(g, BoxOf(g, new UIKey(UK.menu_item, 3)));
+		TestGame.Click(g, new UIKey(UK.menu_item, 3));
 		string before = Json(g.state);
 
 		G next = new G();
@@ -37,7 +35,7 @@ public class SaveTests
 		MainMenu menu = new MainMenu();
 		next.metaRoute = menu;
 		TestGame.Frame(next);
-		TestGame.Click(next, BoxOf(next, new UIKey(UK.menu_item, 1)));
+		TestGame.Click(next, new UIKey(UK.menu_item, 1));
 		Assert.Null(next.metaRoute);
 		Combat resumed = Assert.IsType<Combat>(next.CurrentRoute());
 		Assert.Equal(fight.hand.Select(c => c.uuid), resumed.hand.Select(c => c.uuid));

@@ -6,8 +6,6 @@ using System.Reflection;
 /// </summary>
 public class StoryTests
 {
-	private static Box BoxOf(G g, UIKey key) => g.boxes.Single(b => b.key == key);
-
 	private static G NewRun(uint seed = 7)
 	{
 		G g = new G();
@@ -43,10 +41,10 @@ public class StoryTests
 			s.storyVars.oncePerRunTags.Add(kv.Key);
 		}
 		s.route = new MapRoute();
-		int ev = s.map.nodes.FindIndex(n => n.IsEvent() && n.row > 0);
+		int ev = s.map.nodes.FindIndex(n => n.ai == null && n.row > 0);
 		s.map.currentNode = s.map.nodes.FindIndex(n => n.next.Contains(ev));
 		TestGame.Frame(g);
-		TestGame.Click(g, BoxOf(g, new UIKey(UK.map_node, ev)));
+		TestGame.Click(g, new UIKey(UK.map_node, ev));
 		Dialogue d = Assert.IsType<Dialogue>(s.route);
 		Assert.Equal("DraculaTime", d.key);
 		TestGame.Frame(g);
@@ -56,7 +54,7 @@ public class StoryTests
 		Assert.Contains("DraculaTime", s.storyVars.visitedNodes);
 		Assert.Contains("DraculaTime", s.storyVars.oncePerRunTags);
 		int cards = s.deck.Count;
-		TestGame.Click(g, BoxOf(g, new UIKey(UK.dialogue_choice, 0)));
+		TestGame.Click(g, new UIKey(UK.dialogue_choice, 0));
 		Assert.Equal(cards + 1, s.deck.Count);
 		Assert.IsType<DraculaCard>(s.deck.Last());
 		Assert.Equal("DraculaTime_After", d.key);
