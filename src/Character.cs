@@ -18,7 +18,7 @@ public class Character
 	/// <summary>
 	/// Draws the portrait at (x, y) inside the current box: a framed panel in the crew member's
 	/// colour with the name (no portrait art exists). mini is the small logbook size; fliph faces
-	/// it the other way; angle tilts the name line.
+	/// it the other way.
 	/// </summary>
 	public void Render(G g, int x, int y, bool autoFrame = true, bool fliph = false, bool dontAnimMove = false, bool raiseMouth = false, bool cape = false, bool mini = false, double angle = 0.0, bool noHover = false)
 	{

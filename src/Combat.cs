@@ -69,8 +69,6 @@ public class Combat : Route, OnMouseDown
 
 	public bool noReward;
 
-	public bool inCutscene;
-
 	public string? specialFight;
 
 	public int isHoveringMove;
@@ -107,10 +105,7 @@ public class Combat : Route, OnMouseDown
 	/// </summary>
 	public static Combat Make(State s, AI ai, bool inCutscene = false, bool getDemoMode = false)
 	{
-		Combat c = new Combat
-		{
-			inCutscene = inCutscene
-		};
+		Combat c = new Combat();
 		s.ship.isPlayerShip = true;
 		s.ship.xLerped = s.ship.x;
 		s.ship.deathProgress = null;

@@ -98,8 +98,8 @@ public static class DB
 	public static string ContentPath(params string[] path) => Path.Combine(AppContext.BaseDirectory, "Content", Path.Combine(path));
 
 	/// <summary>
-	/// One task a frame while the loading screen shows; with loadEverything off (debug) only what
-	/// the first screen needs is loaded up front.
+	/// One task a frame while the loading screen shows. Everything is small, so loadEverything
+	/// changes nothing.
 	/// </summary>
 	public static Queue<(string, Action)> MakeInitQueue(bool loadEverything)
 	{

@@ -169,6 +169,11 @@ public class Dialogue : Route, OnMouseDown
 			}
 			if (!IsShown(s))
 			{
+				// A fight the choice started opens with the chosen node's lines.
+				if (s.route is Combat fight && fight != combat && nextKey != null)
+				{
+					Narrative.ActivateShoutSequence(g, fight, nextKey);
+				}
 				return;
 			}
 		}

@@ -27,12 +27,8 @@ public class IntentMissile : Intent
 
 	public override string GetSingleTooltip(State s, Combat c, Ship fromShip) => "intent.missile";
 
-	public override List<Tooltip>? GetTooltips(State s, Combat c, Ship fromShip)
-	{
-		List<Tooltip> list = new List<Tooltip> { new TTGlossary(GetSingleTooltip(s, c, fromShip)) };
-		list.AddRange(new Missile { missileType = missileType, targetPlayer = true, xDir = xDir, bubbleShield = bubbleShield }.GetTooltips());
-		return list;
-	}
+	public override List<Tooltip>? GetTooltips(State s, Combat c, Ship fromShip) =>
+		[.. base.GetTooltips(s, c, fromShip)!, .. new Missile { missileType = missileType, targetPlayer = true, xDir = xDir, bubbleShield = bubbleShield }.GetTooltips()];
 
 	public override Spr? GetSprite(State s) => Missile.missileData[missileType].icon;
 }

@@ -17,12 +17,7 @@ public class IntentSpawn : Intent
 
 	public override string GetSingleTooltip(State s, Combat c, Ship fromShip) => "intent.spawn";
 
-	public override List<Tooltip>? GetTooltips(State s, Combat c, Ship fromShip)
-	{
-		List<Tooltip> list = new List<Tooltip> { new TTGlossary(GetSingleTooltip(s, c, fromShip)) };
-		list.AddRange(thing.GetTooltips());
-		return list;
-	}
+	public override List<Tooltip>? GetTooltips(State s, Combat c, Ship fromShip) => [.. base.GetTooltips(s, c, fromShip)!, .. thing.GetTooltips()];
 
 	public override Spr? GetSprite(State s) => thing.GetIcon();
 }

@@ -22,12 +22,7 @@ public class IntentStatus : Intent
 
 	public override string GetSingleTooltip(State s, Combat c, Ship fromShip) => targetSelf ? "intent.statusSelf" : "intent.status";
 
-	public override List<Tooltip>? GetTooltips(State s, Combat c, Ship fromShip)
-	{
-		List<Tooltip> list = new List<Tooltip> { new TTGlossary(GetSingleTooltip(s, c, fromShip)) };
-		list.AddRange(StatusMeta.GetTooltips(status, amount));
-		return list;
-	}
+	public override List<Tooltip>? GetTooltips(State s, Combat c, Ship fromShip) => [.. base.GetTooltips(s, c, fromShip)!, .. StatusMeta.GetTooltips(status, amount)];
 
 	public override Spr? GetSprite(State s) => DB.statuses[status].icon;
 

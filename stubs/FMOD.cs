@@ -1,6 +1,6 @@
 // Stand-in for FMOD Studio, the audio engine, and for FSPRO, the game's list of FMOD events.
-// There is no audio device and no sound banks here: events are named, and what is played is
-// logged, not heard.
+// There is no audio device and no sound banks here: events are named, and what is played is kept
+// (the last sounds, the song) and logged, not heard.
 namespace FMOD
 {
 	public struct GUID
@@ -17,13 +17,23 @@ namespace FMOD
 
 	public static class Studio
 	{
+		public static List<GUID> lastPlayed = new List<GUID>();
+
+		public static string? music;
+
 		public static void PlayOneShot(GUID evt)
 		{
+			lastPlayed.Add(evt);
+			if (lastPlayed.Count > 16)
+			{
+				lastPlayed.RemoveAt(0);
+			}
 			Log.Line("sound " + evt.path);
 		}
 
 		public static void SetMusic(string? song)
 		{
+			music = song;
 			Log.Line("music " + (song ?? "none"));
 		}
 	}

@@ -53,4 +53,27 @@ public class StartTests
 			MG.inst = null;
 		}
 	}
+
+	/// <summary>
+	/// The song a screen asks for reaches the audio engine once it changes: the menu's, then a
+	/// fight's from its enemy.
+	/// </summary>
+	[Fact]
+	public void TheSongOfTheScreenShownGoesToTheAudioEngine()
+	{
+		Audio.inst = new Audio();
+		try
+		{
+			(G g, Combat c) = TestGame.Fight(new WideCruiser());
+			TestGame.Frame(g);
+			Assert.StartsWith("Elite:", FMOD.Studio.music);
+			g.metaRoute = new MainMenu();
+			TestGame.Frame(g);
+			Assert.StartsWith("Title:", FMOD.Studio.music);
+		}
+		finally
+		{
+			Audio.inst = null;
+		}
+	}
 }
