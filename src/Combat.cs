@@ -12,9 +12,15 @@ public class Combat : Route, OnMouseDown
 	public const int MAX_HAND = 10;
 
 	/// <summary>
-	/// The camera: where combat-world (0, 0) sits on the screen.
+	/// The camera at rest: where combat-world (0, 0) sits on the screen. Camera moves its x to
+	/// follow the ships, and the background scrolls by how far it moved.
 	/// </summary>
 	public static readonly Vec CAMERA = new Vec(80.0, 43.0);
+
+	/// <summary>
+	/// The camera keeps the middle between the two ships in the middle of the screen.
+	/// </summary>
+	private Vec Camera(G g) => new Vec(Math.Round(G.screenSize.x / 2.0 - (g.state.ship.GetCombatCenter(g).x + otherShip.GetCombatCenter(g).x) / 2.0), CAMERA.y);
 
 	/// <summary>
 	/// The middle row's height in the combat world.
@@ -495,8 +501,8 @@ public class Combat : Route, OnMouseDown
 	{
 		State s = g.state;
 		Update(g);
-		Vec cam = CAMERA;
-		bg.Render(g, s.time, Vec.Zero);
+		Vec cam = Camera(g);
+		bg.Render(g, s.time, cam - CAMERA);
 		DrawWalls(cam);
 		Vec playerPos = s.ship.GetWorldPos(s, this);
 		Vec enemyPos = otherShip.GetWorldPos(s, this);
@@ -511,7 +517,7 @@ public class Combat : Route, OnMouseDown
 			f.Render(g, cam);
 		}
 		PFX.Render(PFX.combatAdd, g, cam);
-		bg.RenderOverShips(g, s.time, Vec.Zero);
+		bg.RenderOverShips(g, s.time, cam - CAMERA);
 		PFX.Render(PFX.screenSpaceAlpha, g, Vec.Zero);
 		PlayerScreenDamage.Render(g);
 		otherShip.RenderShipUI(g, new Vec(cam.x, cam.y + enemyPos.y - 32.0), "enemy");
@@ -594,7 +600,8 @@ public class Combat : Route, OnMouseDown
 		{
 			Draw.Text(Loc.T("combat.enemyTurn", "ENEMY TURN"), 240.0, 4.0, null, Colors.redd, null, null, null, TAlign.Center);
 		}
-		if (endTimer.HasValue)
+		// An action holding the end (the alternate death) plays without the banner.
+		if (endTimer.HasValue && currentCardAction == null)
 		{
 			string text = s.ship.hull <= 0 ? Loc.T("combat.defeat", "YOUR SHIP IS DESTROYED") : (otherShip.hull <= 0 ? Loc.T("combat.victory", "VICTORY") : Loc.T("combat.escaped", "THE FIGHT IS OVER"));
 			Draw.Text(text, 240.0, 100.0, DB.stapler, Colors.textBold, null, null, null, TAlign.Center);
@@ -604,7 +611,7 @@ public class Combat : Route, OnMouseDown
 	private void RenderMoveButton(G g, int dir, UK kind, ref int hover, string key, string fallback)
 	{
 		State s = g.state;
-		double shipCenter = CAMERA.x + s.ship.x * 16.0 + s.ship.parts.Count * 8.0;
+		double shipCenter = Camera(g).x + s.ship.GetCombatCenter(g).x;
 		// One row above the risen hand card: the drone buttons outside the ship's own.
 		double x = dir * (s.ship.parts.Count * 8.0 + (kind == UK.combat_move ? 14.0 : 32.0)) + shipCenter - 8.0;
 		double y = 168.0;
@@ -628,7 +635,8 @@ public class Combat : Route, OnMouseDown
 		double spacing = n <= 1 ? 0.0 : Math.Min(Card.SIZE.x + 2.0, 300.0 / (n - 1));
 		double startX = 240.0 - (spacing * (n - 1) + Card.SIZE.x) / 2.0;
 		int? nowHovered = null;
-		for (int i = 0; i < n; i++)
+		// The risen card is drawn last, over its neighbours.
+		foreach (int i in Enumerable.Range(0, n).OrderBy((int j) => hand[j].uuid == hoveredCard))
 		{
 			Card card = hand[i];
 			bool hovered = hoveredCard == card.uuid;

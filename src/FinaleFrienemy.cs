@@ -1,7 +1,8 @@
 /// <summary>
 /// The final fight's enemy, met in the finale zone after the alternate death: hidden while the
 /// fight's intro runs, then warped in (spawnAnimation counts down from 1), its parts cycling through
-/// every ship's parts of their type; below half hull it enters its final phase.
+/// every ship's parts of their type. The alternate death leaves the player one Ephemeral Cannon (3
+/// damage): its hull is what that shot takes, and its final phase plays as it dies.
 /// </summary>
 [AIMeta(omitFromScreenshots = true, homeZone = typeof(MapFinale))]
 public class FinaleFrienemy : AI
@@ -40,8 +41,8 @@ public class FinaleFrienemy : AI
 		return new Ship
 		{
 			x = 5,
-			hull = 40,
-			hullMax = 40,
+			hull = 3,
+			hullMax = 3,
 			shieldMaxBase = 20,
 			chassisUnder = "chassisInfiniteVoidSpecial",
 			ai = this,
@@ -94,16 +95,14 @@ public class FinaleFrienemy : AI
 	public override EnemyDecision PickNextIntent(State s, Combat c, Ship ownShip)
 	{
 		aiCounter++;
-		// The final phase adds a second volley to every turn.
-		int extra = finalPhase ? 1 : 0;
 		return AI.MoveSet(aiCounter,
 			() => new EnemyDecision
 			{
 				actions = AIHelpers.MoveToAimAt(s, ownShip, s.ship, "cannon1"),
 				intents = new List<Intent>
 				{
-					new IntentAttack { key = "cannon1", damage = 2 + extra },
-					new IntentAttack { key = "cannon2", damage = 2 + extra }
+					new IntentAttack { key = "cannon1", damage = 2 },
+					new IntentAttack { key = "cannon2", damage = 2 }
 				}
 			},
 			() => new EnemyDecision
@@ -111,15 +110,15 @@ public class FinaleFrienemy : AI
 				intents = new List<Intent>
 				{
 					new IntentMissile { key = "missiles", missileType = MissileType.seeker },
-					new IntentAttack { key = "cannon1", damage = 1, multiHit = 2 + extra }
+					new IntentAttack { key = "cannon1", damage = 1, multiHit = 2 }
 				}
 			},
 			() => new EnemyDecision
 			{
 				intents = new List<Intent>
 				{
-					new IntentStatus { key = "cockpit", status = Status.shield, amount = 4 + 2 * extra, targetSelf = true },
-					new IntentAttack { key = "cannon2", damage = 3 + extra }
+					new IntentStatus { key = "cockpit", status = Status.shield, amount = 4, targetSelf = true },
+					new IntentAttack { key = "cannon2", damage = 3 }
 				}
 			});
 	}

@@ -94,10 +94,11 @@ public class G : OnMouseDown
 		{
 			Draw.Fill(state.flash, BlendMode.Add);
 		}
-		// During a run, the artifacts show over every place that shows the cockpit.
+		// During a run, the hull and the artifacts show over every place that shows the cockpit.
 		if (metaRoute == null && route != null && route.GetShowCockpit())
 		{
 			ArtifactRow.Render(this);
+			Draw.Text(Loc.T("cockpit.hull", "HULL {0}/{1}", state.ship.hull, state.ship.hullMax), screenSize.x - 18.0 * state.EnumerateAllArtifacts().Count - 8.0, 4.0, null, Colors.hull, null, null, null, TAlign.Right);
 		}
 		if (metaRoute == null && route != null && route.GetShowCornerMenu())
 		{

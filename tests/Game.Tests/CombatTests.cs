@@ -51,6 +51,25 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void TheCameraKeepsBothShipsOnScreenWhereverThePlayerFlies()
+	{
+		(G g, Combat c) = Fight(new OneGun());
+		foreach (int x in new[] { c.otherShip.x - 15, c.otherShip.x + 15 })
+		{
+			Player(g).x = x;
+			for (int i = 0; i < 120; i++)
+			{
+				TestGame.Frame(g);
+			}
+			foreach ((Ship ship, string prefix) in new[] { (Player(g), "player"), (c.otherShip, "enemy") })
+			{
+				Rect r = g.boxes.Single(b => b.key == new UIKey(UK.part, 0, prefix)).rect;
+				Assert.InRange(r.x, 0, G.screenSize.x - 16 * ship.parts.Count);
+			}
+		}
+	}
+
+	[Fact]
 	public void LosingTheShipEndsTheRunAtTheMainMenu()
 	{
 		(G g, Combat c) = Fight(new OneGun { damage = 5 });

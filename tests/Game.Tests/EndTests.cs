@@ -82,8 +82,9 @@ public class EndTests
 		TestGame.Click(g, g.boxes.Single(b => b.key == new UIKey(UK.map_node, 0)));
 		RunUntil(g, () => s.route is Combat { otherShip.ai: FinaleFrienemy });
 		Combat last = (Combat)s.route;
-		TestGame.Frame(g);
-		last.otherShip.hull = 0;
+		// The one card the alternate death leaves wins the finale.
+		RunUntil(g, () => last.PlayerCanAct(s));
+		Assert.True(last.TryPlayCard(s, Assert.IsType<EphemeralCannon>(Assert.Single(last.hand))));
 		RunUntil(g, () => s.route is Dialogue d && d.CurrentChoices(g) != null, 0.25);
 		Dialogue win = (Dialogue)s.route;
 		int choice = win.CurrentChoices(g).FindIndex(c => c.key == ".runWin_dizzy");

@@ -143,6 +143,18 @@ public class StoryTests
 	}
 
 	[Fact]
+	public void AFightAChoiceStartsOpensWithTheChosenNodesLines()
+	{
+		G g = NewRun();
+		State s = g.state;
+		Dialogue d = new Dialogue(s, "ArtifactRansom");
+		s.route = d;
+		d.Choose(g, Choice.BuildChoices(s, "ArtifactRansom").Last());
+		Combat c = Assert.IsType<Combat>(s.route);
+		Assert.Equal("ArtifactRansom_No", Assert.IsType<Dialogue>(c.routeOverride).key);
+	}
+
+	[Fact]
 	public void ChanceRollPicksTheChanceBranchWithTheEventsSeed()
 	{
 		bool sawChance = false, sawNormal = false;
