@@ -113,6 +113,8 @@ public class Combat : Route, OnMouseDown
 	{
 		Combat c = new Combat();
 		s.ship.isPlayerShip = true;
+		// Every fight starts from the starting column: enemies, walls and the midrow are placed around it.
+		s.ship.x = StarterShip.ships.TryGetValue(s.ship.key, out StarterShip? starter) ? starter.ship.x : s.ship.x;
 		s.ship.xLerped = s.ship.x;
 		s.ship.deathProgress = null;
 		s.ship.escapeTimer = null;

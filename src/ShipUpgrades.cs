@@ -19,8 +19,9 @@ public class ShipUpgrades : Route, OnMouseDown
 		RunActions(g, s, c);
 		Draw.Fill(Colors.black.fadeAlpha(0.85));
 		Draw.Text(Loc.T("shipUpgrades.title", "Ship upgrades"), G.screenSize.x / 2.0, 40.0, DB.stapler, Colors.textBold, null, null, null, TAlign.Center);
-		Draw.Text(Loc.T("shipUpgrades.hull", "Hull {0}/{1}", s.ship.hull, s.ship.hullMax), G.screenSize.x / 2.0, 100.0, DB.stapler, Colors.hull, null, null, null, TAlign.Center);
-		Draw.Text(Loc.T("shipUpgrades.shield", "Max shield {0}", s.ship.GetMaxShield()), G.screenSize.x / 2.0, 120.0, null, Colors.keyword, null, null, null, TAlign.Center);
+		s.ship.DrawShip(g, Vec.Zero, new Vec(G.screenSize.x / 2.0 - s.ship.parts.Count * 8.0, 90.0));
+		Draw.Text(Loc.T("shipUpgrades.hull", "Hull {0}/{1}", s.ship.hull, s.ship.hullMax), G.screenSize.x / 2.0, 110.0, DB.stapler, Colors.hull, null, null, null, TAlign.Center);
+		Draw.Text(Loc.T("shipUpgrades.shield", "Max shield {0}", s.ship.GetMaxShield()), G.screenSize.x / 2.0, 130.0, null, Colors.keyword, null, null, null, TAlign.Center);
 		if (current == null && actionQueue.Count == 0)
 		{
 			SharedArt.ButtonText(g, new Vec(G.screenSize.x / 2.0 - 30.0, 200.0), new UIKey(UK.card_screen_button, 0), Loc.T("showcards.continue", "Continue"), onMouseDown: this, width: 60.0);

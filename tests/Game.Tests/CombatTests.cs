@@ -51,7 +51,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void TheCameraKeepsBothShipsOnScreenWhereverThePlayerFlies()
+	public void TheCameraKeepsBothShipsOnScreenAndTheNextFightStartsAtTheStartingColumn()
 	{
 		(G g, Combat c) = Fight(new OneGun());
 		foreach (int x in new[] { c.otherShip.x - 15, c.otherShip.x + 15 })
@@ -67,6 +67,9 @@ public class CombatTests
 				Assert.InRange(r.x, 0, G.screenSize.x - 16 * ship.parts.Count);
 			}
 		}
+		// The next fight starts from the starting column again, where enemies and walls expect it.
+		Combat.Make(g.state, new OneGun());
+		Assert.Equal(StarterShip.ships[Player(g).key].ship.x, Player(g).x);
 	}
 
 	[Fact]
