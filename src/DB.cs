@@ -145,6 +145,17 @@ public static class DB
 		Font.MakeAtlas(graphicsDevice);
 		MakeCircles(graphicsDevice);
 		placeholder = Solid(graphicsDevice, 16, 16, new Microsoft.Xna.Framework.Color(72, 74, 80, 90));
+		// A darker edge keeps placeholders side by side (a ship's parts) apart.
+		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[256];
+		placeholder.GetData(array);
+		for (int i = 0; i < 256; i++)
+		{
+			if (i % 16 == 0 || i % 16 == 15 || i < 16 || i >= 240)
+			{
+				array[i] = new Microsoft.Xna.Framework.Color(16, 18, 26, 140);
+			}
+		}
+		placeholder.SetData(array);
 		foreach (Spr key in SpriteMapping.mapping.Keys)
 		{
 			sprites[key] = placeholder;

@@ -137,10 +137,13 @@ public class G : OnMouseDown
 	/// </summary>
 	private static void DrawCursor(Vec p)
 	{
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < 8; i++)
 		{
 			Draw.Rect(p.x - 1.0, p.y + i - 1.0, i + 2, 1.0, Colors.black);
-			Draw.Rect(p.x, p.y + i, i, 1.0, Colors.white);
+		}
+		for (int i = 1; i < 7; i++)
+		{
+			Draw.Rect(p.x, p.y + i - 1.0, i, 1.0, Colors.white);
 		}
 	}
 
