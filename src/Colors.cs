@@ -73,11 +73,22 @@ public static class Colors
 
 	public static Color menuBg = new Color("0b0e1a");
 
+	private static readonly Dictionary<string, Color?> byName = new Dictionary<string, Color?>();
+
 	/// <summary>
 	/// The colour a text tag names (a field here, a deck's colour, or "rrggbb"), or null for an
-	/// unknown name.
+	/// unknown name. Text is drawn every frame, so each name is looked up once.
 	/// </summary>
-	public static Color? ByName(string name) => (typeof(Colors).GetField(name)?.GetValue(null) as Color?)
+	public static Color? ByName(string name)
+	{
+		if (!byName.TryGetValue(name, out Color? value))
+		{
+			value = (byName[name] = Lookup(name));
+		}
+		return value;
+	}
+
+	private static Color? Lookup(string name) => (typeof(Colors).GetField(name)?.GetValue(null) as Color?)
 		?? ((Enum.TryParse(name, out Deck deck) && DB.decks.TryGetValue(deck, out DeckDef? def)) ? def.color : (Color?)null)
 		?? ((name.Length == 6 && name.All(Uri.IsHexDigit)) ? new Color(name) : (Color?)null);
 }
