@@ -9,6 +9,12 @@ public class Artifact
 	/// </summary>
 	public string Key() => GetType().Name;
 
+	/// <summary>
+	/// Seconds left of its pulse in the artifact row, set when an action it queued begins.
+	/// </summary>
+	[Newtonsoft.Json.JsonIgnore]
+	public double pulse;
+
 	public ArtifactMeta GetMeta() => (ArtifactMeta?)Attribute.GetCustomAttribute(GetType(), typeof(ArtifactMeta), inherit: false) ?? new ArtifactMeta();
 
 	public string GetLocName() => Loc.T("artifact." + Key() + ".name", Key());

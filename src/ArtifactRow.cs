@@ -13,6 +13,11 @@ public static class ArtifactRow
 			Box box = g.Push(null, new Rect(G.screenSize.x - 18.0 * (artifacts.Count - i) - 2.0, 2.0, 16.0, 9.0));
 			Draw.Rect(box.rect.x, box.rect.y, box.rect.w, box.rect.h, Colors.black.fadeAlpha(0.8));
 			Draw.Rect(box.rect.x, box.rect.y + box.rect.h - 1.0, box.rect.w, 1.0, Colors.artifact);
+			artifact.pulse = Math.Max(0.0, artifact.pulse - g.dt);
+			if (artifact.pulse > 0.0)
+			{
+				Draw.Rect(box.rect.x, box.rect.y, box.rect.w, box.rect.h, Colors.artifact.fadeAlpha(artifact.pulse / Ship.STATUS_CHANGE_PULSE_DURATION * 0.5));
+			}
 			string name = artifact.GetLocName();
 			Draw.Text(name.Substring(0, Math.Min(3, name.Length)), box.rect.x + 2.0, box.rect.y + 2.0, null, Colors.artifact);
 			if (box.IsHover())

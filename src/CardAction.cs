@@ -31,6 +31,11 @@ public class CardAction
 
     public Route? BeginOrRouteHelper(G g, State s, Combat c)
     {
+        foreach (Artifact artifact in s.EnumerateAllArtifacts())
+            if (artifact.Key() == artifactPulse)
+                artifact.pulse = Ship.STATUS_CHANGE_PULSE_DURATION;
+        if (statusPulse is Status status)
+            s.ship.PulseStatus(status);
         // Begin always runs before BeginWithRoute, so the route step can rely on any state Begin
         // has set.
         Begin(g, s, c);

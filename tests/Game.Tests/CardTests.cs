@@ -256,4 +256,25 @@ public class CardTests
 		Assert.Equal(Math.Min(2, s.ship.GetMaxShield()), s.ship.Get(Status.shield));
 		Assert.Equal(s.ship.baseDraw + 2, c.hand.Count + c.discard.Count + c.exhausted.Count);
 	}
+
+	[Fact]
+	public void AnArtifactsIconPulsesWhileTheActionItQueuedRuns()
+	{
+		G g = new G();
+		g.state.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 11);
+		g.state.ChangeRoute(() => Combat.Make(g.state, new OneGun { hull = 30 }));
+		Combat c = Assert.IsType<Combat>(g.state.route);
+		ShieldPrep prep = g.state.artifacts.OfType<ShieldPrep>().Single();
+		double pulse = 0.0;
+		for (int i = 0; i < 600 && !c.PlayerCanAct(g.state); i++)
+		{
+			Frame(g);
+			if (c.currentCardAction is AStatus { artifactPulse: "ShieldPrep" })
+			{
+				pulse = Math.Max(pulse, prep.pulse);
+			}
+		}
+		Assert.True(pulse > 0.0);
+		Assert.Equal(0.0, prep.pulse);
+	}
 }
