@@ -22,6 +22,7 @@ public class AAddCharacter : CardAction
 			foreach (Card card in starter.cards)
 			{
 				s.deck.Add(card.CopyWithNewId());
+				s.storyVars.cardsOwned.Add(card.Key());
 			}
 			foreach (Artifact artifact in starter.artifacts)
 			{
