@@ -76,7 +76,7 @@ public class MapRoute : Route, OnMouseDown
 			Draw.Text(NodeLabel(node), v.x, v.y + 10.0, null, canGo ? Colors.textMain : Colors.textFaint, null, null, null, TAlign.Center);
 			if (box.IsHover() && node.ai != null)
 			{
-				g.tooltips.Add(box.rect.xy + new Vec(0.0, 20.0), new TTText(node.ai.Name()));
+				g.tooltips.Add(box.rect.xy + new Vec(0.0, 20.0), new TTText(node.ai.GetLocName()));
 			}
 			g.Pop();
 		}
