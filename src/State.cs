@@ -88,8 +88,8 @@ public class State
 
 	/// <summary>
 	/// Begins a new run: the chosen ship with its parts, artifacts and cards, the crew with their
-	/// starter cards, the difficulty and the random sources from the seed; the first zone follows
-	/// its intro.
+	/// starter cards, the difficulty and the random sources from the seed; the boot sequence opens
+	/// it, then the first zone follows its intro.
 	/// </summary>
 	public void StartRun(string shipKey, List<Deck> crew, int difficulty, uint seed)
 	{
@@ -114,6 +114,7 @@ public class State
 		storyVars.cardsOwned.UnionWith(deck.Select((Card c) => c.Key()));
 		rewardsQueue = new ActionQueue();
 		EnterZone(MapBase.FirstZone());
+		route = new Dialogue(this, ".bootSequence");
 	}
 
 	public void SeedRandom(uint seed)
@@ -149,6 +150,12 @@ public class State
 	/// </summary>
 	public void CloseRoute(G g, Route r)
 	{
+		// The boot sequence is over: the first zone's intro follows.
+		if (r is Dialogue { bg: BGRunStart })
+		{
+			route = new ZoneIntro();
+			return;
+		}
 		// The finale is won: the run ends once the win's dialogue closes.
 		if (r is Dialogue && map is MapFinale { won: true })
 		{

@@ -35,6 +35,8 @@ public class RunTests
 		Click(g, new UIKey(UK.newRun_difficulty, 2));
 		Click(g, UK.newRun_start);
 		Assert.Null(g.metaRoute);
+		// The boot sequence, tested on its own, is left at once.
+		g.CloseRoute(g.state.route!);
 		Assert.IsType<ZoneIntro>(g.state.route);
 		Assert.Equal(StarterShip.ships.Keys.ElementAt(1), g.state.ship.key);
 		Assert.Equal(2, g.state.GetDifficulty());
@@ -52,6 +54,37 @@ public class RunTests
 		Click(g, new UIKey(UK.map_node, target));
 		Assert.Equal(target, g.state.map.currentNode);
 		Assert.IsType<Combat>(g.state.route);
+	}
+
+	[Fact]
+	public void ANewRunOpensWithTheBootSequenceOverItsBackgroundWhoseChoiceTheFirstZoneKeeps()
+	{
+		G g = new G();
+		new NewRunOptions { crew = { Deck.dizzy, Deck.riggs, Deck.peri } }.Start(g, 7);
+		Dialogue boot = Assert.IsType<Dialogue>(g.state.route);
+		Assert.IsType<BGRunStart>(boot.bg);
+		List<string> nodes = new List<string>();
+		for (int i = 0; i < 200 && g.state.route == boot; i++)
+		{
+			TestGame.Frame(g, 0.1);
+			nodes.Add(boot.key);
+			if (boot.subRoute != null)
+			{
+				g.CloseRoute(boot.subRoute);
+			}
+			else if (boot.CurrentChoices(g) is List<Choice> choices)
+			{
+				// The drawback taken is the Debris card; the boon, the first offered.
+				Click(g, new UIKey(UK.dialogue_choice, Math.Max(0, choices.FindIndex(ch => ch.actions.Any(a => a is AAddCard)))));
+			}
+		}
+		Assert.Equal(new[] { "BootSequenceDownside", "BootSequence", "ZoneFirst" }, nodes.Distinct());
+		for (int i = 0; i < 40 && g.state.route is ZoneIntro; i++)
+		{
+			TestGame.Frame(g, 0.25);
+		}
+		Assert.IsType<MapRoute>(g.state.route);
+		Assert.Single(g.state.deck, c => c is NonTempTrash);
 	}
 
 	[Fact]
