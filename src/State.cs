@@ -175,7 +175,7 @@ public class State
 
 	/// <summary>
 	/// A fight's rewards: a card for every win, an artifact for an elite, a boss artifact for a
-	/// boss.
+	/// boss, and for both the ship's hull gain (max hull and hull).
 	/// </summary>
 	public void QueueRewards(BattleType battleType)
 	{
@@ -193,6 +193,8 @@ public class State
 				canSkip = true,
 				limitPools = new List<ArtifactPool> { ArtifactPool.Common }
 			});
+			rewardsQueue.Queue(new AHullMax { amount = ship.hpGainFromEliteKills, targetPlayer = true });
+			rewardsQueue.Queue(new AHeal { healAmount = ship.hpGainFromEliteKills, targetPlayer = true });
 		}
 		if (battleType == BattleType.Boss)
 		{
@@ -202,6 +204,8 @@ public class State
 				canSkip = false,
 				limitPools = new List<ArtifactPool> { ArtifactPool.Boss }
 			});
+			rewardsQueue.Queue(new AHullMax { amount = ship.hpGainFromBossKills, targetPlayer = true });
+			rewardsQueue.Queue(new AHeal { healAmount = ship.hpGainFromBossKills, targetPlayer = true });
 		}
 	}
 

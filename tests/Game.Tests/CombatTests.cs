@@ -51,6 +51,25 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void AWonBossFightGrowsTheShipsMaxHullAndHullByItsBossGain()
+	{
+		(G g, Combat c) = Fight(new OneGun());
+		g.state.map.currentNode = g.state.map.nodes.FindIndex(n => n.battleType == BattleType.Boss);
+		(int hull, int hullMax) = (Player(g).hull, Player(g).hullMax);
+		c.otherShip.hull = 0;
+		for (int i = 0; i < 600 && g.state.map is MapFirst; i++)
+		{
+			TestGame.Frame(g, 0.05);
+			if (g.state.route is not (Combat or MapRoute))
+			{
+				g.CloseRoute(g.state.route!);
+			}
+		}
+		Assert.Equal(hullMax + Player(g).hpGainFromBossKills, Player(g).hullMax);
+		Assert.Equal(hull + Player(g).hpGainFromBossKills, Player(g).hull);
+	}
+
+	[Fact]
 	public void TheCameraKeepsBothShipsOnScreenAndTheNextFightStartsAtTheStartingColumn()
 	{
 		(G g, Combat c) = Fight(new OneGun());
