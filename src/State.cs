@@ -88,8 +88,8 @@ public class State
 
 	/// <summary>
 	/// Begins a new run: the chosen ship with its parts, artifacts and cards, the crew with their
-	/// starter cards, the difficulty and the random sources from the seed; the first zone follows
-	/// its intro.
+	/// starter cards, the difficulty and the random sources from the seed; the boot sequence opens
+	/// it, then the first zone follows its intro.
 	/// </summary>
 	public void StartRun(string shipKey, List<Deck> crew, int difficulty, uint seed)
 	{
@@ -114,6 +114,7 @@ public class State
 		storyVars.cardsOwned.UnionWith(deck.Select((Card c) => c.Key()));
 		rewardsQueue = new ActionQueue();
 		EnterZone(MapBase.FirstZone());
+		route = new Dialogue(this, ".bootSequence");
 	}
 
 	public void SeedRandom(uint seed)
@@ -149,6 +150,12 @@ public class State
 	/// </summary>
 	public void CloseRoute(G g, Route r)
 	{
+		// The boot sequence is over: the first zone's intro follows.
+		if (r is Dialogue { bg: BGRunStart })
+		{
+			route = new ZoneIntro();
+			return;
+		}
 		// The finale is won: the run ends once the win's dialogue closes.
 		if (r is Dialogue && map is MapFinale { won: true })
 		{
@@ -168,7 +175,7 @@ public class State
 
 	/// <summary>
 	/// A fight's rewards: a card for every win, an artifact for an elite, a boss artifact for a
-	/// boss.
+	/// boss, and for both the ship's hull gain (max hull and hull).
 	/// </summary>
 	public void QueueRewards(BattleType battleType)
 	{
@@ -186,6 +193,8 @@ public class State
 				canSkip = true,
 				limitPools = new List<ArtifactPool> { ArtifactPool.Common }
 			});
+			rewardsQueue.Queue(new AHullMax { amount = ship.hpGainFromEliteKills, targetPlayer = true });
+			rewardsQueue.Queue(new AHeal { healAmount = ship.hpGainFromEliteKills, targetPlayer = true });
 		}
 		if (battleType == BattleType.Boss)
 		{
@@ -195,6 +204,8 @@ public class State
 				canSkip = false,
 				limitPools = new List<ArtifactPool> { ArtifactPool.Boss }
 			});
+			rewardsQueue.Queue(new AHullMax { amount = ship.hpGainFromBossKills, targetPlayer = true });
+			rewardsQueue.Queue(new AHeal { healAmount = ship.hpGainFromBossKills, targetPlayer = true });
 		}
 	}
 
