@@ -240,7 +240,12 @@ public class G : OnMouseDown
 	/// </summary>
 	private void InputPhase()
 	{
+		Box? last = hoverLast;
 		hoverLast = boxes.Where((Box b) => b.IsFocusable() && b.rect.Contains(Input.mousePos)).OrderBy((Box b) => b.depth).LastOrDefault();
+		if (hoverLast != null && (last == null || !SameBox(last, hoverLast)) && hoverLast.HasMouseHoverSound())
+		{
+			Audio.Play(FSPRO.Event.Hover);
+		}
 		if (hoverLast != null)
 		{
 			if (Input.GetMouseDown())

@@ -56,6 +56,7 @@ namespace FSPRO
 		public static readonly FMOD.GUID Drones_MissileLaunch = new("event:/Drones/MissileLaunch");
 		public static readonly FMOD.GUID Hits_DroneCollision = new("event:/Hits/DroneCollision");
 		public static readonly FMOD.GUID Hits_HitHurt = new("event:/Hits/HitHurt");
+		public static readonly FMOD.GUID Hover = new("event:/Hover");
 		public static readonly FMOD.GUID Scenes_CakeDrop = new("event:/Scenes/CakeDrop");
 		public static readonly FMOD.GUID Status_CorrodeApply = new("event:/Status/CorrodeApply");
 		public static readonly FMOD.GUID Status_CorrodeHurt = new("event:/Status/CorrodeHurt");
