@@ -106,7 +106,7 @@ public class G : OnMouseDown
 		}
 		Audio.inst?.Update(route?.GetMusic(this));
 		tooltips.Render(this);
-		if (route?.GetShowCursor() ?? true)
+		if ((route?.GetShowCursor() ?? true) && !Input.currentGpKey.HasValue)
 		{
 			DrawCursor(Input.mousePos.round());
 		}
@@ -205,7 +205,7 @@ public class G : OnMouseDown
 		{
 			key = key,
 			rect = (rect ?? new Rect(0.0, 0.0, 0.0, 0.0)) + vec,
-			rectForReticle = rectForReticle,
+			rectForReticle = rectForReticle + vec,
 			autoFocus = autoFocus,
 			noHoverSound = noHoverSound,
 			gamepadUntargetable = gamepadUntargetable,
@@ -236,19 +236,54 @@ public class G : OnMouseDown
 
 	/// <summary>
 	/// After the frame's boxes are laid out: finds the box under the mouse (deepest, then last
-	/// drawn), hands it the click, then runs each box's input phase.
+	/// drawn), or from the first gamepad input until the mouse moves the focused box of the top
+	/// layer, moved by the D-pad or left stick to the box hinted that way, else the nearest one that
+	/// way, and marked by a reticle; hands it the click (or A), then runs each box's input phase.
 	/// </summary>
 	private void InputPhase()
 	{
 		Box? last = hoverLast;
-		hoverLast = boxes.Where((Box b) => b.IsFocusable() && b.rect.Contains(Input.mousePos)).OrderBy((Box b) => b.depth).LastOrDefault();
-		if (hoverLast != null && (last == null || !SameBox(last, hoverLast)) && hoverLast.HasMouseHoverSound())
+		if (Input.mouse != Input.mouseLast)
+		{
+			Input.currentGpKey = null;
+		}
+		int top = boxes.Where((Box b) => b.IsFocusable()).Select((Box b) => b.depth).DefaultIfEmpty().Max();
+		List<Box> targets = boxes.Where((Box b) => b.IsFocusable() && !b.gamepadUntargetable && b.key.HasValue && b.depth == top).ToList();
+		Box? focus = (Input.currentGpKey.HasValue || Enum.GetValues<Buttons>().Any(Input.GetGpDown)) ? (targets.LastOrDefault((Box b) => b.key == Input.currentGpKey) ?? targets.FirstOrDefault((Box b) => b.autoFocus) ?? targets.FirstOrDefault()) : null;
+		bool press = Input.GetMouseDown();
+		if (focus != null && focus.key == Input.currentGpKey)
+		{
+			press = Input.GetGpDown(Btn.A);
+			foreach ((Buttons dpad, Buttons stick, UIKey? hint, Vec dir) in new[] { (Buttons.DPadRight, Buttons.LeftThumbstickRight, focus.rightHint, new Vec(1.0, 0.0)), (Buttons.DPadLeft, Buttons.LeftThumbstickLeft, focus.leftHint, new Vec(-1.0, 0.0)), (Buttons.DPadUp, Buttons.LeftThumbstickUp, focus.upHint, new Vec(0.0, -1.0)), (Buttons.DPadDown, Buttons.LeftThumbstickDown, focus.downHint, new Vec(0.0, 1.0)) })
+			{
+				if (Input.GetGpDown(dpad) || Input.GetGpDown(stick))
+				{
+					Vec from = focus.rect.Center();
+					// Nearest by the distance that way plus twice the distance across.
+					focus = targets.LastOrDefault((Box b) => b.key == hint) ?? targets.Select((Box b) => (b, d: b.rect.Center() - from)).Where(t => t.d.x * dir.x + t.d.y * dir.y > 0.0).OrderBy(t => t.d.x * dir.x + t.d.y * dir.y + 2.0 * Math.Abs(t.d.x * dir.y - t.d.y * dir.x)).Select(t => t.b).FirstOrDefault() ?? focus;
+				}
+			}
+		}
+		Input.currentGpKey = focus?.key ?? Input.currentGpKey;
+		hoverLast = Input.currentGpKey.HasValue ? focus : boxes.Where((Box b) => b.IsFocusable() && b.rect.Contains(Input.mousePos)).OrderBy((Box b) => b.depth).LastOrDefault();
+		if (hoverLast != null && (last == null || !SameBox(last, hoverLast)) && (Input.currentGpKey.HasValue ? hoverLast.HasGamepadHoverSound() : hoverLast.HasMouseHoverSound()))
 		{
 			Audio.Play(FSPRO.Event.Hover);
 		}
+		if (focus != null && focus.reticleMode != ReticleMode.None)
+		{
+			// Four corners, two pixels outside the box.
+			Rect r = focus.rectForReticle ?? focus.rect;
+			for (int i = 0; i < 4; i++)
+			{
+				Vec p = r.xy + new Vec(i % 2 * (r.w + 3.0) - 2.0, i / 2 * (r.h + 3.0) - 2.0);
+				Draw.Rect(p.x - i % 2 * 3, p.y, 4.0, 1.0, Colors.textBold);
+				Draw.Rect(p.x, p.y - i / 2 * 3, 1.0, 4.0, Colors.textBold);
+			}
+		}
 		if (hoverLast != null)
 		{
-			if (Input.GetMouseDown())
+			if (press)
 			{
 				hoverLast.onMouseDown?.OnMouseDown(this, hoverLast);
 			}

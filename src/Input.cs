@@ -25,9 +25,11 @@ public static class Input
 	public static UIKey? currentGpKey;
 
 	/// <summary>
-	/// Set by tests and tools to press keys or click where no device is.
+	/// Set by tests and tools to press keys or pad buttons or click where no device is.
 	/// </summary>
 	public static HashSet<Keys> fakeKeys = new HashSet<Keys>();
+
+	public static HashSet<Buttons> fakeButtons = new HashSet<Buttons>();
 
 	public static Vec? fakeClick;
 
@@ -40,7 +42,8 @@ public static class Input
 		keys = new KeyboardState((flag ? Keyboard.GetState().GetPressedKeys() : []).Concat(fakeKeys).ToArray());
 		fakeKeys.Clear();
 		mouse = flag ? Mouse.GetState() : default;
-		pad = flag ? GamePad.GetState(0) : default;
+		pad = fakeButtons.Count > 0 ? new GamePadState(default, default, 0f, 0f, fakeButtons.ToArray()) : flag ? GamePad.GetState(0) : default;
+		fakeButtons.Clear();
 		scrollY = mouse.ScrollWheelValue - mouseLast.ScrollWheelValue;
 		mousePos = new Vec(mouse.X / windowScale.x, mouse.Y / windowScale.y);
 		if (fakeClick.HasValue)
@@ -68,7 +71,9 @@ public static class Input
 		_ => Buttons.Start,
 	};
 
-	public static bool GetGpDown(Btn b) => pad.IsButtonDown(ToButtons(b)) && !padLast.IsButtonDown(ToButtons(b));
+	public static bool GetGpDown(Btn b) => GetGpDown(ToButtons(b));
+
+	public static bool GetGpDown(Buttons b) => pad.IsButtonDown(b) && !padLast.IsButtonDown(b);
 
 	public static void Rumble(double amount)
 	{

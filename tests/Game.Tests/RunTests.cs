@@ -1,4 +1,5 @@
 using System.Reflection;
+using Microsoft.Xna.Framework.Input;
 
 /// <summary>
 /// A new run from the main menu, its zone maps and travel between their nodes.
@@ -52,6 +53,36 @@ public class RunTests
 		Click(g, new UIKey(UK.map_node, target));
 		Assert.Equal(target, g.state.map.currentNode);
 		Assert.IsType<Combat>(g.state.route);
+	}
+
+	/// <summary>
+	/// With the pad alone: the first press focuses New Run, A opens the new-run screen, the D-pad
+	/// moves down to a crew member and A picks them.
+	/// </summary>
+	[Fact]
+	public void PadAloneOpensTheNewRunScreenAndPicksACrewMember()
+	{
+		void Press(G g, Buttons b)
+		{
+			Input.fakeButtons.Add(b);
+			TestGame.Frame(g);
+			TestGame.Frame(g);
+		}
+		G g = new G();
+		MainMenu menu = new MainMenu();
+		g.metaRoute = menu;
+		TestGame.Frame(g);
+		Press(g, Buttons.DPadDown);
+		Assert.Equal(new UIKey(UK.menu_item, 0), Input.currentGpKey);
+		Press(g, Buttons.A);
+		NewRunOptions options = Assert.IsType<NewRunOptions>(menu.subRoute);
+		for (int i = 0; i < 10 && Input.currentGpKey?.k != UK.newRun_char; i++)
+		{
+			Press(g, Buttons.DPadDown);
+		}
+		Press(g, Buttons.A);
+		Assert.Equal([(Deck)Input.currentGpKey!.Value.v], options.crew);
+		Input.currentGpKey = null;
 	}
 
 	[Fact]
