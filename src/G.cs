@@ -254,13 +254,25 @@ public class G : OnMouseDown
 		if (focus != null && focus.key == Input.currentGpKey)
 		{
 			press = Input.GetGpDown(Btn.A);
-			foreach ((Buttons dpad, Buttons stick, UIKey? hint, Vec dir) in new[] { (Buttons.DPadRight, Buttons.LeftThumbstickRight, focus.rightHint, new Vec(1.0, 0.0)), (Buttons.DPadLeft, Buttons.LeftThumbstickLeft, focus.leftHint, new Vec(-1.0, 0.0)), (Buttons.DPadUp, Buttons.LeftThumbstickUp, focus.upHint, new Vec(0.0, -1.0)), (Buttons.DPadDown, Buttons.LeftThumbstickDown, focus.downHint, new Vec(0.0, 1.0)) })
+			(Buttons, Buttons, UIKey?, Vec)[] ways =
+			{
+				(Buttons.DPadRight, Buttons.LeftThumbstickRight, focus.rightHint, new Vec(1.0, 0.0)),
+				(Buttons.DPadLeft, Buttons.LeftThumbstickLeft, focus.leftHint, new Vec(-1.0, 0.0)),
+				(Buttons.DPadUp, Buttons.LeftThumbstickUp, focus.upHint, new Vec(0.0, -1.0)),
+				(Buttons.DPadDown, Buttons.LeftThumbstickDown, focus.downHint, new Vec(0.0, 1.0))
+			};
+			foreach ((Buttons dpad, Buttons stick, UIKey? hint, Vec dir) in ways)
 			{
 				if (Input.GetGpDown(dpad) || Input.GetGpDown(stick))
 				{
 					Vec from = focus.rect.Center();
 					// Nearest by the distance that way plus twice the distance across.
-					focus = targets.LastOrDefault((Box b) => b.key == hint) ?? targets.Select((Box b) => (b, d: b.rect.Center() - from)).Where(t => t.d.x * dir.x + t.d.y * dir.y > 0.0).OrderBy(t => t.d.x * dir.x + t.d.y * dir.y + 2.0 * Math.Abs(t.d.x * dir.y - t.d.y * dir.x)).Select(t => t.b).FirstOrDefault() ?? focus;
+					focus = targets.LastOrDefault((Box b) => b.key == hint)
+						?? targets.Select((Box b) => (b, d: b.rect.Center() - from))
+							.Where(t => t.d.x * dir.x + t.d.y * dir.y > 0.0)
+							.OrderBy(t => t.d.x * dir.x + t.d.y * dir.y + 2.0 * Math.Abs(t.d.x * dir.y - t.d.y * dir.x))
+							.Select(t => t.b).FirstOrDefault()
+						?? focus;
 				}
 			}
 		}
