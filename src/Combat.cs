@@ -18,9 +18,10 @@ public class Combat : Route, OnMouseDown
 	public static readonly Vec CAMERA = new Vec(80.0, 43.0);
 
 	/// <summary>
-	/// The camera keeps the middle between the two ships in the middle of the screen.
+	/// The camera keeps the middle between the two ships in the middle of the screen; with only the
+	/// alternate death's invisible stand-in for an enemy, it centres the player's ship.
 	/// </summary>
-	private Vec Camera(G g) => new Vec(Math.Round(G.screenSize.x / 2.0 - (g.state.ship.GetCombatCenter(g).x + otherShip.GetCombatCenter(g).x) / 2.0), CAMERA.y);
+	private Vec Camera(G g) => new Vec(Math.Round(G.screenSize.x / 2.0 - (g.state.ship.GetCombatCenter(g).x + (otherShip.ai is InvisiblePlaceholder ? g.state.ship : otherShip).GetCombatCenter(g).x) / 2.0), CAMERA.y);
 
 	/// <summary>
 	/// The middle row's height in the combat world.
@@ -508,8 +509,8 @@ public class Combat : Route, OnMouseDown
 		DrawWalls(cam);
 		Vec playerPos = s.ship.GetWorldPos(s, this);
 		Vec enemyPos = otherShip.GetWorldPos(s, this);
-		otherShip.DrawShip(g, cam, enemyPos);
-		s.ship.DrawShip(g, cam, playerPos);
+		otherShip.DrawShipUnder(g, cam, enemyPos);
+		s.ship.DrawShipUnder(g, cam, playerPos);
 		foreach (StuffBase thing in stuff.Values.Concat(stuffOutro).ToList())
 		{
 			thing.Render(g, cam + new Vec(thing.x * 16.0, MIDROW_Y));
@@ -518,6 +519,8 @@ public class Combat : Route, OnMouseDown
 		{
 			f.Render(g, cam);
 		}
+		otherShip.DrawShipOver(g, cam, enemyPos);
+		s.ship.DrawShipOver(g, cam, playerPos);
 		PFX.Render(PFX.combatAdd, g, cam);
 		bg.RenderOverShips(g, s.time, cam - CAMERA);
 		PFX.Render(PFX.screenSpaceAlpha, g, Vec.Zero);

@@ -100,6 +100,25 @@ public class EndTests
 	}
 
 	[Fact]
+	public void TheAlternateDeathShowsTheCobaltsExplosionThenKeepsThePlayersNewShipInView()
+	{
+		G g = new G();
+		State s = g.state;
+		s.StartRun("artemis", Crew, 1, 5);
+		TheCobaltV2 cobalt = new TheCobaltV2();
+		s.ChangeRoute(() => Combat.Make(s, cobalt));
+		TestGame.Frame(g);
+		Combat fight = (Combat)s.route;
+		cobalt.phase = 2;
+		fight.otherShip.hull = 0;
+		RunUntil(g, () => cobalt.specialExplosion > 0.5);
+		Assert.True(s.shake > 1.0 && s.flash.r > s.flash.b);
+		// After the swap the invisible stand-in slides to its column 20 to the player's left.
+		RunUntil(g, () => s.ship.ai is TheCobaltV2 && fight.otherShip.xLerped == fight.otherShip.x);
+		Assert.Equal(s.ship.parts.Count, g.boxes.Count(b => b.key is { k: UK.part, str: "player" } && b.rect.x >= 0.0 && b.rect.x + b.rect.w <= G.screenSize.x));
+	}
+
+	[Fact]
 	public void TheDemosOneZoneEndsInTheDemoEndingAndBackAtTheMenu()
 	{
 		G g = new G();
