@@ -61,7 +61,7 @@ public class EndTests
 	}
 
 	[Fact]
-	public void TheCobaltsDeathLeadsToTheFinaleWhoseWinRaisesAMemoryAndCountsTheWin()
+	public void TheCobaltsDeathShowsItsExplosionThenLeadsToTheFinaleWhoseWinRaisesAMemoryAndCountsTheWin()
 	{
 		G g = new G();
 		State s = g.state;
@@ -73,6 +73,12 @@ public class EndTests
 		Combat fight = (Combat)s.route;
 		cobalt.phase = 2;
 		fight.otherShip.hull = 0;
+		RunUntil(g, () => cobalt.specialExplosion > 0.5);
+		Assert.True(s.shake > 1.0 && s.flash.r > s.flash.b);
+		// After the swap the invisible stand-in slides to its column 20 to the player's left; the
+		// player's new ship stays in view.
+		RunUntil(g, () => s.ship.ai is TheCobaltV2 && fight.otherShip.xLerped == fight.otherShip.x);
+		Assert.Equal(s.ship.parts.Count, g.boxes.Count(b => b.key is { k: UK.part, str: "player" } && b.rect.x >= 0.0 && b.rect.x + b.rect.w <= G.screenSize.x));
 		// The alternate death: the swap into its ship, then the finale zone's map.
 		RunUntil(g, () => s.route is MapRoute);
 		MapFinale finale = Assert.IsType<MapFinale>(s.map);
@@ -100,26 +106,7 @@ public class EndTests
 	}
 
 	[Fact]
-	public void TheAlternateDeathShowsTheCobaltsExplosionThenKeepsThePlayersNewShipInView()
-	{
-		G g = new G();
-		State s = g.state;
-		s.StartRun("artemis", Crew, 1, 5);
-		TheCobaltV2 cobalt = new TheCobaltV2();
-		s.ChangeRoute(() => Combat.Make(s, cobalt));
-		TestGame.Frame(g);
-		Combat fight = (Combat)s.route;
-		cobalt.phase = 2;
-		fight.otherShip.hull = 0;
-		RunUntil(g, () => cobalt.specialExplosion > 0.5);
-		Assert.True(s.shake > 1.0 && s.flash.r > s.flash.b);
-		// After the swap the invisible stand-in slides to its column 20 to the player's left.
-		RunUntil(g, () => s.ship.ai is TheCobaltV2 && fight.otherShip.xLerped == fight.otherShip.x);
-		Assert.Equal(s.ship.parts.Count, g.boxes.Count(b => b.key is { k: UK.part, str: "player" } && b.rect.x >= 0.0 && b.rect.x + b.rect.w <= G.screenSize.x));
-	}
-
-	[Fact]
-	public void TheDemosOneZoneEndsInTheDemoEndingAndBackAtTheMenu()
+	public void TheDemosOneZoneOpensItsEventsWithTheForestBanditAndEndsInTheDemoEndingAndBackAtTheMenu()
 	{
 		G g = new G();
 		State s = g.state;
@@ -133,6 +120,18 @@ public class EndTests
 			FeatureFlags.Demo = null;
 		}
 		MapDemo demo = Assert.IsType<MapDemo>(s.map);
+		MapRoute map = new MapRoute();
+		s.route = map;
+		int ev = demo.nodes.FindIndex(n => n.ai == null && n.row > 0);
+		demo.currentNode = demo.nodes.FindIndex(n => n.next.Contains(ev));
+		map.Travel(g, ev);
+		Assert.Equal("ForestDemo", Assert.IsType<Dialogue>(s.route).key);
+		RunUntil(g, () => s.route is Dialogue d && d.CurrentChoices(g) != null, 0.25);
+		TestGame.Frame(g);
+		TestGame.Click(g, new UIKey(UK.dialogue_choice, 0));
+		TestGame.Frame(g);
+		Assert.IsType<ForestBandit>(Assert.IsType<Combat>(s.route).otherShip.ai);
+		Assert.NotEqual(".forestDemo", demo.GetEventNode(s));
 		demo.currentNode = demo.nodes.Count - 1;
 		s.route = new MapRoute();
 		RunUntil(g, () => s.route is DemoEnding);

@@ -78,34 +78,6 @@ public class StoryTests
 		Assert.All(StarterDeck.starterSets[joined].cards, card => Assert.Contains(card.Key(), s.storyVars.cardsOwned));
 	}
 
-	[Fact]
-	public void TheDemosFirstEventIsTheForestBanditsFight()
-	{
-		G g = new G();
-		State s = g.state;
-		FeatureFlags.Demo = DemoMode.Standard;
-		try
-		{
-			s.StartRun("artemis", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 7);
-		}
-		finally
-		{
-			FeatureFlags.Demo = null;
-		}
-		MapRoute map = new MapRoute();
-		s.route = map;
-		int ev = s.map.nodes.FindIndex(n => n.ai == null && n.row > 0);
-		s.map.currentNode = s.map.nodes.FindIndex(n => n.next.Contains(ev));
-		map.Travel(g, ev);
-		Dialogue d = Assert.IsType<Dialogue>(s.route);
-		Assert.Equal("ForestDemo", d.key);
-		ReadLines(g, d);
-		TestGame.Click(g, new UIKey(UK.dialogue_choice, 0));
-		TestGame.Frame(g);
-		Assert.IsType<ForestBandit>(Assert.IsType<Combat>(s.route).otherShip.ai);
-		Assert.NotEqual(".forestDemo", s.map.GetEventNode(s));
-	}
-
 	public static IEnumerable<object[]> EventsFunctions() => typeof(Events).GetMethods(BindingFlags.Public | BindingFlags.Static)
 		.Where(m => m.ReturnType == typeof(List<Choice>)).Select(m => new object[] { m.Name });
 
