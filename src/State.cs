@@ -193,8 +193,11 @@ public class State
 				canSkip = true,
 				limitPools = new List<ArtifactPool> { ArtifactPool.Common }
 			});
-			rewardsQueue.Queue(new AHullMax { amount = ship.hpGainFromEliteKills, targetPlayer = true });
-			rewardsQueue.Queue(new AHeal { healAmount = ship.hpGainFromEliteKills, targetPlayer = true });
+			if (ship.hpGainFromEliteKills > 0)
+			{
+				rewardsQueue.Queue(new AHullMax { amount = ship.hpGainFromEliteKills, targetPlayer = true });
+				rewardsQueue.Queue(new AHeal { healAmount = ship.hpGainFromEliteKills, targetPlayer = true });
+			}
 		}
 		if (battleType == BattleType.Boss)
 		{
@@ -204,8 +207,11 @@ public class State
 				canSkip = false,
 				limitPools = new List<ArtifactPool> { ArtifactPool.Boss }
 			});
-			rewardsQueue.Queue(new AHullMax { amount = ship.hpGainFromBossKills, targetPlayer = true });
-			rewardsQueue.Queue(new AHeal { healAmount = ship.hpGainFromBossKills, targetPlayer = true });
+			if (ship.hpGainFromBossKills > 0)
+			{
+				rewardsQueue.Queue(new AHullMax { amount = ship.hpGainFromBossKills, targetPlayer = true });
+				rewardsQueue.Queue(new AHeal { healAmount = ship.hpGainFromBossKills, targetPlayer = true });
+			}
 		}
 	}
 

@@ -51,7 +51,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void AWonBossFightGrowsTheShipsMaxHullAndHullByItsBossGain()
+	public void AWonBossFightGrowsTheShipsMaxHullAndHullByItsBossGainWhileAnEliteWinWithNoGainQueuesNone()
 	{
 		(G g, Combat c) = Fight(new OneGun());
 		g.state.map.currentNode = g.state.map.nodes.FindIndex(n => n.battleType == BattleType.Boss);
@@ -67,6 +67,8 @@ public class CombatTests
 		}
 		Assert.Equal(hullMax + Player(g).hpGainFromBossKills, Player(g).hullMax);
 		Assert.Equal(hull + Player(g).hpGainFromBossKills, Player(g).hull);
+		g.state.QueueRewards(BattleType.Elite);
+		Assert.DoesNotContain(g.state.rewardsQueue.actions, a => a is AHullMax or AHeal);
 	}
 
 	[Fact]
