@@ -1,7 +1,7 @@
 [AIMeta(homeZone = typeof(MapThree), omitFromScreenshots = true)]
 public class TimelineEnder : AI
 {
-    public int aiCounter = 1;
+    public int aiCounter = 0;
     /// <summary>
     /// Cells moved per turn; the sign is chosen each turn by comparing ship centers.
     /// </summary>
@@ -104,8 +104,8 @@ public class TimelineEnder : AI
 
     public override EnemyDecision PickNextIntent(State s, Combat c, Ship ownShip)
     {
-        // Incremented before the check, so starting from 1 the first call already sees 2 and the
-        // opening pattern below is never taken unless aiCounter is set to 0 elsewhere.
+        // Incremented before the check, so starting from 0 the first call sees 1 and takes the
+        // opening pattern below.
         aiCounter++;
 
         // Opening pattern: three attacks from parts 0, 1 and 6 for 2, 1 and 2 damage, moving the

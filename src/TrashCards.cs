@@ -452,12 +452,11 @@ public class TrashAutoShoot : Card
         };
 
     /// <summary>
-    /// Queue adds the attack to the end of the action queue, while Toxic and OxygenLeak use
-    /// QueueImmediate.
+    /// QueueImmediate puts the attack before the pending actions, as Toxic and OxygenLeak do.
     /// </summary>
     public override void OnDraw(State s, Combat c)
     {
-        c.Queue(new AAttack()
+        c.QueueImmediate(new AAttack()
         {
             targetPlayer = false,
             damage = GetDmg(s, 1)

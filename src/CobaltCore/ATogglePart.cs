@@ -38,7 +38,10 @@ public class ATogglePart : CardAction
 				}
 			}
 		}
-		Audio.Play(Event.TogglePart);
+		if (!mute)
+		{
+			Audio.Play(Event.TogglePart);
+		}
 	}
 
 	private Res? GetNextEnabledPartX(State s, Combat c)
@@ -77,8 +80,11 @@ public class ATogglePart : CardAction
 		if (s.route is Combat c && GetNextEnabledPartX(s, c) is Res res)
 		{
 			res.target.parts[res.nextPartX].hilightToggle = true;
-			// With no active part currentPartX is -1, and this indexing throws.
-			res.target.parts[res.currentPartX].hilightToggle = true;
+			// With no active part currentPartX is -1, and there is no current part to hilight.
+			if (res.currentPartX >= 0)
+			{
+				res.target.parts[res.currentPartX].hilightToggle = true;
+			}
 		}
 		return new List<Tooltip>();
 	}

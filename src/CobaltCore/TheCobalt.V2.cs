@@ -151,6 +151,8 @@ public class TheCobaltV2 : AI
 			statusAmount = 10
 		});
 		phase = 2;
+		// Phase 2 starts its own counting, so its first turn takes its opening plan.
+		aiCounter = 0;
 		// The new layout has 11 parts instead of 9. Empty scaffolding sits at indices 3 and 7, and
 		// the phase 2 fromX values follow this layout.
 		c.otherShip.parts = new List<Part>

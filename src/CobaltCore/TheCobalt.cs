@@ -7,9 +7,9 @@ namespace CobaltCore;
 public class TheCobalt : AI
 {
 	/// <summary>
-	/// Starts at 1 and is incremented before use, so the first turn uses 2.
+	/// Starts at 0 and is incremented before use, so the first turn uses 1, the opening volley.
 	/// </summary>
-	public int aiCounter = 1;
+	public int aiCounter = 0;
 
 	public int moveDistance = 3;
 

@@ -258,6 +258,23 @@ public class CardTests
 	}
 
 	[Fact]
+	public void TheGeminiCoreSwapsTheActiveCannonFromTheSecondTurn()
+	{
+		G g = new G();
+		g.state.StartRun("gemini", new List<Deck> { Deck.dizzy, Deck.riggs, Deck.peri }, 0, 11);
+		g.state.ChangeRoute(() => Combat.Make(g.state, new OneGun { hull = 30 }));
+		Combat c = Assert.IsType<Combat>(g.state.route);
+		Settle(g, c);
+		EndTurn(g, c);
+		Assert.True(g.state.ship.GetPart("cannonBlue")!.active);
+		Assert.False(g.state.ship.GetPart("cannonRed")!.active);
+		// With no cannon active, the toggle's tooltip marks the first one as the next.
+		g.state.ship.GetPart("cannonBlue")!.active = false;
+		new ATogglePart { partType = PType.cannon }.GetTooltips(g.state);
+		Assert.True(g.state.ship.GetPart("cannonRed")!.hilightToggle);
+	}
+
+	[Fact]
 	public void AnArtifactsIconPulsesWhileTheActionItQueuedRuns()
 	{
 		G g = new G();

@@ -65,6 +65,23 @@ public class EnemyTests
 		Assert.DoesNotContain(c.stuff.Values, t => t is FootballGoal { isPlayerGoal: true });
 	}
 
+	[Fact]
+	public void OpeningTurnsTakeTheOpeningPlans()
+	{
+		// The Cobalt's opening volley fires its stun cannons for 2 and leaves its big cannon idle.
+		(G g, Combat c) = TestGame.Fight(new TheCobalt());
+		Assert.Equal(2, Assert.IsType<IntentAttack>(c.otherShip.GetPart("stuncannon1")!.intent).damage);
+		Assert.Null(c.otherShip.GetPart("bigcannon")!.intent);
+		// The Timeline Ender opens with parts 0, 1 and 6 alone.
+		(g, c) = TestGame.Fight(new TimelineEnder());
+		Assert.Equal(new[] { 0, 1, 6 }, Enumerable.Range(0, c.otherShip.parts.Count).Where(i => c.otherShip.parts[i].intent != null));
+		// The Minesweeper's starting drones stand on both launchers, so its first turn spawns none.
+		(g, c) = TestGame.Fight(new DualDroneBaddie());
+		Assert.IsType<DualDrone>(c.stuff[c.otherShip.GetWorldXOfPart("missiles1")!.Value]);
+		Assert.IsType<DualDrone>(c.stuff[c.otherShip.GetWorldXOfPart("missiles2")!.Value]);
+		Assert.DoesNotContain(c.otherShip.parts, p => p.intent is IntentSpawn);
+	}
+
 	private static Ship MakeShip(int x, params (PType type, string key)[] parts) => new Ship
 	{
 		x = x,

@@ -44,10 +44,10 @@ public class DualDroneBaddie : AI
     public override void OnCombatStart(State s, Combat c)
     {
         c.bg = new BGDualDropper();
-        // Columns 7 and 11 line up with missiles1 and missiles2, sitting at offsets 0 and 6 from x
+        // Columns 6 and 12 line up with missiles1 and missiles2, sitting at offsets 0 and 6 from x
         // 6 + xOffset.
-        c.stuff.Add(7 + xOffset, new DualDrone { x = 7 + xOffset, targetPlayer = false });
-        c.stuff.Add(11 + xOffset, new DualDrone { x = 11 + xOffset, targetPlayer = false });
+        c.stuff.Add(6 + xOffset, new DualDrone { x = 6 + xOffset, targetPlayer = false });
+        c.stuff.Add(12 + xOffset, new DualDrone { x = 12 + xOffset, targetPlayer = false });
     }
 
     public override EnemyDecision PickNextIntent(State s, Combat c, Ship ownShip)
