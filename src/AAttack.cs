@@ -49,8 +49,8 @@ public class AAttack : CardAction
 		{
 			return ship.x + fromX.Value;
 		}
-		int num = ship.parts.FindIndex((Part p) => p.type == PType.cannon && p.active);
-		return num < 0 ? null : ship.x + num;
+		int cannonIndex = ship.parts.FindIndex((Part p) => p.type == PType.cannon && p.active);
+		return cannonIndex < 0 ? null : ship.x + cannonIndex;
 	}
 
 	public override void Begin(G g, State s, Combat c)

@@ -15,16 +15,16 @@ public class ADroneTurn : CardAction
 			{
 				continue;
 			}
-			List<CardAction>? list = thing.GetActions(s, c);
+			List<CardAction>? thingActions = thing.GetActions(s, c);
 			if (thing is Missile)
 			{
 				// The missile leaves the row and flies at its target; the hit lands as it arrives.
 				c.stuff.Remove(x);
 				c.stuffOutro.Add(thing);
 			}
-			if (list != null)
+			if (thingActions != null)
 			{
-				actions.AddRange(list);
+				actions.AddRange(thingActions);
 			}
 		}
 		if (!ignoreEnemyTurn)

@@ -7,9 +7,9 @@ public class ADualDroneTargetPlayer : CardAction
 		this.timer = 0.0;
 		// Looks the drone up by column at run time. If nothing is at x anymore, nothing changes. A
 		// timer of 0 makes the action finish at once.
-		if (c.stuff.TryGetValue(this.x, out StuffBase value))
+		if (c.stuff.TryGetValue(this.x, out StuffBase thing))
 		{
-			value.targetPlayer = true;
+			thing.targetPlayer = true;
 		}
 	}
 }

@@ -11,12 +11,12 @@ public class ASidecycle : CardAction
 			s.GetCurrentQueue().QueueImmediate(new ACardOffering
 			{
 				amount = 1,
-				limitDeck = s.characters.Select((Character e) => e.deckType).Where(delegate(Deck? d)
+				limitDeck = s.characters.Select((Character ch) => ch.deckType).Where(delegate(Deck? d)
 				{
 					// Keeps every crew deck except the card's own. A crew member without a deck
 					// type passes as null.
-					Deck f = selectedCard.GetMeta().deck;
-					return !(d.GetValueOrDefault() == f && d.HasValue);
+					Deck cardDeck = selectedCard.GetMeta().deck;
+					return !(d.GetValueOrDefault() == cardDeck && d.HasValue);
 				}).ToList().Random(s.rngCardOfferings),
 				rarityOverride = selectedCard.GetMeta().rarity,
 				canSkip = false,
