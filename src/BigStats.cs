@@ -43,34 +43,34 @@ public class BigStats
 	/// </summary>
 	public static (string ship, Deck[] decks)? ParseComboKey(string key)
 	{
-		int num = key.IndexOf(':');
-		if (num < 0)
+		int colonIndex = key.IndexOf(':');
+		if (colonIndex < 0)
 		{
 			return null;
 		}
 		List<Deck> list = new List<Deck>();
-		string chars = key.Substring(num + 1);
+		string chars = key.Substring(colonIndex + 1);
 		if (chars.Length > 0)
 		{
 			foreach (string item in chars.Split(','))
 			{
-				if (!Enum.TryParse<Deck>(item, out var result))
+				if (!Enum.TryParse<Deck>(item, out var deck))
 				{
 					return null;
 				}
-				list.Add(result);
+				list.Add(deck);
 			}
 		}
-		return (key.Substring(0, num), list.Order().ToArray());
+		return (key.Substring(0, colonIndex), list.Order().ToArray());
 	}
 
 	private static Deck? DeckFromKey(string key)
 	{
-		foreach (Deck value in Enum.GetValues<Deck>())
+		foreach (Deck deck in Enum.GetValues<Deck>())
 		{
-			if (value.Key() == key || value.ToString() == key)
+			if (deck.Key() == key || deck.ToString() == key)
 			{
-				return value;
+				return deck;
 			}
 		}
 		return null;

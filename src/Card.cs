@@ -68,7 +68,7 @@ public class Card : OnMouseDownRight
 
 	public string Key() => GetType().Name;
 
-	public CardMeta GetMeta() => DB.cardMetas.TryGetValue(Key(), out CardMeta? value) ? value : (GetType().GetCustomAttribute<CardMeta>() ?? new CardMeta());
+	public CardMeta GetMeta() => DB.cardMetas.TryGetValue(Key(), out CardMeta? meta) ? meta : (GetType().GetCustomAttribute<CardMeta>() ?? new CardMeta());
 
 	public string GetLocName() => GetMeta().dontLoc ? Name() : Loc.T("card." + Key() + ".name", Name());
 
