@@ -12,22 +12,19 @@ public class AsteroidExplosion : FX
 		{
 			g.state.flash = new Color(0.5, 0.5, 0.5).gain(0.2);
 		}
-		double num = 1.0;
+		double lifetime = 1.0;
 		// The glow fades from full to none over the first 0.3 of the effect's life, so it is at
 		// half strength at age 0.15.
-		double num2 = Mutil.RemapClamped(0.0, num * 0.3, 1.0, 0.0, base.age);
-		Glow.Draw(v + pos, 90.0 * num2, new Color(0.5, 0.5, 0.5, num2));
-		if (!(base.age >= num))
+		double glow = Mutil.RemapClamped(0.0, lifetime * 0.3, 1.0, 0.0, base.age);
+		Glow.Draw(v + pos, 90.0 * glow, new Color(0.5, 0.5, 0.5, glow));
+		if (!(base.age >= lifetime))
 		{
-			Spr? obj = sprites.GetClamped((int)((double)sprites.Count * base.age / num));
+			Spr? sprite = sprites.GetClamped((int)((double)sprites.Count * base.age / lifetime));
 			double x = v.x + pos.x;
 			double y = v.y + pos.y;
-			Vec? center = new Vec(0.5, 0.5);
-			Microsoft.Xna.Framework.Graphics.BlendState blend = BlendMode.Add;
-			Color? color = new Color(1.0, 1.0, 1.0, 1.0);
 			// Rotation is a whole number of quarter turns taken from seed. A seed above 0.5 flips
 			// the sprite horizontally.
-			Draw.Sprite(obj, x, y, seed > 0.5, flipY: false, 1.5707963267948966 * Math.Floor(seed * 1000.0), null, center, null, null, color, blend);
+			Draw.Sprite(sprite, x, y, seed > 0.5, flipY: false, 1.5707963267948966 * Math.Floor(seed * 1000.0), null, new Vec(0.5, 0.5), null, null, new Color(1.0, 1.0, 1.0, 1.0), BlendMode.Add);
 		}
 	}
 }
