@@ -23,22 +23,22 @@ public static class BGComponents
         // and its brightness never changes.
         double time = g.settings.reduceMotion ? 0 : g.state.time;
         double frq = 3;
-        double duration = 0.15;
+        double flashChance = 0.15;
         // For example, time 2.5 gives 7.5, which is slot 7 at a fraction of 0.5 through it.
-        double firstHalf = Math.Floor(time * frq);
-        double secondHalf = (time * frq) - firstHalf;
-        if(Mutil.Rand(firstHalf) < duration)
+        double slot = Math.Floor(time * frq);
+        double slotFraction = (time * frq) - slot;
+        if(Mutil.Rand(slot) < flashChance)
         {
             // The fraction within the slot drives the brightness curve, so each flash rises and
             // falls inside its slot.
-            var glyph = Mutil.Parabola(secondHalf);
+            var brightness = Mutil.Parabola(slotFraction);
             color ??= new Color(1, 0.1, 0.2);
             // The jitter is rounded to whole units and offset by the slot index plus 1 and plus 2,
             // so x and y get different values.
-            Voronois.ScatterVoronoi(g, lightningSprites, Vec.One * 512, 1, G.screenSize * 3, G.screenSize / 2, offset + new Vec(100, 0) + -(new Vec(Mutil.Rand(firstHalf + 1), Mutil.Rand(firstHalf + 2)) * 256).round(), new Vec(1, 0), null, BlendMode.Add, color!.Value.gain(2*glyph));
+            Voronois.ScatterVoronoi(g, lightningSprites, Vec.One * 512, 1, G.screenSize * 3, G.screenSize / 2, offset + new Vec(100, 0) + -(new Vec(Mutil.Rand(slot + 1), Mutil.Rand(slot + 2)) * 256).round(), new Vec(1, 0), null, BlendMode.Add, color!.Value.gain(2*brightness));
             // This adds a faint full-screen wash that follows the same curve, at one tenth of the
             // sprite gain.
-            Draw.Fill(color!.Value.gain(0.2*glyph), BlendMode.Add);
+            Draw.Fill(color!.Value.gain(0.2*brightness), BlendMode.Add);
         }
     }
     public static void NormalStars(G g, double age, Vec offset){
@@ -64,14 +64,14 @@ public static class BGComponents
     {
         Spr.bg_space_station_hull
     };
-    private static List<Spr> spaceStationSprites2 = new()
+    private static List<Spr> spaceStationAltSprites = new()
     {
         Spr.bg_space_station_alt
     };
     public static void SpaceStation(G g, Vec offset, Color color){
         Voronois.ScatterVoronoi(g, spaceStationSprites, Vec.One * 512, 0, G.screenSize, G.screenSize / 2, offset * 6 / 8 + new Vec(100, 0), new Vec(1, 0), null, null, color);
         // This second hull layer scrolls faster (7/8) and is drawn at 0.7 brightness.
-        Voronois.ScatterVoronoi(g, spaceStationSprites2, Vec.One * 512, 1, G.screenSize, G.screenSize / 2, offset * 7 / 8, new Vec(0.5, 0), null, null, color.gain(0.7), true, false, true);
+        Voronois.ScatterVoronoi(g, spaceStationAltSprites, Vec.One * 512, 1, G.screenSize, G.screenSize / 2, offset * 7 / 8, new Vec(0.5, 0), null, null, color.gain(0.7), true, false, true);
     }
 
     private static List<Spr> asteroidSprites = new()

@@ -26,7 +26,7 @@ public class BGConveyor : BG
         travelDistance += direction * g.dt;
         // The multiplier -8/8 negates the value. For example, travelDistance -2 with offset.x 0
         // gives -48, then 48.
-        Vec c = new Vec(travelDistance * 24 - offset.x, 0)* -8/8;
+        Vec beltOffset = new Vec(travelDistance * 24 - offset.x, 0)* -8/8;
         Color tint;
         tint = new Color(0.1,0.1,0.1).gain(0.75);
         Voronois.ScatterVoronoi(g, greebs, Vec.One * 240, 0, G.screenSize, G.screenSize / 2, offset * 4 / 8, new Vec(0.5, 0.5), null, null, tint, true, false, true);
@@ -35,7 +35,7 @@ public class BGConveyor : BG
         BGComponents.RegularGlowMono(g, offset, new Color(1, 1, 1)
                         .gain(0.1), new(0.5, 0.5));
         // conveyor belt
-        Voronois.ScatterVoronoi(g, conveyor, new Vec(16, 1000), 0, G.screenSize, G.screenSize / 2, c + new Vec(0, 79), new Vec(0, 0), null, null, tint.gain(4), false, false);
+        Voronois.ScatterVoronoi(g, conveyor, new Vec(16, 1000), 0, G.screenSize, G.screenSize / 2, beltOffset + new Vec(0, 79), new Vec(0, 0), null, null, tint.gain(4), false, false);
 
 
         BGComponents.DrawWalls(g, tunnelWalls, 48, offset, 0);

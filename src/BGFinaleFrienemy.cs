@@ -1,5 +1,5 @@
 public class BGFinaleFrienemy : BG {
-    private static List<Spr> stuff = new List<Spr>() {Spr.bg_jaggedrocks_1, Spr.bg_jaggedrocks_2, Spr.bg_jaggedrocks_3, Spr.bg_jaggedrocks_4, Spr.bg_jaggedrocks_5, Spr.bg_jaggedrocks_6, Spr.bg_jaggedrocks_7},
+    private static List<Spr> rocks = new List<Spr>() {Spr.bg_jaggedrocks_1, Spr.bg_jaggedrocks_2, Spr.bg_jaggedrocks_3, Spr.bg_jaggedrocks_4, Spr.bg_jaggedrocks_5, Spr.bg_jaggedrocks_6, Spr.bg_jaggedrocks_7},
     bigShips = new List<Spr>() {Spr.bg_finaleShips_finale_ship_big_1},
     smallShips = new List<Spr>() {Spr.bg_finaleShips_finale_ship_small_1},
     tinyShips = new List<Spr>() {Spr.bg_finaleShips_finale_ship_tiny_1};
@@ -12,9 +12,9 @@ public class BGFinaleFrienemy : BG {
         // Hue phase wraps every 10 seconds; the gradient's first and last stops match, so the
         // cycle has no seam.
         var col = Color.Gradient(gradient, Mutil.Mod(t * 0.1, 1));
-        var col2 = col.gain(0.5);
+        var dimCol = col.gain(0.5);
         // Offset by 0.3 of the cycle, so clouds and lightning trail the sky tint by 3 seconds.
-        var col3 = Color.Gradient(gradient, Mutil.Mod(t * 0.1 + 0.3, 1));
+        var laggingCol = Color.Gradient(gradient, Mutil.Mod(t * 0.1 + 0.3, 1));
 
         // Accumulates frame time rather than using t, so the scroll continues from wherever it
         // stood and climbs 48 units per second.
@@ -22,18 +22,18 @@ public class BGFinaleFrienemy : BG {
         offset.y = yDistance;
 
         // Gain of zero, which makes this fill black.
-        Draw.Fill(col2.gain(0));
+        Draw.Fill(dimCol.gain(0));
 
-        Nebula.Render(g, Spr.bg_clouds_castle, new Vec(1024, 1024), offset * 4 / 8, col3.gain(0.1));
+        Nebula.Render(g, Spr.bg_clouds_castle, new Vec(1024, 1024), offset * 4 / 8, laggingCol.gain(0.1));
 
         Voronois.RenderStarsMap(g, t, 12, G.screenSize / 2, G.screenSize, offset*4/8);
 
-        BGComponents.Lightning(g, offset*4/8, col3.normalize());
+        BGComponents.Lightning(g, offset*4/8, laggingCol.normalize());
 
         // Ships get an extra downward drift from state time on top of the shared scroll, so fleets
         // pass faster than the rocks.
         Vec off = offset + new Vec(0, g.state.time*48);
-        Voronois.ScatterVoronoi(g, stuff, Vec.One * 200, 3/2.00, G.screenSize, G.screenSize / 2, offset * 6/ 8, new Vec(0.5, 0.5), null, null, Colors.black, true);
+        Voronois.ScatterVoronoi(g, rocks, Vec.One * 200, 3/2.00, G.screenSize, G.screenSize / 2, offset * 6/ 8, new Vec(0.5, 0.5), null, null, Colors.black, true);
         Voronois.ScatterVoronoi(g, tinyShips, Vec.One * 50, 3/2.00, G.screenSize, G.screenSize / 2, off * 5/ 8, new Vec(0.5, 0.5), null, null, Colors.black);
         Voronois.ScatterVoronoi(g, smallShips, Vec.One * 100, 3/2.00, G.screenSize, G.screenSize / 2, off * 6 / 8, new Vec(0.5, 0.5), null, null, Colors.black);
         BGComponents.RegularGlowMono(g, offset, new Color(0, 0.3, 1, 1).gain(0.3));
@@ -57,7 +57,7 @@ public class BGFinaleFrienemy : BG {
     
         // The vertical term moves at eight times the base scroll speed, giving a fast streaking
         // band.
-        BGComponents.RegularGlowMono(g, offset + new Vec(0, t * 48 * 8), col2.gain(0.4), new Vec(0.2, 1.0));
+        BGComponents.RegularGlowMono(g, offset + new Vec(0, t * 48 * 8), dimCol.gain(0.4), new Vec(0.2, 1.0));
 
         var sunThing = new Vec(G.screenSize.x / 2, G.screenSize.y);
         var glowSize = new Vec(1000, 300);

@@ -35,23 +35,23 @@ public class BGRings : BG
     public override void Render(G g, double t, Vec offset)
     {
         var col = new Color(0.5, 0.0, 1.0, 1.0);
-        var colr = col.gain(0.4);
+        var dimCol = col.gain(0.4);
         var route = g.state.route;
 
-        Draw.Fill(colr);
+        Draw.Fill(dimCol);
         Voronois.RenderStarsMap(g, t, 5.0, G.screenSize / 2, G.screenSize, offset * 4 / 8);
 		// Layer depth rises from stars at 4/8 to crystals and far rings at 6/8 and near rings at
 		// 7/8 of the offset.
-		Voronois.ScatterVoronoi(g, crystalSprites, Vec.One * 100, 2.0, G.screenSize, G.screenSize / 2, offset * 6 / 8, new Vec(0.5, 0.5), null, null, colr.gain(0.75), true, false, true, false, false, false, 0.0);
+		Voronois.ScatterVoronoi(g, crystalSprites, Vec.One * 100, 2.0, G.screenSize, G.screenSize / 2, offset * 6 / 8, new Vec(0.5, 0.5), null, null, dimCol.gain(0.75), true, false, true, false, false, false, 0.0);
 		// The far rings are half the size of the near rings, and both are scattered over twice the
 		// screen size.
-		Voronois.ScatterVoronoi(g, ringsFar, Vec.One * 200, 1.0, G.screenSize * 2, G.screenSize / 2, offset * 6 / 8, new Vec(0.5, 0.5), null, null, colr.gain(0.5), false, true, true, false, false, false, 0.2);
-		Voronois.ScatterVoronoi(g, ringsClose, Vec.One * 400, 1.0, G.screenSize * 2, G.screenSize / 2, offset * 7 / 8, new Vec(0.5, 0.5), null, null, colr.gain(0.3), false, true, true, false, false, false, 0.1);
-		Vec baseOffset = new Vec(240, -50);
-        Vec drawOffset = new Vec(1000, 500);
+		Voronois.ScatterVoronoi(g, ringsFar, Vec.One * 200, 1.0, G.screenSize * 2, G.screenSize / 2, offset * 6 / 8, new Vec(0.5, 0.5), null, null, dimCol.gain(0.5), false, true, true, false, false, false, 0.2);
+		Voronois.ScatterVoronoi(g, ringsClose, Vec.One * 400, 1.0, G.screenSize * 2, G.screenSize / 2, offset * 7 / 8, new Vec(0.5, 0.5), null, null, dimCol.gain(0.3), false, true, true, false, false, false, 0.1);
+		Vec glowPos = new Vec(240, -50);
+        Vec glowSize = new Vec(1000, 500);
 		col = new Color(0, 0.3, 1.0, 1.0);
 		// This Glow.Draw overload takes a Vec as the size, here 1000 by 500, unlike the scalar
 		// radius used elsewhere.
-		Glow.Draw(baseOffset, drawOffset, col.gain(0.7));
+		Glow.Draw(glowPos, glowSize, col.gain(0.7));
 	}
 }
