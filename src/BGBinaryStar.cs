@@ -23,23 +23,23 @@ public class BGBinaryStar : BG
 	{
 		flare = Math.Max(0.0, flare - g.dt);
 		Color color = new Color(0.3, 0.15, 0.05);
-		Color color2 = new Color(1.0, 0.7, 0.2);
-		Color color3 = new Color(0.3, 0.6, 1.0);
+		Color warm = new Color(1.0, 0.7, 0.2);
+		Color cold = new Color(0.3, 0.6, 1.0);
 		Draw.Fill(color.gain(0.5));
 		BGComponents.NormalStars(g, t, offset);
 		BGComponents.RegularNebula(g, offset, color);
-		double num = t * 0.2;
-		Vec vec = new Vec(240.0, 25.0) + offset * 2 / 8;
-		Vec vec2 = new Vec(Math.Cos(num) * 150.0, Math.Sin(num) * 10.0);
-		BGComponents.Disc(vec + vec2, 24.0, color2.gain(0.15), BlendMode.Add);
-		BGComponents.Disc(vec + vec2, 14.0, color2);
-		BGComponents.Disc(vec - vec2, 18.0, color3.gain(0.15), BlendMode.Add);
-		BGComponents.Disc(vec - vec2, 10.0, color3);
-		Glow.Draw(vec, 400.0, color2.gain(0.3));
-		BGComponents.RegularGlowMono(g, offset, color2.gain(0.2));
+		double orbitAngle = t * 0.2;
+		Vec center = new Vec(240.0, 25.0) + offset * 2 / 8;
+		Vec orbitOffset = new Vec(Math.Cos(orbitAngle) * 150.0, Math.Sin(orbitAngle) * 10.0);
+		BGComponents.Disc(center + orbitOffset, 24.0, warm.gain(0.15), BlendMode.Add);
+		BGComponents.Disc(center + orbitOffset, 14.0, warm);
+		BGComponents.Disc(center - orbitOffset, 18.0, cold.gain(0.15), BlendMode.Add);
+		BGComponents.Disc(center - orbitOffset, 10.0, cold);
+		Glow.Draw(center, 400.0, warm.gain(0.3));
+		BGComponents.RegularGlowMono(g, offset, warm.gain(0.2));
 		if (flare > 0.0)
 		{
-			Draw.Fill((flareIsGood ? color2 : color3).gain(0.3 * flare), BlendMode.Screen);
+			Draw.Fill((flareIsGood ? warm : cold).gain(0.3 * flare), BlendMode.Screen);
 		}
 	}
 }

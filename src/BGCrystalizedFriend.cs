@@ -26,15 +26,15 @@ public class BGCrystalizedFriend : BG
 		BGComponents.NormalStars(g, t, offset);
 		BGComponents.RegularNebula(g, offset, color.gain(0.5));
 		BGComponents.Crystals(g, offset, color.gain(0.4));
-		Vec vec = new Vec(240.0, 120.0 + Math.Sin(t) * 3.0);
+		Vec crystalPos = new Vec(240.0, 120.0 + Math.Sin(t) * 3.0);
 		if (!poofed)
 		{
-			Glow.Draw(vec, 160.0, color.gain(0.6));
-			Draw.Rect(vec.x - 12.0, vec.y - 18.0, 24.0, 36.0, new Color(0.5, 0.6, 1.0, 0.5));
+			Glow.Draw(crystalPos, 160.0, color.gain(0.6));
+			Draw.Rect(crystalPos.x - 12.0, crystalPos.y - 18.0, 24.0, 36.0, new Color(0.5, 0.6, 1.0, 0.5));
 		}
 		else
 		{
-			Glow.Draw(vec, 300.0 * poofFlash, Colors.white.gain(poofFlash));
+			Glow.Draw(crystalPos, 300.0 * poofFlash, Colors.white.gain(poofFlash));
 		}
 		BGComponents.RegularGlowMono(g, offset, color.gain(0.3));
 		if (poofFlash > 0.0)

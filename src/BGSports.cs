@@ -9,8 +9,8 @@ public class BGSports : BG
 		Draw.Fill(color.gain(0.4));
 		for (int i = -1; i < 12; i++)
 		{
-			double num = Mutil.Mod(offset.x * 4 / 8, 96.0) + i * 48.0 - 96.0;
-			Draw.Rect(num, 0.0, 24.0, G.screenSize.y, color.gain(0.5).fadeAlpha(0.5));
+			double stripeX = Mutil.Mod(offset.x * 4 / 8, 96.0) + i * 48.0 - 96.0;
+			Draw.Rect(stripeX, 0.0, 24.0, G.screenSize.y, color.gain(0.5).fadeAlpha(0.5));
 		}
 		BGComponents.NormalStars(g, t, offset);
 		for (int j = 0; j < 4; j++)

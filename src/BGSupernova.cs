@@ -20,10 +20,10 @@ public class BGSupernova : BG
 		Draw.Fill(color.gain(0.15));
 		BGComponents.NormalStars(g, t, offset);
 		BGComponents.RegularNebula(g, offset, color.gain(0.4));
-		Vec vec = new Vec(400.0, -30.0) + offset * 2 / 8;
-		BGComponents.Disc(vec, 110.0 + 20.0 * flare, color.gain(0.1 + 0.1 * flare), BlendMode.Add);
-		BGComponents.Disc(vec, 80.0, color.gain(0.8 + 0.4 * flare));
-		Glow.Draw(vec, 600.0 + 200.0 * flare, color.gain(0.4 + 0.4 * flare));
+		Vec starPos = new Vec(400.0, -30.0) + offset * 2 / 8;
+		BGComponents.Disc(starPos, 110.0 + 20.0 * flare, color.gain(0.1 + 0.1 * flare), BlendMode.Add);
+		BGComponents.Disc(starPos, 80.0, color.gain(0.8 + 0.4 * flare));
+		Glow.Draw(starPos, 600.0 + 200.0 * flare, color.gain(0.4 + 0.4 * flare));
 		BGComponents.PlayerShipHusks(g, offset, color.gain(0.1));
 		BGComponents.RegularGlowMono(g, offset, color.gain(0.3));
 		if (flare > 0.0)

@@ -14,9 +14,9 @@ public class BGTheCobalt : BG
 		{
 			return;
 		}
-		double num = 1.0 + 0.1 * Math.Sin(t * 4.0);
-		Glow.Draw(pos, radius * 4.0 * num, ringColor.gain(scale));
-		BGComponents.Disc(pos, radius * 1.2 * num, ringColor.gain(scale), BlendMode.Screen);
+		double pulse = 1.0 + 0.1 * Math.Sin(t * 4.0);
+		Glow.Draw(pos, radius * 4.0 * pulse, ringColor.gain(scale));
+		BGComponents.Disc(pos, radius * 1.2 * pulse, ringColor.gain(scale), BlendMode.Screen);
 		BGComponents.Disc(pos, radius, Colors.black);
 	}
 

@@ -18,8 +18,8 @@ public class BGTrippy : BG
 		Draw.Fill(Color.Gradient(gradient, Mutil.Mod(t * 0.05, 1.0)).gain(0.25));
 		for (int i = 0; i < 18; i++)
 		{
-			double num = Mutil.Mod(i * 16.0 + t * 12.0 + offset.y * 4 / 8, 288.0) - 16.0;
-			Draw.Rect(-100.0, num, G.screenSize.x + 200.0, 8.0, Color.Gradient(gradient, Mutil.Mod(t * 0.1 + i / 18.0, 1.0)).gain(0.12), BlendMode.Add);
+			double bandY = Mutil.Mod(i * 16.0 + t * 12.0 + offset.y * 4 / 8, 288.0) - 16.0;
+			Draw.Rect(-100.0, bandY, G.screenSize.x + 200.0, 8.0, Color.Gradient(gradient, Mutil.Mod(t * 0.1 + i / 18.0, 1.0)).gain(0.12), BlendMode.Add);
 		}
 		BGComponents.NormalStars(g, t, offset);
 		BGComponents.RegularGlowMono(g, offset, Color.Gradient(gradient, Mutil.Mod(t * 0.1 + 0.5, 1.0)).gain(0.3));

@@ -25,20 +25,20 @@ public class BGVanilla : BG
 		{
 			BGComponents.Planets(g, offset, color.gain(0.8));
 		}
-		Color color2 = color.gain(0.7);
+		Color midgroundColor = color.gain(0.7);
 		switch (midgroundArt)
 		{
 		case MidgroundArt.Asteroids:
-			BGComponents.Asteroids(g, offset, color2);
+			BGComponents.Asteroids(g, offset, midgroundColor);
 			break;
 		case MidgroundArt.JaggedRocks:
-			BGComponents.JaggedRocks(g, offset, color2);
+			BGComponents.JaggedRocks(g, offset, midgroundColor);
 			break;
 		case MidgroundArt.ScrapField:
-			BGComponents.ScrapField(g, offset, color2);
+			BGComponents.ScrapField(g, offset, midgroundColor);
 			break;
 		case MidgroundArt.SpaceStation:
-			BGComponents.SpaceStation(g, offset, color2);
+			BGComponents.SpaceStation(g, offset, midgroundColor);
 			break;
 		}
 		BGComponents.RegularGlowMono(g, offset, map.GetVanillaGlowColor());

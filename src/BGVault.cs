@@ -13,17 +13,17 @@ public class BGVault : BG
 		{
 			return;
 		}
-		double num = Math.Floor(g.state.time * 24.0);
-		int num2 = (int)(12.0 * amount);
-		for (int i = 0; i < num2; i++)
+		double frame = Math.Floor(g.state.time * 24.0);
+		int lineCount = (int)(12.0 * amount);
+		for (int i = 0; i < lineCount; i++)
 		{
-			double num3 = Mutil.Rand(num + i * 0.37) * G.screenSize.y;
-			double num4 = 1.0 + Math.Floor(Mutil.Rand(num + i * 0.71) * 3.0);
-			Draw.Rect(0.0, Math.Round(num3), G.screenSize.x, num4, color.fadeAlpha(Mutil.Rand(num + i * 0.13)), BlendMode.Add);
+			double lineY = Mutil.Rand(frame + i * 0.37) * G.screenSize.y;
+			double lineHeight = 1.0 + Math.Floor(Mutil.Rand(frame + i * 0.71) * 3.0);
+			Draw.Rect(0.0, Math.Round(lineY), G.screenSize.x, lineHeight, color.fadeAlpha(Mutil.Rand(frame + i * 0.13)), BlendMode.Add);
 		}
 		for (int j = 0; j < (int)(80.0 * amount); j++)
 		{
-			Draw.Rect(Math.Round(Mutil.Rand(num + j * 1.91) * G.screenSize.x), Math.Round(Mutil.Rand(num + j * 2.33) * G.screenSize.y), 1.0, 1.0, color, BlendMode.Add);
+			Draw.Rect(Math.Round(Mutil.Rand(frame + j * 1.91) * G.screenSize.x), Math.Round(Mutil.Rand(frame + j * 2.33) * G.screenSize.y), 1.0, 1.0, color, BlendMode.Add);
 		}
 	}
 
