@@ -20,12 +20,12 @@ public class ASlurpMidrowObject : CardAction
 		Ship ship = (spawnedByPlayer ? s.ship : c.otherShip);
 		// Lifted addition: a null fromX makes the sum null, which selects the missile-bay
 		// fallback.
-		int? num = fromX + ship.x;
-		if (!num.HasValue)
+		int? worldX = fromX + ship.x;
+		if (!worldX.HasValue)
 		{
 			return ship.parts.FindIndex((Part p) => p.type == PType.missiles && p.active) + ship.x;
 		}
-		return num.GetValueOrDefault();
+		return worldX.GetValueOrDefault();
 	}
 
 	public override void Begin(G g, State s, Combat c)
@@ -44,19 +44,19 @@ public class ASlurpMidrowObject : CardAction
 			partAtWorldX.pulse = 1.0;
 		}
 		ParticleBursts.DroneSpawn(worldX, spawnedByPlayer);
-		if (c.stuff.TryGetValue(worldX, out var value))
+		if (c.stuff.TryGetValue(worldX, out var thing))
 		{
 			// The object is copied and turned around so the released card fires it back toward the
 			// side it originally targeted.
-			value = Mutil.DeepCopy(value);
-			value.targetPlayer = !value.targetPlayer;
+			thing = Mutil.DeepCopy(thing);
+			thing.targetPlayer = !thing.targetPlayer;
 			Audio.Play(Event.Drones_MissileLaunch);
 			c.stuff.Remove(worldX);
 			c.QueueImmediate(new AAddCard
 			{
 				card = new ReleaseCard
 				{
-					thing = value
+					thing = thing
 				},
 				destination = CardDestination.Hand
 			});
@@ -65,24 +65,24 @@ public class ASlurpMidrowObject : CardAction
 
 	public override List<Tooltip> GetTooltips(State s)
 	{
-		List<Tooltip> list = new List<Tooltip>();
+		List<Tooltip> tooltips = new List<Tooltip>();
 		// Highlights only the player's first active missile bay and the object in front of it,
 		// whatever spawnedByPlayer says.
-		int num = s.ship.parts.FindIndex((Part p) => p.type == PType.missiles && p.active);
-		if (num != -1)
+		int bayIndex = s.ship.parts.FindIndex((Part p) => p.type == PType.missiles && p.active);
+		if (bayIndex != -1)
 		{
-			s.ship.parts[num].hilight = true;
-			if (s.route is Combat combat && combat.stuff.TryGetValue(s.ship.x + num, out var value))
+			s.ship.parts[bayIndex].hilight = true;
+			if (s.route is Combat combat && combat.stuff.TryGetValue(s.ship.x + bayIndex, out var thing))
 			{
-				value.hilight = 2;
+				thing.hilight = 2;
 			}
 		}
-		list.Add(new TTGlossary("action.catch"));
-		list.Add(new TTCard
+		tooltips.Add(new TTGlossary("action.catch"));
+		tooltips.Add(new TTCard
 		{
 			card = new ReleaseCard()
 		});
-		return list;
+		return tooltips;
 	}
 
 	public override Icon? GetIcon(State s)

@@ -37,12 +37,12 @@ public class ASpawn : CardAction
 	public int GetWorldX(State s, Combat c)
 	{
 		Ship ship = (fromPlayer ? s.ship : c.otherShip);
-		int? num = fromX + ship.x;
-		if (!num.HasValue)
+		int? worldX = fromX + ship.x;
+		if (!worldX.HasValue)
 		{
 			return ship.parts.FindIndex((Part p) => p.type == PType.missiles && p.active) + ship.x;
 		}
-		return num.GetValueOrDefault();
+		return worldX.GetValueOrDefault();
 	}
 
 	public override void Begin(G g, State s, Combat c)
@@ -65,39 +65,39 @@ public class ASpawn : CardAction
 		}
 		if (isaacNamesIt)
 		{
-			List<string> list = thing.PossibleDroneNames().Where((string name) => !s.storyVars.namedDronesSpawned.Contains(name)).ToList();
+			List<string> unusedNames = thing.PossibleDroneNames().Where((string name) => !s.storyVars.namedDronesSpawned.Contains(name)).ToList();
 			// Gives a 20% chance of naming the drone, and only with names not used before this
 			// run.
-			if (list.Count != 0 && Mutil.NextRand() < 0.2)
+			if (unusedNames.Count != 0 && Mutil.NextRand() < 0.2)
 			{
-				thing.droneNameAccordingToIsaac = list[Mutil.NextRandInt() % list.Count];
+				thing.droneNameAccordingToIsaac = unusedNames[Mutil.NextRandInt() % unusedNames.Count];
 				s.storyVars.namedDronesSpawned.Add(thing.droneNameAccordingToIsaac);
 			}
 		}
 		thing.fromPlayer = fromPlayer;
 		if (fromPlayer)
 		{
-			foreach (Artifact item in s.EnumerateAllArtifacts())
+			foreach (Artifact artifact in s.EnumerateAllArtifacts())
 			{
-				item.OnPlayerSpawnSomething(s, c, thing);
+				artifact.OnPlayerSpawnSomething(s, c, thing);
 			}
 		}
 		// Artifacts may replace the spawned object, so later code must use the field, not a saved
 		// reference.
-		foreach (Artifact item2 in s.EnumerateAllArtifacts())
+		foreach (Artifact artifact in s.EnumerateAllArtifacts())
 		{
-			thing = item2.ReplaceSpawnedThing(s, c, thing, fromPlayer);
+			thing = artifact.ReplaceSpawnedThing(s, c, thing, fromPlayer);
 		}
-		int num = GetWorldX(s, c);
+		int worldX = GetWorldX(s, c);
 		// The pulsed part stays at the bay column while the object lands offset columns away.
-		int num2 = num;
-		num += offset;
-		Part partAtWorldX = ship.GetPartAtWorldX(num2);
+		int bayWorldX = worldX;
+		worldX += offset;
+		Part partAtWorldX = ship.GetPartAtWorldX(bayWorldX);
 		if (partAtWorldX != null)
 		{
 			partAtWorldX.pulse = 1.0;
 		}
-		ParticleBursts.DroneSpawn(num, fromPlayer);
+		ParticleBursts.DroneSpawn(worldX, fromPlayer);
 		if (ship.Get(Status.backwardsMissiles) > 0)
 		{
 			thing.targetPlayer = !thing.targetPlayer;
@@ -108,62 +108,62 @@ public class ASpawn : CardAction
 			thing.bubbleShield = true;
 			ship.Set(Status.bubbleJuice, ship.Get(Status.bubbleJuice) - 1);
 		}
-		bool flag = false;
-		bool flag2 = false;
-		if (c.stuff.TryGetValue(num, out var value))
+		bool launchedDies = false;
+		bool existingDies = false;
+		if (c.stuff.TryGetValue(worldX, out var existing))
 		{
-			Outcome collisionOutcome = GetCollisionOutcome(thing, value);
-			// flag means the launched object dies and flag2 means the existing one dies; BothDie
-			// sets both.
-			flag = collisionOutcome == Outcome.BothDie || collisionOutcome == Outcome.ExistingWins;
-			flag2 = collisionOutcome == Outcome.BothDie || collisionOutcome == Outcome.LaunchedWins;
+			Outcome collisionOutcome = GetCollisionOutcome(thing, existing);
+			// launchedDies means the launched object dies and existingDies means the existing one
+			// dies; BothDie sets both.
+			launchedDies = collisionOutcome == Outcome.BothDie || collisionOutcome == Outcome.ExistingWins;
+			existingDies = collisionOutcome == Outcome.BothDie || collisionOutcome == Outcome.LaunchedWins;
 			// Any collision strips both bubbles, even on the side that wins.
 			thing.bubbleShield = false;
-			value.bubbleShield = false;
+			existing.bubbleShield = false;
 		}
-		else if (num < c.leftWall || num >= c.rightWall)
+		else if (worldX < c.leftWall || worldX >= c.rightWall)
 		{
-			flag = true;
+			launchedDies = true;
 		}
-		if (value != null)
+		if (existing != null)
 		{
-			if (flag2)
+			if (existingDies)
 			{
-				c.DestroyDroneAt(s, num, fromPlayer);
+				c.DestroyDroneAt(s, worldX, fromPlayer);
 			}
-			else if (value.Invincible())
+			else if (existing.Invincible())
 			{
-				c.QueueImmediate(value.GetActionsOnBonkedWhileInvincible(s, c, fromPlayer, thing));
+				c.QueueImmediate(existing.GetActionsOnBonkedWhileInvincible(s, c, fromPlayer, thing));
 			}
 		}
-		if (!flag && !flag2)
+		if (!launchedDies && !existingDies)
 		{
 			Audio.Play(Event.Drones_MissileLaunch);
 		}
-		if (flag || flag2)
+		if (launchedDies || existingDies)
 		{
 			Audio.Play(Event.Hits_DroneCollision);
 		}
-		thing.xLerped = (thing.x = num);
+		thing.xLerped = (thing.x = worldX);
 		thing.yAnimation = 0.0;
 		if (thing.droneNameAccordingToIsaac != null)
 		{
 			s.storyVars.lastNamedDroneSpawned = thing.droneNameAccordingToIsaac;
 		}
-		if (value != null && !flag2 && flag)
+		if (existing != null && !existingDies && launchedDies)
 		{
 			// The launched object is briefly put in the cell so its own destruction effects run,
 			// then the surviving existing object is put back.
-			c.stuff[num] = thing;
-			c.DestroyDroneAt(s, num, fromPlayer);
-			c.stuff[num] = value;
+			c.stuff[worldX] = thing;
+			c.DestroyDroneAt(s, worldX, fromPlayer);
+			c.stuff[worldX] = existing;
 		}
 		else
 		{
-			c.stuff[num] = thing;
-			if (flag)
+			c.stuff[worldX] = thing;
+			if (launchedDies)
 			{
-				c.DestroyDroneAt(s, num, fromPlayer);
+				c.DestroyDroneAt(s, worldX, fromPlayer);
 			}
 		}
 	}
@@ -191,30 +191,30 @@ public class ASpawn : CardAction
 
 	public override List<Tooltip> GetTooltips(State s)
 	{
-		List<Tooltip> list = new List<Tooltip>();
-		int key = s.ship.x;
+		List<Tooltip> tooltips = new List<Tooltip>();
+		int worldX = s.ship.x;
 		foreach (Part part in s.ship.parts)
 		{
 			if (part.type == PType.missiles && part.active)
 			{
-				if (s.route is Combat combat && combat.stuff.ContainsKey(key))
+				if (s.route is Combat combat && combat.stuff.ContainsKey(worldX))
 				{
-					combat.stuff[key].hilight = 2;
+					combat.stuff[worldX].hilight = 2;
 				}
 				part.hilight = true;
 			}
-			key++;
+			worldX++;
 		}
 		if (offset == 0)
 		{
-			list.Add(new TTGlossary("action.spawn"));
+			tooltips.Add(new TTGlossary("action.spawn"));
 		}
 		else
 		{
-			list.Add(new TTGlossary((offset < 0) ? "action.spawnOffsetLeft" : "action.spawnOffsetRight", Math.Abs(offset)));
+			tooltips.Add(new TTGlossary((offset < 0) ? "action.spawnOffsetLeft" : "action.spawnOffsetRight", Math.Abs(offset)));
 		}
-		list.AddRange(thing.GetTooltips());
-		return list;
+		tooltips.AddRange(thing.GetTooltips());
+		return tooltips;
 	}
 
 	public override Icon? GetIcon(State s)
@@ -224,7 +224,6 @@ public class ASpawn : CardAction
 		{
 			return null;
 		}
-		Spr valueOrDefault = icon.GetValueOrDefault();
 		bool flipX = thing.targetPlayer;
 		// Reverses the icon when the player's backwardsMissiles will reverse the object's
 		// direction.
@@ -232,6 +231,6 @@ public class ASpawn : CardAction
 		{
 			flipX = !flipX;
 		}
-		return new Icon(valueOrDefault, null, Colors.textMain, flipX);
+		return new Icon(icon.GetValueOrDefault(), null, Colors.textMain, flipX);
 	}
 }
