@@ -16,9 +16,9 @@ public class AShieldMax : CardAction
 
 	public override List<Tooltip> GetTooltips(State s)
 	{
-		List<Tooltip> list = new List<Tooltip>();
-		list.Add(new TTGlossary((amount >= 0) ? "action.shieldMax" : "action.shieldMaxNegative", Math.Abs(amount)));
-		return list;
+		List<Tooltip> tooltips = new List<Tooltip>();
+		tooltips.Add(new TTGlossary((amount >= 0) ? "action.shieldMax" : "action.shieldMaxNegative", Math.Abs(amount)));
+		return tooltips;
 	}
 
 	public override void Begin(G g, State s, Combat c)

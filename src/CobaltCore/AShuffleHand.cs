@@ -12,13 +12,13 @@ public class AShuffleHand : CardAction
 	public override void Begin(G g, State s, Combat c)
 	{
 		c.hand = c.hand.Shuffle(g.state.rngShuffle).ToList();
-		double num = 0.0;
-		foreach (Card item in c.hand)
+		double flipDelay = 0.0;
+		foreach (Card card in c.hand)
 		{
 			// Each card flips 0.15 later than the one before, so a four-card hand starts at 1.0,
 			// 1.15, 1.3 and 1.45.
-			item.flipAnim = 1.0 + num;
-			num += 0.15;
+			card.flipAnim = 1.0 + flipDelay;
+			flipDelay += 0.15;
 		}
 		Audio.Play(Event.CardHandling);
 	}

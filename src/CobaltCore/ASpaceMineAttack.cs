@@ -12,24 +12,24 @@ public class ASpaceMineAttack : CardAction
 
 	public override void Begin(G g, State s, Combat c)
 	{
-		foreach (Artifact item in s.EnumerateAllArtifacts())
+		foreach (Artifact artifact in s.EnumerateAllArtifacts())
 		{
 			// Artifact modifiers add up first and the total is floored at zero, so negative
 			// modifiers cannot heal.
-			hurtAmount += item.ModifySpaceMineDamage(s, s.route as Combat, targetPlayer);
+			hurtAmount += artifact.ModifySpaceMineDamage(s, s.route as Combat, targetPlayer);
 		}
 		if (hurtAmount < 0)
 		{
 			hurtAmount = 0;
 		}
-		Ship otherShip = (targetPlayer ? s.ship : c.otherShip);
+		Ship targetShip = (targetPlayer ? s.ship : c.otherShip);
 		// The raycast always reports as coming from the player, even when the mine targets the
 		// player ship.
-		RaycastResult raycastResult = CombatUtils.RaycastGlobal(c, otherShip, fromPlayer: true, worldX);
+		RaycastResult raycastResult = CombatUtils.RaycastGlobal(c, targetShip, fromPlayer: true, worldX);
 		DamageDone damageDone = null;
 		if (raycastResult.hitShip)
 		{
-			damageDone = otherShip.NormalDamage(s, c, hurtAmount, worldX);
+			damageDone = targetShip.NormalDamage(s, c, hurtAmount, worldX);
 		}
 		if (damageDone != null)
 		{

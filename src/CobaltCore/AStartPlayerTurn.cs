@@ -17,9 +17,9 @@ public class AStartPlayerTurn : CardAction
 		}
 		c.lowPriorityCooldown = 0.0;
 		s.ship.OnBeginTurn(s, c);
-		foreach (Artifact item in s.EnumerateAllArtifacts())
+		foreach (Artifact artifact in s.EnumerateAllArtifacts())
 		{
-			item.OnTurnStart(s, c);
+			artifact.OnTurnStart(s, c);
 		}
 		// Ship and artifact turn-start hooks run before the draw, so their effects apply to this
 		// turn's draw count.

@@ -19,35 +19,35 @@ public class AStatus : CardAction
 
 	public override List<Tooltip> GetTooltips(State s)
 	{
-		List<Tooltip> list = new List<Tooltip>();
+		List<Tooltip> tooltips = new List<Tooltip>();
 		if (!targetPlayer)
 		{
-			list.Add(new TTGlossary("actionMisc.outgoing"));
+			tooltips.Add(new TTGlossary("actionMisc.outgoing"));
 		}
 		if (status == Status.maxShield && statusAmount < 0)
 		{
-			list.Add(new TTGlossary("status.maxShieldLower", $"<c=boldPink>{statusAmount * -1}</c>"));
-			return list;
+			tooltips.Add(new TTGlossary("status.maxShieldLower", $"<c=boldPink>{statusAmount * -1}</c>"));
+			return tooltips;
 		}
 		if (status == Status.heat)
 		{
 			// Outgoing heat and shard show a threshold of 3 because the enemy ship's own threshold
 			// is not read here.
-			list.Add(new TTGlossary("status.heat", $"<c=boldPink>{(targetPlayer ? s.ship.heatTrigger : 3)}</c>"));
-			return list;
+			tooltips.Add(new TTGlossary("status.heat", $"<c=boldPink>{(targetPlayer ? s.ship.heatTrigger : 3)}</c>"));
+			return tooltips;
 		}
 		if (status == Status.shard)
 		{
-			list.Add(new TTGlossary("status.shard", $"<c=boldPink>{(targetPlayer ? s.ship.GetMaxShard() : 3)}</c>"));
-			return list;
+			tooltips.Add(new TTGlossary("status.shard", $"<c=boldPink>{(targetPlayer ? s.ship.GetMaxShard() : 3)}</c>"));
+			return tooltips;
 		}
 		if (status == Status.shield && mode == AStatusMode.Set)
 		{
-			list.Add(new TTGlossary("status.shieldAlt"));
-			return list;
+			tooltips.Add(new TTGlossary("status.shieldAlt"));
+			return tooltips;
 		}
-		list.AddRange(StatusMeta.GetTooltips(status, statusAmount));
-		return list;
+		tooltips.AddRange(StatusMeta.GetTooltips(status, statusAmount));
+		return tooltips;
 	}
 
 	public override void Begin(G g, State s, Combat c)
@@ -70,7 +70,7 @@ public class AStatus : CardAction
 			});
 			return;
 		}
-		int num = ship.Get(status);
+		int oldAmount = ship.Get(status);
 		// Boost is used up by any positive Add other than shield and tempShield, and adds its
 		// whole value to the amount.
 		if (mode == AStatusMode.Add && statusAmount > 0 && ship.Get(Status.boost) > 0 && status != Status.shield && status != Status.tempShield)
@@ -92,9 +92,9 @@ public class AStatus : CardAction
 		{
 			ship.Set(status, ship.Get(status) * statusAmount);
 		}
-		int num2 = ship.Get(status);
+		int newAmount = ship.Get(status);
 		// The change is measured after any clamping in Set, so a capped gain may count as zero.
-		int num3 = num2 - num;
+		int change = newAmount - oldAmount;
 		if (extraStatusPulses != null)
 		{
 			foreach (Status extraStatusPulse in extraStatusPulses)
@@ -102,7 +102,7 @@ public class AStatus : CardAction
 				ship.PulseStatus(extraStatusPulse);
 			}
 		}
-		if (num3 > 0)
+		if (change > 0)
 		{
 			if (targetPlayer)
 			{
@@ -117,12 +117,12 @@ public class AStatus : CardAction
 		{
 			// Tracks heat crossing the player's overheat threshold in either direction for story
 			// hooks.
-			if (num2 >= s.ship.heatTrigger)
+			if (newAmount >= s.ship.heatTrigger)
 			{
 				g.state.storyVars.goingToOverheat = true;
 				g.state.storyVars.wasGoingToOverheatButStopped = false;
 			}
-			if (num >= s.ship.heatTrigger && num2 < s.ship.heatTrigger)
+			if (oldAmount >= s.ship.heatTrigger && newAmount < s.ship.heatTrigger)
 			{
 				g.state.storyVars.goingToOverheat = false;
 				g.state.storyVars.wasGoingToOverheatButStopped = true;
@@ -137,13 +137,13 @@ public class AStatus : CardAction
 		}
 		if (targetPlayer)
 		{
-			foreach (Artifact item in s.EnumerateAllArtifacts())
+			foreach (Artifact artifact in s.EnumerateAllArtifacts())
 			{
-				item.AfterPlayerStatusAction(s, c, status, mode, statusAmount);
+				artifact.AfterPlayerStatusAction(s, c, status, mode, statusAmount);
 			}
 		}
 		// A zero change plays the gain sound.
-		Audio.Play(StatusMeta.GetSound(status, num3 >= 0));
+		Audio.Play(StatusMeta.GetSound(status, change >= 0));
 	}
 
 	public override Icon? GetIcon(State s)

@@ -18,12 +18,12 @@ public class AStunShip : CardAction
 		{
 			return;
 		}
-		bool flag = false;
+		bool stunnedAny = false;
 		foreach (Part part in ship.parts)
 		{
 			if (part.intent != null && part.stunModifier != PStunMod.unstunnable)
 			{
-				flag = true;
+				stunnedAny = true;
 				part.intent = null;
 				// A charging mouth part switches to its inactive skin so the cancelled charge
 				// looks cancelled.
@@ -33,7 +33,7 @@ public class AStunShip : CardAction
 				}
 			}
 		}
-		if (flag)
+		if (stunnedAny)
 		{
 			Audio.Play(Event.Status_Stun);
 		}
