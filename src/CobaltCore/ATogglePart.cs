@@ -26,15 +26,15 @@ public class ATogglePart : CardAction
 
 	public override void Begin(G g, State s, Combat c)
 	{
-		Res nextEnabledPartX = GetNextEnabledPartX(s, c);
-		if (nextEnabledPartX != null)
+		Res next = GetNextEnabledPartX(s, c);
+		if (next != null)
 		{
-			List<Part> parts = nextEnabledPartX.target.parts;
+			List<Part> parts = next.target.parts;
 			for (int i = 0; i < parts.Count; i++)
 			{
 				if (parts[i].type == partType)
 				{
-					parts[i].active = i == nextEnabledPartX.nextPartX;
+					parts[i].active = i == next.nextPartX;
 				}
 			}
 		}
@@ -51,14 +51,14 @@ public class ATogglePart : CardAction
 		{
 			return null;
 		}
-		List<int> list = (from kv in ship.parts.Select((Part p, int i) => new
+		List<int> partXs = (from kv in ship.parts.Select((Part p, int i) => new
 			{
 				part = p,
 				x = i
 			})
 			where kv.part.type == partType
 			select kv.x).ToList();
-		if (list.Count == 0)
+		if (partXs.Count == 0)
 		{
 			return null;
 		}
@@ -66,12 +66,12 @@ public class ATogglePart : CardAction
 		// part of the type is enabled.
 		int currentPartX = ship.parts.FindIndex((Part p) => p.type == partType && p.active);
 		// Wraps around: with bays at indices 1, 4 and 6 and 6 active, the next is 1.
-		int num = (list.FindIndex((int x) => x == currentPartX) + 1) % list.Count;
+		int nextIndex = (partXs.FindIndex((int x) => x == currentPartX) + 1) % partXs.Count;
 		return new Res
 		{
 			target = ship,
 			currentPartX = currentPartX,
-			nextPartX = list[num]
+			nextPartX = partXs[nextIndex]
 		};
 	}
 

@@ -12,7 +12,7 @@ public class AUpgradeCardRandom : CardAction
 	public override Route? BeginWithRoute(G g, State s, Combat c)
 	{
 		timer = 0.0;
-		List<int> list = new List<int>();
+		List<int> upgradedIds = new List<int>();
 		for (int i = 0; i < count; i++)
 		{
 			// Each pass picks another random unupgraded card that can take this path, so a deck
@@ -21,18 +21,17 @@ public class AUpgradeCardRandom : CardAction
 			{
 				continue;
 			}
-			Card card2 = card;
-			card2.upgrade = upgradePath;
-			list.Add(card2.uuid);
+			card.upgrade = upgradePath;
+			upgradedIds.Add(card.uuid);
 		}
 		// The reveal screen appears only when something was upgraded; otherwise the action returns
 		// no route.
-		if (list.Count > 0)
+		if (upgradedIds.Count > 0)
 		{
 			return new ShowCards
 			{
 				messageKey = "showcards.upgraded",
-				cardIds = list.ToList()
+				cardIds = upgradedIds.ToList()
 			};
 		}
 		return null;
@@ -40,9 +39,9 @@ public class AUpgradeCardRandom : CardAction
 
 	public override List<Tooltip> GetTooltips(State s)
 	{
-		List<Tooltip> list = new List<Tooltip>();
-		list.Add(new TTGlossary("action.upgradeCardRandom", upgradePath));
-		return list;
+		List<Tooltip> tooltips = new List<Tooltip>();
+		tooltips.Add(new TTGlossary("action.upgradeCardRandom", upgradePath));
+		return tooltips;
 	}
 
 	public override Icon? GetIcon(State s)

@@ -44,8 +44,7 @@ public class AVariableHint : CardAction
 		{
 			// Outside combat there is no live hand size, so a general description is shown
 			// instead.
-			TTGlossary tTGlossary = ((s.route is Combat) ? new TTGlossary("action.xHintHand.desc", handAmount) : new TTGlossary("action.xHintHand.desc.alt"));
-			return new List<Tooltip> { tTGlossary };
+			return new List<Tooltip> { ((s.route is Combat) ? new TTGlossary("action.xHintHand.desc", handAmount) : new TTGlossary("action.xHintHand.desc.alt")) };
 		}
 		Status? status = this.status;
 		if (status.HasValue)
