@@ -69,12 +69,12 @@ public class CobaltAltDeath : CardAction
 
     private static void SwapShips(State s, Combat c)
     {
-        TheCobaltV2 ship = new TheCobaltV2();
+        TheCobaltV2 cobaltAi = new TheCobaltV2();
         // Keeps the new ship centred where the old one was: with x 10 and 6 parts the centre is
         // 13.
         var xPos = s.ship.x + (s.ship.parts.Count / 2);
 
-        s.ship = ship.BuildShipForSelf(s);
+        s.ship = cobaltAi.BuildShipForSelf(s);
         s.ship.isPlayerShip = true;
         s.ship.xLerped = s.ship.x = xPos - (s.ship.parts.Count / 2);
         s.ship.hull = 1;

@@ -129,7 +129,7 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
                 // Moving gamepad focus onto this row's portrait clamps the scroll target so the
                 // row stays inside a visible band; the same clamp runs for each combo and card
                 // slot in the row.
-                if (Input.currentGpKey is UIKey k && k == new UIKey(UK.char_mini, (int)my_char, my_char.Key()))
+                if (Input.currentGpKey is UIKey charGpKey && charGpKey == new UIKey(UK.char_mini, (int)my_char, my_char.Key()))
                 {
                     // Scroll is negative as the content moves up, so a row at y is kept between 20
                     // and 160 pixels below the top of the scrolled box. For example, at y = 70 the
@@ -141,11 +141,11 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
                 {
                     deckType = my_char
                 };
-                character_art.type = ((Deck)my_char).Key();
+                character_art.type = my_char.Key();
                 character_art.Render(g, x: 0, y: (int)y, autoFrame: false, fliph: true, dontAnimMove: false,
                     raiseMouth: false, cape: true, mini: true, angle: -0.4, noHover: true);
 
-                Draw.Text(Character.GetDisplayName(((Deck)my_char).Key(), g.state), box.rect.xy.x + 38, box.rect.xy.y + y + 5, DB.pinch, Colors.textBold);
+                Draw.Text(Character.GetDisplayName(my_char.Key(), g.state), box.rect.xy.x + 38, box.rect.xy.y + y + 5, DB.pinch, Colors.textBold);
                 Draw.Text($"{perCharStats[my_char].wins} {Loc.T("logBook.charWins", "Wins")}", box.rect.xy.x + 38, box.rect.xy.y + y + 14, color: Colors.textMain);
                 Draw.Text($"{perCharStats[my_char].runs} {Loc.T("logBook.charRuns", "Runs")}", box.rect.xy.x + 38, box.rect.xy.y + y + 23, color: Colors.textFaint);
 
@@ -187,7 +187,7 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
                     var combo_id = new UIKey(UK.logbook_combo, 0, DB.Join(my_char.Key(), kv.Key));
                     var combo_box = g.Push(combo_id, rect: new Rect(83 + x, y + 5, 8, 17));
 
-                    if (Input.currentGpKey is UIKey k2 && k2 == (combo_id))
+                    if (Input.currentGpKey is UIKey comboGpKey && comboGpKey == (combo_id))
                     {
                         scrollTarget = Math.Clamp(scrollTarget, -y + 20, -y + 160);
                     }
@@ -212,12 +212,12 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
                         // line from the tooltip.
                         if (has && diff >= 0 && diff < NewRunOptions.difficulties.Count)
                         {
-                            Color c3 = NewRunOptions.GetDifficultyColorLogbook(diff);
+                            Color difficultyColor = NewRunOptions.GetDifficultyColorLogbook(diff);
                             // The colour is normalized before it is brightened by 1.5 so the
                             // tooltip tag reads at a similar brightness whatever the difficulty
                             // colour is.
-                            c3 = c3.normalize();
-                            s = $"<c={c3.gain(1.5)}>{Loc.T(NewRunOptions.difficulties[diff].locKey)}</c>\n{s}";
+                            difficultyColor = difficultyColor.normalize();
+                            s = $"<c={difficultyColor.gain(1.5)}>{Loc.T(NewRunOptions.difficulties[diff].locKey)}</c>\n{s}";
                         }
                         g.tooltips.Add(combo_box.rect.xy + new Vec(10.0, 10.0),
                             new TTText { text = s });
@@ -231,7 +231,7 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
                 }
 
                 // solo cards
-                int x2 = 0;
+                int cardX = 0;
                 if (!possibleCards.ContainsKey(my_char)) // cache
                 {
                     // The card list leaves out unreleased cards and is cached per character until
@@ -243,11 +243,11 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
                     bool owned = g.state.storyVars.cardsOwned.Contains(c.Key);
                     my_total_solo++;
                     my_total += owned ? 1 : 0;
-                    UIKey comboId = new UIKey(UK.logbook_card, 0, DB.Join(my_char.Key(), c.Key));
+                    UIKey cardId = new UIKey(UK.logbook_card, 0, DB.Join(my_char.Key(), c.Key));
 
-                    var card_box = g.Push(comboId, rect: new Rect(83 + x2, y + 22, 6, 8));
+                    var card_box = g.Push(cardId, rect: new Rect(83 + cardX, y + 22, 6, 8));
 
-                    if (Input.currentGpKey is UIKey k3 && k3 == (comboId))
+                    if (Input.currentGpKey is UIKey cardGpKey && cardGpKey == (cardId))
                     {
                         scrollTarget = Math.Clamp(scrollTarget, -y + 20, -y + 160);
                     }
@@ -265,7 +265,7 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
 
                     g.Pop();
 
-                    x2 += 7;
+                    cardX += 7;
                 }
 
 

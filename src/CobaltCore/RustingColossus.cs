@@ -89,26 +89,26 @@ public class RustingColossus : AI
 	public override void OnCombatStart(State s, Combat c)
 	{
 		// Elites on the harder setting start with 2 corrode instead of 1.
-		int num = (s.GetHarderElites() ? 2 : 1);
+		int startingCorrode = (s.GetHarderElites() ? 2 : 1);
 		c.bg = new BGVanilla { midgroundArt = MidgroundArt.SpaceStation, renderNebula = false, showPlanets = false };
 		// Corrode here is put on the colossus itself. It is what later drives its gun damage.
-		c.otherShip.Add(Status.corrode, num);
+		c.otherShip.Add(Status.corrode, startingCorrode);
 	}
 
 	public override EnemyDecision PickNextIntent(State s, Combat c, Ship ownShip)
 	{
 		// Current corrode on this ship sets this turn's damage. The harder setting counts one
 		// extra stack.
-		int num = c.otherShip.Get(Status.corrode);
+		int corrode = c.otherShip.Get(Status.corrode);
 		if (s.GetHarderElites())
 		{
-			num++;
+			corrode++;
 		}
 		// Corrode is split between the gun groups, and any odd stack goes to the big cannon. With
 		// 3 stacks, left gets 1 and right gets 2, so the small cannons hit for 2 and the big
 		// cannon for 4.
-		leftGunBuff = num / 2;
-		rightGunBuff = (num + 1) / 2;
+		leftGunBuff = corrode / 2;
+		rightGunBuff = (corrode + 1) / 2;
 		// Post-increment: the current counter value goes to MoveSet, then advances for the next
 		// turn.
 		return AI.MoveSet(aiCounter++, () => new EnemyDecision
