@@ -50,8 +50,8 @@ public struct Color
 
 	public Color normalize()
 	{
-		double num = Math.Max(r, Math.Max(g, b));
-		return (num <= 0.0) ? this : new Color(r / num, g / num, b / num, a);
+		double max = Math.Max(r, Math.Max(g, b));
+		return (max <= 0.0) ? this : new Color(r / max, g / max, b / max, a);
 	}
 
 	/// <summary>
@@ -72,9 +72,9 @@ public struct Color
 		{
 			return stops[0];
 		}
-		double num = Math.Clamp(t, 0.0, 1.0) * (stops.Count - 1);
-		int num2 = Math.Min((int)num, stops.Count - 2);
-		return Lerp(stops[num2], stops[num2 + 1], num - num2);
+		double position = Math.Clamp(t, 0.0, 1.0) * (stops.Count - 1);
+		int index = Math.Min((int)position, stops.Count - 2);
+		return Lerp(stops[index], stops[index + 1], position - index);
 	}
 
 	/// <summary>

@@ -81,11 +81,11 @@ public static class Colors
 	/// </summary>
 	public static Color? ByName(string name)
 	{
-		if (!byName.TryGetValue(name, out Color? value))
+		if (!byName.TryGetValue(name, out Color? color))
 		{
-			value = (byName[name] = Lookup(name));
+			color = (byName[name] = Lookup(name));
 		}
-		return value;
+		return color;
 	}
 
 	private static Color? Lookup(string name) => (typeof(Colors).GetField(name)?.GetValue(null) as Color?)
