@@ -125,9 +125,9 @@ public static class DB
 
 	public static void DoLoadingTaskAndLogIt((string, Action) task)
 	{
-		double num = Mutil.NowMs();
+		double startMs = Mutil.NowMs();
 		task.Item2();
-		Log.Line($"Loaded {task.Item1} in {Mutil.NowMs() - num:n2}ms");
+		Log.Line($"Loaded {task.Item1} in {Mutil.NowMs() - startMs:n2}ms");
 	}
 
 	/// <summary>
@@ -146,16 +146,16 @@ public static class DB
 		MakeCircles(graphicsDevice);
 		placeholder = Solid(graphicsDevice, 16, 16, new Microsoft.Xna.Framework.Color(72, 74, 80, 90));
 		// A darker edge keeps placeholders side by side (a ship's parts) apart.
-		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[256];
-		placeholder.GetData(array);
+		Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[256];
+		placeholder.GetData(pixels);
 		for (int i = 0; i < 256; i++)
 		{
 			if (i % 16 == 0 || i % 16 == 15 || i < 16 || i >= 240)
 			{
-				array[i] = new Microsoft.Xna.Framework.Color(16, 18, 26, 140);
+				pixels[i] = new Microsoft.Xna.Framework.Color(16, 18, 26, 140);
 			}
 		}
-		placeholder.SetData(array);
+		placeholder.SetData(pixels);
 		foreach (Spr key in SpriteMapping.mapping.Keys)
 		{
 			sprites[key] = placeholder;
@@ -185,11 +185,11 @@ public static class DB
 	/// </summary>
 	public static string IntStringCache(int i)
 	{
-		if (!intStrings.TryGetValue(i, out string? value))
+		if (!intStrings.TryGetValue(i, out string? text))
 		{
-			value = (intStrings[i] = i.ToString());
+			text = (intStrings[i] = i.ToString());
 		}
-		return value;
+		return text;
 	}
 
 	/// <summary>
@@ -197,11 +197,11 @@ public static class DB
 	/// </summary>
 	public static string Join(string a, string b)
 	{
-		if (!joined.TryGetValue((a, b), out string? value))
+		if (!joined.TryGetValue((a, b), out string? key))
 		{
-			value = (joined[(a, b)] = a + "." + b);
+			key = (joined[(a, b)] = a + "." + b);
 		}
-		return value;
+		return key;
 	}
 
 	public static Texture2D? GetTexture(Spr id) => sprites.GetValueOrDefault(id) ?? placeholder;
@@ -220,22 +220,22 @@ public static class DB
 	/// </summary>
 	public static Locale LoadLocale(string locale)
 	{
-		Locale locale2 = new Locale
+		Locale loaded = new Locale
 		{
 			locale = locale
 		};
 		string path = ContentPath("Locales", locale);
 		if (Directory.Exists(path))
 		{
-			foreach (string item in Directory.GetFiles(path, "*.json").Order())
+			foreach (string file in Directory.GetFiles(path, "*.json").Order())
 			{
-				foreach (KeyValuePair<string, string> item2 in JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(item)) ?? new Dictionary<string, string>())
+				foreach (KeyValuePair<string, string> entry in JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(file)) ?? new Dictionary<string, string>())
 				{
-					locale2.strings[item2.Key] = item2.Value;
+					loaded.strings[entry.Key] = entry.Value;
 				}
 			}
 		}
-		return locale2;
+		return loaded;
 	}
 
 	public static void SetLocale(string locale, bool highResFont)

@@ -79,11 +79,11 @@ public static class Draw
 		{
 			return;
 		}
-		XnaRect value = pixelRect.HasValue ? new XnaRect((int)pixelRect.Value.x, (int)pixelRect.Value.y, (int)pixelRect.Value.w, (int)pixelRect.Value.h) : tex.Bounds;
-		Vec vec = originPx ?? (originRel.HasValue ? new Vec(originRel.Value.x * value.Width, originRel.Value.y * value.Height) : Vec.Zero);
-		Vec vec2 = scale ?? Vec.One;
+		XnaRect sourceRect = pixelRect.HasValue ? new XnaRect((int)pixelRect.Value.x, (int)pixelRect.Value.y, (int)pixelRect.Value.w, (int)pixelRect.Value.h) : tex.Bounds;
+		Vec origin = originPx ?? (originRel.HasValue ? new Vec(originRel.Value.x * sourceRect.Width, originRel.Value.y * sourceRect.Height) : Vec.Zero);
+		Vec drawScale = scale ?? Vec.One;
 		SpriteEffects spriteEffects = (flipX ? SpriteEffects.FlipHorizontally : SpriteEffects.None) | (flipY ? SpriteEffects.FlipVertically : SpriteEffects.None);
-		Batch(blend, samplerState, effect).Draw(tex, new XnaVec((float)x, (float)y), value, (color ?? Colors.white).ToMgColor(), (float)rotation, new XnaVec((float)vec.x, (float)vec.y), new XnaVec((float)vec2.x, (float)vec2.y), spriteEffects, 0f);
+		Batch(blend, samplerState, effect).Draw(tex, new XnaVec((float)x, (float)y), sourceRect, (color ?? Colors.white).ToMgColor(), (float)rotation, new XnaVec((float)origin.x, (float)origin.y), new XnaVec((float)drawScale.x, (float)drawScale.y), spriteEffects, 0f);
 	}
 
 	public static void Rect(double x, double y, double w, double h, Color? color = null, BlendState? blend = null)
@@ -106,21 +106,21 @@ public static class Draw
 	{
 		font ??= DB.pinch;
 		List<List<(char, Color)>> lines = Layout(str ?? "", color ?? Colors.textMain, colorForce, font, maxWidth);
-		double num = lineHeight ?? font.LineHeight;
-		double num2 = lines.Count == 0 ? 0.0 : lines.Max((List<(char, Color)> l) => l.Count) * font.Advance - font.scale;
-		int num3 = (int)(progress ?? double.MaxValue);
+		double lineStep = lineHeight ?? font.LineHeight;
+		double width = lines.Count == 0 ? 0.0 : lines.Max((List<(char, Color)> l) => l.Count) * font.Advance - font.scale;
+		int charsLeft = (int)(progress ?? double.MaxValue);
 		for (int i = 0; i < lines.Count; i++)
 		{
-			double num4 = lines[i].Count * font.Advance - font.scale;
-			double num5 = align switch
+			double lineWidth = lines[i].Count * font.Advance - font.scale;
+			double lineX = align switch
 			{
-				TAlign.Center => x - Math.Round(num4 / 2.0),
-				TAlign.Right => x - num4,
+				TAlign.Center => x - Math.Round(lineWidth / 2.0),
+				TAlign.Right => x - lineWidth,
 				_ => x,
 			};
 			for (int j = 0; j < lines[i].Count; j++)
 			{
-				if (dontDraw || num3-- <= 0)
+				if (dontDraw || charsLeft-- <= 0)
 				{
 					break;
 				}
@@ -129,26 +129,26 @@ public static class Draw
 				{
 					continue;
 				}
-				Rect value = new Rect(Font.GlyphIndex(c) * Font.GLYPH_W, 0.0, Font.GLYPH_W, Font.GLYPH_H);
-				double num6 = num5 + j * font.Advance;
-				double num7 = y + i * num;
+				Rect glyphRect = new Rect(Font.GlyphIndex(c) * Font.GLYPH_W, 0.0, Font.GLYPH_W, Font.GLYPH_H);
+				double charX = lineX + j * font.Advance;
+				double charY = y + i * lineStep;
 				if (outline.HasValue)
 				{
-					foreach (Vec item in new Vec[4] { new Vec(-1, 0), new Vec(1, 0), new Vec(0, -1), new Vec(0, 1) })
+					foreach (Vec offset in new Vec[4] { new Vec(-1, 0), new Vec(1, 0), new Vec(0, -1), new Vec(0, 1) })
 					{
-						Sprite(Font.atlas, num6 + item.x, num7 + item.y, scale: Vec.One * font.scale, pixelRect: value, color: outline, blend: blend);
+						Sprite(Font.atlas, charX + offset.x, charY + offset.y, scale: Vec.One * font.scale, pixelRect: glyphRect, color: outline, blend: blend);
 					}
 				}
-				Sprite(Font.atlas, num6, num7, scale: Vec.One * font.scale, pixelRect: value, color: col, blend: blend, samplerState: samplerState, effect: effect);
+				Sprite(Font.atlas, charX, charY, scale: Vec.One * font.scale, pixelRect: glyphRect, color: col, blend: blend, samplerState: samplerState, effect: effect);
 			}
 		}
-		double num8 = align switch
+		double left = align switch
 		{
-			TAlign.Center => x - num2 / 2.0,
-			TAlign.Right => x - num2,
+			TAlign.Center => x - width / 2.0,
+			TAlign.Right => x - width,
 			_ => x,
 		};
-		return new Rect(num8, y, Math.Max(0.0, num2), lines.Count * num);
+		return new Rect(left, y, Math.Max(0.0, width), lines.Count * lineStep);
 	}
 
 	/// <summary>
@@ -156,51 +156,51 @@ public static class Draw
 	/// </summary>
 	public static List<List<(char, Color)>> Layout(string str, Color color, Color? colorForce, Font font, double? maxWidth)
 	{
-		List<List<(char, Color)>> list = new List<List<(char, Color)>> { new List<(char, Color)>() };
+		List<List<(char, Color)>> lines = new List<List<(char, Color)>> { new List<(char, Color)>() };
 		Stack<Color> stack = new Stack<Color>();
 		stack.Push(color);
-		int num = (maxWidth.HasValue ? Math.Max(1, (int)((maxWidth.Value + font.scale) / font.Advance)) : int.MaxValue);
+		int maxChars = (maxWidth.HasValue ? Math.Max(1, (int)((maxWidth.Value + font.scale) / font.Advance)) : int.MaxValue);
 		for (int i = 0; i < str.Length; i++)
 		{
 			char c = str[i];
 			if (c == '<')
 			{
-				int num2 = str.IndexOf('>', i);
-				if (num2 > 0 && str.Substring(i, num2 - i).StartsWith("<c="))
+				int tagEnd = str.IndexOf('>', i);
+				if (tagEnd > 0 && str.Substring(i, tagEnd - i).StartsWith("<c="))
 				{
-					stack.Push(Colors.ByName(str.Substring(i + 3, num2 - i - 3)) ?? stack.Peek());
-					i = num2;
+					stack.Push(Colors.ByName(str.Substring(i + 3, tagEnd - i - 3)) ?? stack.Peek());
+					i = tagEnd;
 					continue;
 				}
-				if (num2 > 0 && str.Substring(i, num2 - i + 1) == "</c>")
+				if (tagEnd > 0 && str.Substring(i, tagEnd - i + 1) == "</c>")
 				{
 					if (stack.Count > 1)
 					{
 						stack.Pop();
 					}
-					i = num2;
+					i = tagEnd;
 					continue;
 				}
 			}
 			if (c == '\n')
 			{
-				list.Add(new List<(char, Color)>());
+				lines.Add(new List<(char, Color)>());
 				continue;
 			}
-			List<(char, Color)> list2 = list[^1];
-			list2.Add((c, colorForce ?? stack.Peek()));
-			if (list2.Count > num)
+			List<(char, Color)> line = lines[^1];
+			line.Add((c, colorForce ?? stack.Peek()));
+			if (line.Count > maxChars)
 			{
-				int num3 = list2.FindLastIndex(((char, Color) p) => p.Item1 == ' ');
-				List<(char, Color)> list3 = (num3 > 0) ? list2.Skip(num3 + 1).ToList() : list2.Skip(list2.Count - 1).ToList();
-				list2.RemoveRange(list2.Count - list3.Count, list3.Count);
-				if (num3 > 0)
+				int lastSpace = line.FindLastIndex(((char, Color) p) => p.Item1 == ' ');
+				List<(char, Color)> carried = (lastSpace > 0) ? line.Skip(lastSpace + 1).ToList() : line.Skip(line.Count - 1).ToList();
+				line.RemoveRange(line.Count - carried.Count, carried.Count);
+				if (lastSpace > 0)
 				{
-					list2.RemoveAt(list2.Count - 1);
+					line.RemoveAt(line.Count - 1);
 				}
-				list.Add(list3);
+				lines.Add(carried);
 			}
 		}
-		return list;
+		return lines;
 	}
 }
