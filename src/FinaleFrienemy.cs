@@ -129,17 +129,17 @@ public class FinaleFrienemy : AI
 	/// </summary>
 	public Spr GetPart(PType type, int index)
 	{
-		if (!partSprites.TryGetValue(type, out List<Spr>? list))
+		if (!partSprites.TryGetValue(type, out List<Spr>? sprites))
 		{
 			string prefix = "parts_" + type + "_";
-			list = partSprites[type] = (from Spr spr in Enum.GetValues<Spr>()
+			sprites = partSprites[type] = (from Spr spr in Enum.GetValues<Spr>()
 				where spr.ToString().StartsWith(prefix)
 				select spr).ToList();
-			if (list.Count == 0)
+			if (sprites.Count == 0)
 			{
-				list.Add(Spr.parts_scaffolding);
+				sprites.Add(Spr.parts_scaffolding);
 			}
 		}
-		return list[Mutil.Mod(index, list.Count)];
+		return sprites[Mutil.Mod(index, sprites.Count)];
 	}
 }

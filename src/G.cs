@@ -46,11 +46,11 @@ public class G : OnMouseDown
 
 	public void BetweenFramesQueue()
 	{
-		List<GChangeLocale> list = queue.ToList();
+		List<GChangeLocale> pending = queue.ToList();
 		queue.Clear();
-		foreach (GChangeLocale item in list)
+		foreach (GChangeLocale change in pending)
 		{
-			item.Run(this);
+			change.Run(this);
 		}
 	}
 
@@ -176,8 +176,8 @@ public class G : OnMouseDown
 		{
 			mg.GraphicsDevice.SetRenderTarget(mg.renderTarget);
 			mg.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.Black);
-			Vec vec = (state.shake > 0.0 && !settings.reduceMotion) ? (Mutil.RandVel() * state.shake).round() : Vec.Zero;
-			mg.cameraMatrix = Matrix.CreateTranslation((float)vec.x, (float)vec.y, 0f) * Matrix.CreateScale(mg.PIX_SCALE);
+			Vec shakeOffset = (state.shake > 0.0 && !settings.reduceMotion) ? (Mutil.RandVel() * state.shake).round() : Vec.Zero;
+			mg.cameraMatrix = Matrix.CreateTranslation((float)shakeOffset.x, (float)shakeOffset.y, 0f) * Matrix.CreateScale(mg.PIX_SCALE);
 		}
 		Draw.StartAutoBatchFrame();
 	}
@@ -200,12 +200,12 @@ public class G : OnMouseDown
 	/// </summary>
 	public Box Push(UIKey? key = null, Rect? rect = null, Rect? rectForReticle = null, bool autoFocus = false, bool noHoverSound = false, bool gamepadUntargetable = false, ReticleMode reticleMode = ReticleMode.Quad, OnMouseDown? onMouseDown = null, OnMouseDownRight? onMouseDownRight = null, OnInputPhase? onInputPhase = null, OnAfterUI? onAfterUI = null, int depth = 0, UIKey? rightHint = null, UIKey? leftHint = null, UIKey? upHint = null, UIKey? downHint = null, bool noInput = false)
 	{
-		Vec vec = (boxStack.Count > 0) ? boxStack[^1].rect.xy : Vec.Zero;
+		Vec parentPos = (boxStack.Count > 0) ? boxStack[^1].rect.xy : Vec.Zero;
 		Box box = new Box
 		{
 			key = key,
-			rect = (rect ?? new Rect(0.0, 0.0, 0.0, 0.0)) + vec,
-			rectForReticle = rectForReticle + vec,
+			rect = (rect ?? new Rect(0.0, 0.0, 0.0, 0.0)) + parentPos,
+			rectForReticle = rectForReticle + parentPos,
 			autoFocus = autoFocus,
 			noHoverSound = noHoverSound,
 			gamepadUntargetable = gamepadUntargetable,
@@ -304,10 +304,10 @@ public class G : OnMouseDown
 				hoverLast.onMouseDownRight?.OnMouseDownRight(this, hoverLast);
 			}
 		}
-		foreach (Box item in boxes.ToList())
+		foreach (Box box in boxes.ToList())
 		{
-			item.onInputPhase?.OnInputPhase(this, item);
-			item.onAfterUI?.OnAfterUI(this, item);
+			box.onInputPhase?.OnInputPhase(this, box);
+			box.onAfterUI?.OnAfterUI(this, box);
 		}
 	}
 

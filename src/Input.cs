@@ -38,11 +38,11 @@ public static class Input
 		keysLast = keys;
 		mouseLast = mouse;
 		padLast = pad;
-		bool flag = MG.inst != null;
-		keys = new KeyboardState((flag ? Keyboard.GetState().GetPressedKeys() : []).Concat(fakeKeys).ToArray());
+		bool hasGame = MG.inst != null;
+		keys = new KeyboardState((hasGame ? Keyboard.GetState().GetPressedKeys() : []).Concat(fakeKeys).ToArray());
 		fakeKeys.Clear();
-		mouse = flag ? Mouse.GetState() : default;
-		pad = fakeButtons.Count > 0 ? new GamePadState(default, default, 0f, 0f, fakeButtons.ToArray()) : flag ? GamePad.GetState(0) : default;
+		mouse = hasGame ? Mouse.GetState() : default;
+		pad = fakeButtons.Count > 0 ? new GamePadState(default, default, 0f, 0f, fakeButtons.ToArray()) : hasGame ? GamePad.GetState(0) : default;
 		fakeButtons.Clear();
 		scrollY = mouse.ScrollWheelValue - mouseLast.ScrollWheelValue;
 		mousePos = new Vec(mouse.X / windowScale.x, mouse.Y / windowScale.y);
