@@ -12,21 +12,18 @@ public class DroneExplosion : FX
 		{
 			g.state.flash = new Color(1.0, 0.5, 0.05).gain(0.2);
 		}
-		double num = 1.0;
-		double num2 = Mutil.RemapClamped(0.0, num * 0.3, 1.0, 0.0, base.age);
-		Glow.Draw(v + pos, 90.0 * num2, new Color(1.0, 0.5, 0.05, num2));
-		if (!(base.age >= num))
+		double duration = 1.0;
+		double fade = Mutil.RemapClamped(0.0, duration * 0.3, 1.0, 0.0, base.age);
+		Glow.Draw(v + pos, 90.0 * fade, new Color(1.0, 0.5, 0.05, fade));
+		if (!(base.age >= duration))
 		{
 			// The frame index scales with age, so with 10 frames, age 0.5 shows frame 5.
-			Spr? obj = sprites.GetClamped((int)((double)sprites.Count * base.age / num));
+			Spr? frame = sprites.GetClamped((int)((double)sprites.Count * base.age / duration));
 			double x = v.x + pos.x;
 			double y = v.y + pos.y;
-			Vec? center = new Vec(0.5, 0.5);
-			Microsoft.Xna.Framework.Graphics.BlendState blend = BlendMode.Add;
-			Color? color = new Color(1.0, 1.0, 1.0, 1.0);
 			// Rotation is a whole number of quarter turns taken from seed. A seed above 0.5 flips
 			// the sprite horizontally.
-			Draw.Sprite(obj, x, y, seed > 0.5, flipY: false, 1.5707963267948966 * Math.Floor(seed * 1000.0), null, center, null, null, color, blend);
+			Draw.Sprite(frame, x, y, seed > 0.5, flipY: false, 1.5707963267948966 * Math.Floor(seed * 1000.0), null, new Vec(0.5, 0.5), null, null, new Color(1.0, 1.0, 1.0, 1.0), BlendMode.Add);
 		}
 	}
 }

@@ -51,8 +51,7 @@ public class DualDrone : StuffBase
 	public override List<Tooltip> GetTooltips()
 	{
 		List<Tooltip> list = new List<Tooltip>();
-		Tooltip item = new TTGlossary(base.MKGlossary("dualDrone"), "<c=damage>" + this.AttackDamage() + "</c>") { flipIconY = this.targetPlayer };
-		list.Add(item);
+		list.Add(new TTGlossary(base.MKGlossary("dualDrone"), "<c=damage>" + this.AttackDamage() + "</c>") { flipIconY = this.targetPlayer });
 		if (this.bubbleShield)
 		{
 			list.Add(new TTGlossary("midrow.bubbleShield"));
