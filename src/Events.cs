@@ -989,12 +989,10 @@ public static class Events
 	}
 
 	public static List<Choice> KnightCombatChoices(State s) {
-		string Knight_Midcombat_Yes = "Knight_Midcombat_Yes";
-		string Knight_Midcombat_No = "Knight_Midcombat_No";
 		return new List<Choice> {
 			new Choice() {
                 label = Loc.T("Knight_Midcombat_YesPlease","We accept!"),
-				key = Knight_Midcombat_Yes,
+				key = "Knight_Midcombat_Yes",
 				actions = {
 					new AKnightHonor()
 					{
@@ -1004,7 +1002,7 @@ public static class Events
 			},
 			new Choice() {
                 label = Loc.T("Knight_Midcombat_NoThanks","No way!"),
-				key = Knight_Midcombat_No,
+				key = "Knight_Midcombat_No",
 				actions = {
 					new AKnightHonor()
 					{
@@ -1069,19 +1067,19 @@ public static class Events
 		// The label shows the amount after artifact modifiers. The action below is given the base
 		// hullHeal, so the modifiers have to be applied again when the heal resolves for the two
 		// numbers to match.
-		int auxHullHeal = hullHeal;
+		int shownHullHeal = hullHeal;
 		foreach(Artifact artifact in s.EnumerateAllArtifacts())
 		{
 			// Each artifact adds its delta to the running total, so later artifacts see the amount
 			// already changed by earlier ones.
-			auxHullHeal += artifact.ModifyHealAmount(auxHullHeal, s, true);
+			shownHullHeal += artifact.ModifyHealAmount(shownHullHeal, s, true);
 		}
 
 		// Repair is only offered when the ship is damaged.
 		if (s.ship.hull < s.ship.hullMax)
 		{
 			items.Add(new Choice() {
-				label = Loc.T("NewShop_Heal","Repair <c=heal>{0}</c> hull", auxHullHeal),
+				label = Loc.T("NewShop_Heal","Repair <c=heal>{0}</c> hull", shownHullHeal),
 				key = ".shopHeal",
 				actions = {
 					new AShipUpgrades() {
