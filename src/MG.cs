@@ -47,13 +47,13 @@ public class MG : Game
 		base.Initialize();
 		// Zero inactive sleep time keeps the game running at full rate when unfocused.
 		base.InactiveSleepTime = new TimeSpan(0L);
-		bool inst = false;
+		bool isMac = false;
 		if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
 		{
-			inst = true;
+			isMac = true;
 		}
 		// Fixed time step on macOS only; other platforms use a variable step.
-		base.IsFixedTimeStep = inst;
+		base.IsFixedTimeStep = isMac;
 		graphics.HardwareModeSwitch = false;
 		graphics.ApplyChanges();
 		sb = new SpriteBatch(base.GraphicsDevice);
@@ -103,39 +103,39 @@ public class MG : Game
 
 	public void UpdateRenderPipelineIfNeeded()
 	{
-		bool flag = FeatureFlags.NX || (g.settings?.fullscreen ?? false);
+		bool fullscreen = FeatureFlags.NX || (g.settings?.fullscreen ?? false);
 		DisplayMode currentDisplayMode = base.GraphicsDevice.Adapter.CurrentDisplayMode;
 		// Windowed mode leaves a 100 px margin for borders and taskbar.
-		int num = (flag ? 0 : 100);
+		int margin = (fullscreen ? 0 : 100);
 		// Largest whole scale that fits: a 1920x1080 fullscreen gives min(4, 4) = 4.
-		int num2 = Math.Min((currentDisplayMode.Width - num) / PIX_W, (currentDisplayMode.Height - num) / PIX_H);
-		int num3 = num2;
-		int num4 = 4;
+		int renderScale = Math.Min((currentDisplayMode.Width - margin) / PIX_W, (currentDisplayMode.Height - margin) / PIX_H);
+		int fittingScale = renderScale;
+		int minScale = 4;
 		// Internal render target never drops below 4x, even when the window itself is drawn at a
 		// smaller scale.
-		if (num2 < num4)
+		if (renderScale < minScale)
 		{
-			num2 = num4;
+			renderScale = minScale;
 		}
-		PIX_SCALE = num2;
-		int num5 = num3;
-		int num6 = ((!flag) ? (PIX_W * num5) : currentDisplayMode.Width);
-		int num7 = ((!flag) ? (PIX_H * num5) : currentDisplayMode.Height);
-		int num8 = PIX_SCALE * PIX_W;
-		int num9 = PIX_SCALE * PIX_H;
+		PIX_SCALE = renderScale;
+		int windowScale = fittingScale;
+		int backBufferWidth = ((!fullscreen) ? (PIX_W * windowScale) : currentDisplayMode.Width);
+		int backBufferHeight = ((!fullscreen) ? (PIX_H * windowScale) : currentDisplayMode.Height);
+		int targetWidth = PIX_SCALE * PIX_W;
+		int targetHeight = PIX_SCALE * PIX_H;
 		// Render target and back buffer are rebuilt only when a size or fullscreen mode changes,
 		// not every frame.
-		if (num6 != graphics.PreferredBackBufferWidth || num7 != graphics.PreferredBackBufferHeight || renderTarget == null || renderTarget.Width != num8 || renderTarget.Height != num9 || graphics.IsFullScreen != flag)
+		if (backBufferWidth != graphics.PreferredBackBufferWidth || backBufferHeight != graphics.PreferredBackBufferHeight || renderTarget == null || renderTarget.Width != targetWidth || renderTarget.Height != targetHeight || graphics.IsFullScreen != fullscreen)
 		{
-			graphics.PreferredBackBufferWidth = (flag ? currentDisplayMode.Width : (PIX_W * num5));
-			graphics.PreferredBackBufferHeight = (flag ? currentDisplayMode.Height : (PIX_H * num5));
+			graphics.PreferredBackBufferWidth = (fullscreen ? currentDisplayMode.Width : (PIX_W * windowScale));
+			graphics.PreferredBackBufferHeight = (fullscreen ? currentDisplayMode.Height : (PIX_H * windowScale));
 			// Upscale target is dropped so it gets recreated at the new size.
 			upscaleRenderTarget?.Dispose();
 			upscaleRenderTarget = null;
 			renderTarget?.Dispose();
 			renderTarget = new RenderTarget2D(base.GraphicsDevice, PIX_SCALE * PIX_W, PIX_SCALE * PIX_H);
 			g.e?.UpdateImguiTex(this);
-			if (graphics.IsFullScreen != flag)
+			if (graphics.IsFullScreen != fullscreen)
 			{
 				graphics.ToggleFullScreen();
 			}
@@ -146,7 +146,7 @@ public class MG : Game
 
 	protected override void Draw(GameTime gameTime)
 	{
-		double num = Mutil.NowMs();
+		double frameStartMs = Mutil.NowMs();
 		g.BetweenFramesQueue();
 		UpdateRenderPipelineIfNeeded();
 		if (loadingQueue != null)
@@ -156,20 +156,20 @@ public class MG : Game
 		else
 		{
 			g.e?.stats.Clear();
-			double num2 = gameTime.ElapsedGameTime.TotalSeconds;
+			double dt = gameTime.ElapsedGameTime.TotalSeconds;
 			// Frame time is capped at 1 second so long stalls don't make huge simulation jumps.
-			if (num2 > 1.0)
+			if (dt > 1.0)
 			{
-				num2 = 1.0;
+				dt = 1.0;
 			}
 			global::Draw.spriteBatchGroups = 0;
-			g.Render(num2);
+			g.Render(dt);
 			global::Draw.mgReportedDrawCalls = (int)base.GraphicsDevice.Metrics.DrawCount;
 			global::Draw.spritesThisFrame = (int)base.GraphicsDevice.Metrics.SpriteCount;
 			Editor editor = g.e;
 			if (editor != null)
 			{
-				editor.lastFrameBusyTime = Mutil.NowMs() - num;
+				editor.lastFrameBusyTime = Mutil.NowMs() - frameStartMs;
 				editor.DrawEditor(g, gameTime, IsActiveFix);
 			}
 		}
@@ -188,7 +188,7 @@ public class MG : Game
 			loadingQueue = null;
 		}
 		// Progress from 0 to 1; loadingQueueCount is set before loading starts.
-		double percentDone = ((double)loadingQueueCount - (double)(loadingQueue?.Count ?? 0)) / (double)loadingQueueCount;
+		double percentDone = (loadingQueueCount - (double)(loadingQueue?.Count ?? 0)) / loadingQueueCount;
 		g.DrawLoadScreen(percentDone);
 	}
 
@@ -214,9 +214,9 @@ public class MG : Game
 			// The rect is given in game pixels and is scaled to render-target pixels.
 			r = new Microsoft.Xna.Framework.Rectangle(r.X * PIX_SCALE, r.Y * PIX_SCALE, r.Width * PIX_SCALE, r.Height * PIX_SCALE);
 			using Texture2D texture2D = new Texture2D(base.GraphicsDevice, r.Width, r.Height, mipmap: false, renderTarget.Format);
-			Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[r.Width * r.Height];
-			renderTarget.GetData(0, r, array, 0, array.Length);
-			texture2D.SetData(array);
+			Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[r.Width * r.Height];
+			renderTarget.GetData(0, r, pixels, 0, pixels.Length);
+			texture2D.SetData(pixels);
 			texture2D.SaveAsPng(stream, texture2D.Width, texture2D.Height);
 		}
 		else
