@@ -153,58 +153,58 @@ public class Missile : StuffBase
 		Vec offset = GetOffset(g, true);
 		// Per-frame wobble phased by x so neighbouring missiles don't bob in sync; the added half
 		// pi shifts the cosine by a quarter turn.
-		Vec v2 = new Vec(Math.Sin((double)this.x + g.state.time * 10.0), Math.Cos((double)this.x + g.state.time * 20.0 + 1.5707963267948966)).round();
+		Vec wobble = new Vec(Math.Sin((double)this.x + g.state.time * 10.0), Math.Cos((double)this.x + g.state.time * 20.0 + 1.5707963267948966)).round();
 		if (this.missileType == MissileType.punch)
 		{
 			// Punch sways sideways in its travel direction, scaled by xDir and doubled.
-			v2 = new Vec(Math.Sin((double)this.x + g.state.time * 10.0) * (double)this.xDir * 2, Math.Cos((double)this.x + g.state.time * 20.0 + 1.5707963267948966) + Math.Sin((double)this.x + g.state.time * 10.0) * 2.0).round();
+			wobble = new Vec(Math.Sin((double)this.x + g.state.time * 10.0) * (double)this.xDir * 2, Math.Cos((double)this.x + g.state.time * 20.0 + 1.5707963267948966) + Math.Sin((double)this.x + g.state.time * 10.0) * 2.0).round();
 		}
-		offset += v2;
-		int num = 0;
+		offset += wobble;
+		int seekDir = 0;
 		Combat combat;
 		if (missileData[missileType].seeking && (combat = (g.state.route as Combat)) != null)
 		{
 			// -1, 0 or +1 toward the column the seeker will hit, used to pick the banked sprite
 			// and the flip.
-			num = Math.Sign((double)GetSeekerImpact(g.state, combat) - (double)this.x);
+			seekDir = Math.Sign((double)GetSeekerImpact(g.state, combat) - (double)this.x);
 		}
-		int num2 = num;
+		int turnDir = seekDir;
 		bool flip = false;
 		if (this.missileType == MissileType.punch)
 		{
-			num2 = this.xDir;
+			turnDir = this.xDir;
 		}
-		Vec vec = v + offset;
+		Vec drawPos = v + offset;
 		bool flipY = this.targetPlayer;
 		Spr spr = ((this.skin == null) ? DB.missiles[this.missileType] : DB.drones[this.skin]);
 		if (missileData[missileType].seeking && this.skin == null)
 		{
 			// Toggles twice a second for the two-frame exhaust animation of the seeking sprites.
-			bool f = (g.state.time * 2.0) % 1.0 < 0.5;
-			flip = num2 < 0;
+			bool firstFrame = (g.state.time * 2.0) % 1.0 < 0.5;
+			flip = turnDir < 0;
 			switch (this.missileType)
 			{
 				case MissileType.seeker:
 					{
-						if (num2 == 0)
+						if (turnDir == 0)
 						{
-							spr = (Spr)(f ? 1314 : 1317);
+							spr = (Spr)(firstFrame ? 1314 : 1317);
 						}
 						else
 						{
-							spr = (Spr)(f ? 1315 : 1316);
+							spr = (Spr)(firstFrame ? 1315 : 1316);
 						}
 						break;
 					}
 				case MissileType.shaker:
 					{
-						if (num2 == 0)
+						if (turnDir == 0)
 						{
-							spr = (Spr)(f ? 1318 : 1321);
+							spr = (Spr)(firstFrame ? 1318 : 1321);
 						}
 						else
 						{
-							spr = (Spr)(f ? 1319 : 1320);
+							spr = (Spr)(firstFrame ? 1319 : 1320);
 						}
 						break;
 					}
@@ -215,29 +215,29 @@ public class Missile : StuffBase
 					}
 			}
 		}
-		Vec vec2 = default(Vec);
+		Vec exhaustOffset = default(Vec);
 		// Shifts the exhaust 6 px away from the side it is turning toward; the vertical nudge
 		// depends on which ship is targeted.
-		if (num2 > 0)
+		if (turnDir > 0)
 		{
-			vec2 += new Vec(-6.0, (this.targetPlayer ? 4 : (-4)));
+			exhaustOffset += new Vec(-6.0, (this.targetPlayer ? 4 : (-4)));
 		}
-		if (num2 < 0)
+		if (turnDir < 0)
 		{
-			vec2 += new Vec(6.0, (this.targetPlayer ? 4 : (-4)));
+			exhaustOffset += new Vec(6.0, (this.targetPlayer ? 4 : (-4)));
 		}
 		// Missiles aimed at the enemy point up, so the exhaust sits 21 px lower, under the tail.
 		if (!this.targetPlayer)
 		{
-			vec2 += new Vec(0.0, 21.0);
+			exhaustOffset += new Vec(0.0, 21.0);
 		}
-		Vec pos = vec + vec2 + new Vec(7.0, 8.0);
+		Vec pos = drawPos + exhaustOffset + new Vec(7.0, 8.0);
 		// Skinned missiles get no exhaust or glow.
 		if (skin == null)
 		{
 			Draw.Sprite(exhaustSprites.GetModulo((int)(g.state.time * 36.0 + (double)this.x * 10.0)), pos.x - 5.0, pos.y + (targetPlayer ? 0 : 14), flip, !targetPlayer, 0.0, null, new Vec?(new Vec(0.0, 1.0)), null, null, missileData[missileType].exhaustColor, null, null, null);
 		}
-		this.DrawWithHilight(g, spr, vec, flip, flipY);
+		this.DrawWithHilight(g, spr, drawPos, flip, flipY);
 		if (skin == null)
 		{
 			Glow.Draw(pos + new Vec(0.5, -2.5), 25.0, missileData[missileType].exhaustColor * new Color(1UL, 0.5, 0.5, 1UL).gain(0.2 + 0.1 * Math.Sin(g.state.time * 30.0 + this.x) * 0.5));
@@ -257,8 +257,7 @@ public class Missile : StuffBase
 			{
 				// 16 px per column; the full column difference is reached when the ease factor
 				// hits 1.
-				double num = ((double)this.GetSeekerImpact(g.state, combat) - (double)this.x) * 16.0 * howFastToApproachTargetWithXS;
-				offset.x += num;
+				offset.x += ((double)this.GetSeekerImpact(g.state, combat) - (double)this.x) * 16.0 * howFastToApproachTargetWithXS;
 			}
 		}
 		return offset;
@@ -268,44 +267,44 @@ public class Missile : StuffBase
 	{
 		// Searches the ship being attacked for the nearest non-empty part.
 		Ship ship = (targetPlayer ? s.ship : c.otherShip);
-		int? result = null;
-		int num = int.MaxValue;
+		int? nearestIndex = null;
+		int nearestDistance = int.MaxValue;
 		for (int i = 0; i < ship.parts.Count; i++)
 		{
 			if (ship.parts[i].type != PType.empty)
 			{
-				int num2 = ship.x + i - x;
-				int num3 = Math.Abs(num2);
+				int delta = ship.x + i - x;
+				int distance = Math.Abs(delta);
 				// With a nonzero xDir only parts straight ahead or on that side count; a tie keeps
 				// the leftmost, since only a strictly smaller distance replaces it.
-				if (xDir == 0 || num2 == 0 || Math.Sign(num2) == Math.Sign(xDir))
+				if (xDir == 0 || delta == 0 || Math.Sign(delta) == Math.Sign(xDir))
 				{
-					if (num3 < num)
+					if (distance < nearestDistance)
 					{
-						num = num3;
-						result = i;
+						nearestDistance = distance;
+						nearestIndex = i;
 					}
 				}
 			}
 		}
 		// When it targets the player and the nearest part is 2 or more columns away, ChaffEmitters
 		// cancels the seek and the missile flies straight.
-		if (targetPlayer && num >= 2 && s.EnumerateAllArtifacts().Any(a => a is ChaffEmitters))
+		if (targetPlayer && nearestDistance >= 2 && s.EnumerateAllArtifacts().Any(a => a is ChaffEmitters))
 		{
-			result = null;
+			nearestIndex = null;
 		}
-		if (result == null)
+		if (nearestIndex == null)
 		{
 			// No part found: the impact column is the missile's own x.
 			return x;
 		}
-		return ship.x + result.Value;
+		return ship.x + nearestIndex.Value;
 	}
 
 	public override List<CardAction> GetActions(State s, Combat c)
 	{
 		
-		int num = missileData[missileType].baseDamage;
+		int damage = missileData[missileType].baseDamage;
 		// Seeking missiles hit the column they steer to.
 		int impact = missileData[missileType].seeking ? GetSeekerImpact(s, c) : this.x;
 		
@@ -316,7 +315,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = this.x, outgoingDamage = num, targetPlayer = this.targetPlayer
+					worldX = this.x, outgoingDamage = damage, targetPlayer = this.targetPlayer
 				}
 			};
 
@@ -325,7 +324,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = this.x, outgoingDamage = num, targetPlayer = this.targetPlayer
+					worldX = this.x, outgoingDamage = damage, targetPlayer = this.targetPlayer
 				}
 			};
 
@@ -334,7 +333,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = this.x, outgoingDamage = num, targetPlayer = this.targetPlayer, status = new Status?(Status.corrode), statusAmount = 1
+					worldX = this.x, outgoingDamage = damage, targetPlayer = this.targetPlayer, status = new Status?(Status.corrode), statusAmount = 1
 				}
 			};
 
@@ -343,7 +342,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = impact, outgoingDamage = num, targetPlayer = this.targetPlayer
+					worldX = impact, outgoingDamage = damage, targetPlayer = this.targetPlayer
 				}
 			};
 
@@ -353,7 +352,7 @@ public class Missile : StuffBase
 				new AMissileHit
 				{
 					// Push of 3 columns in the sign of xDir; an xDir of 0 gives no push.
-					worldX = impact, outgoingDamage = num, targetPlayer = this.targetPlayer, xPush = Math.Sign((double)this.xDir) * 3
+					worldX = impact, outgoingDamage = damage, targetPlayer = this.targetPlayer, xPush = Math.Sign((double)this.xDir) * 3
 				}
 			};
 
@@ -362,7 +361,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = this.x, outgoingDamage = num, targetPlayer = this.targetPlayer, weaken = true
+					worldX = this.x, outgoingDamage = damage, targetPlayer = this.targetPlayer, weaken = true
 				}
 			};
 
@@ -371,7 +370,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = impact, outgoingDamage = num, targetPlayer = this.targetPlayer, status = new Status?(Status.drawLessNextTurn), statusAmount = 1
+					worldX = impact, outgoingDamage = damage, targetPlayer = this.targetPlayer, status = new Status?(Status.drawLessNextTurn), statusAmount = 1
 				}
 			};
 
@@ -380,7 +379,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = this.x, outgoingDamage = num, targetPlayer = this.targetPlayer
+					worldX = this.x, outgoingDamage = damage, targetPlayer = this.targetPlayer
 				}
 			};
 		}
