@@ -6,9 +6,9 @@ public static class Loc
 {
 	public static string GetLocString(string key)
 	{
-		if (DB.currentLocale.strings.TryGetValue(key, out string? value) || DB.english.strings.TryGetValue(key, out value))
+		if (DB.currentLocale.strings.TryGetValue(key, out string? localized) || DB.english.strings.TryGetValue(key, out localized))
 		{
-			return value;
+			return localized;
 		}
 		return key;
 	}

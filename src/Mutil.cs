@@ -26,8 +26,8 @@ public static class Mutil
 	/// </summary>
 	public static double Rand(double seed)
 	{
-		double num = Math.Sin(seed * 12.9898 + 78.233) * 43758.5453;
-		return num - Math.Floor(num);
+		double scaled = Math.Sin(seed * 12.9898 + 78.233) * 43758.5453;
+		return scaled - Math.Floor(scaled);
 	}
 
 	public static double Clamp(double v, double min, double max) => Math.Max(min, Math.Min(max, v));
@@ -58,8 +58,8 @@ public static class Mutil
 	/// </summary>
 	public static double SnapLerp(double from, double to, double rate, double dt)
 	{
-		double num = LerpDelta(from, to, rate, dt);
-		return (Math.Abs(num - to) < 0.1) ? to : num;
+		double lerped = LerpDelta(from, to, rate, dt);
+		return (Math.Abs(lerped - to) < 0.1) ? to : lerped;
 	}
 
 	public static double MoveTowards(double from, double to, double maxStep) => (Math.Abs(to - from) <= maxStep) ? to : (from + Math.Sign(to - from) * maxStep);
@@ -71,8 +71,8 @@ public static class Mutil
 
 	public static double PingPong(double t, double length)
 	{
-		double num = Mod(t, length * 2.0);
-		return length - Math.Abs(num - length);
+		double phase = Mod(t, length * 2.0);
+		return length - Math.Abs(phase - length);
 	}
 
 	/// <summary>
@@ -81,9 +81,9 @@ public static class Mutil
 	/// </summary>
 	public static double AnimHelper(double t, double from, double to, double duration, double delay)
 	{
-		double num = Clamp((t - delay) * 1000.0 / duration, 0.0, 1.0);
-		double num2 = 1.0 - Math.Pow(1.0 - num, 3.0);
-		return from + (to - from) * num2;
+		double progress = Clamp((t - delay) * 1000.0 / duration, 0.0, 1.0);
+		double eased = 1.0 - Math.Pow(1.0 - progress, 3.0);
+		return from + (to - from) * eased;
 	}
 
 	/// <summary>
@@ -91,11 +91,11 @@ public static class Mutil
 	/// </summary>
 	public static T Roll<T>(this double roll, params (double, T)[] options)
 	{
-		double num = 0.0;
+		double cumulative = 0.0;
 		foreach ((double, T) option in options)
 		{
-			num += option.Item1;
-			if (roll < num)
+			cumulative += option.Item1;
+			if (roll < cumulative)
 			{
 				return option.Item2;
 			}

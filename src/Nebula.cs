@@ -27,10 +27,10 @@ public static class Nebula
 		Texture2D texture = DB.GetTexture(spr);
 		if (texture != null && texture != DB.placeholder)
 		{
-			double num = Math.Clamp(srcSize.x, 1.0, texture.Bounds.Width);
-			double num2 = Math.Clamp(srcSize.y, 1.0, texture.Bounds.Height);
-			Rect value = new Rect(Math.Floor((texture.Bounds.Width - num) / 2.0), Math.Floor((texture.Bounds.Height - num2) / 2.0), Math.Max(1.0, Math.Round(num)), Math.Max(1.0, Math.Round(num2)));
-			Tile(texture, value.w, value.h, size, offset, color, blend, SamplerState.LinearClamp, value);
+			double srcW = Math.Clamp(srcSize.x, 1.0, texture.Bounds.Width);
+			double srcH = Math.Clamp(srcSize.y, 1.0, texture.Bounds.Height);
+			Rect srcRect = new Rect(Math.Floor((texture.Bounds.Width - srcW) / 2.0), Math.Floor((texture.Bounds.Height - srcH) / 2.0), Math.Max(1.0, Math.Round(srcW)), Math.Max(1.0, Math.Round(srcH)));
+			Tile(texture, srcRect.w, srcRect.h, size, offset, color, blend, SamplerState.LinearClamp, srcRect);
 		}
 	}
 
@@ -41,13 +41,13 @@ public static class Nebula
 			return;
 		}
 		Vec scale = new Vec(size.x / texW, size.y / texH);
-		double num = Mutil.Mod(offset.x, size.x) - size.x;
-		double num2 = Mutil.Mod(offset.y, size.y) - size.y;
-		for (double num3 = num; num3 < G.screenSize.x; num3 += size.x)
+		double startX = Mutil.Mod(offset.x, size.x) - size.x;
+		double startY = Mutil.Mod(offset.y, size.y) - size.y;
+		for (double tileX = startX; tileX < G.screenSize.x; tileX += size.x)
 		{
-			for (double num4 = num2; num4 < G.screenSize.y; num4 += size.y)
+			for (double tileY = startY; tileY < G.screenSize.y; tileY += size.y)
 			{
-				Draw.Sprite(tex, num3, num4, scale: scale, pixelRect: pixelRect, color: color, blend: blend, samplerState: sampler);
+				Draw.Sprite(tex, tileX, tileY, scale: scale, pixelRect: pixelRect, color: color, blend: blend, samplerState: sampler);
 			}
 		}
 	}

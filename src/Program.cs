@@ -7,8 +7,8 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		ReadLaunchOptions(args);
-		using MG mG = new MG();
-		mG.Run();
+		using MG game = new MG();
+		game.Run();
 	}
 
 	public static void ReadLaunchOptions(string[] args)

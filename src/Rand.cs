@@ -18,11 +18,11 @@ public class Rand
 
 	public uint NextUint()
 	{
-		uint num = seed;
-		num ^= num << 13;
-		num ^= num >> 17;
-		num ^= num << 5;
-		seed = (num == 0) ? 2463534242u : num;
+		uint next = seed;
+		next ^= next << 13;
+		next ^= next >> 17;
+		next ^= next << 5;
+		seed = (next == 0) ? 2463534242u : next;
 		return seed;
 	}
 

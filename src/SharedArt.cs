@@ -22,9 +22,9 @@ public static class SharedArt
 	public static Box ButtonText(G g, Vec v, UIKey key, string text, Color? textColor = null, Color? boxColor = null, bool inactive = false, OnMouseDown? onMouseDown = null, UIKey? rightHint = null, UIKey? leftHint = null, UIKey? upHint = null, UIKey? downHint = null, bool autoFocus = false, bool noHoverSound = false, bool showAsPressed = false, bool gamepadUntargetable = false, Btn? gamepadButton = null, Spr? icon = null, Color? iconColor = null, string? tooltip = null, int depth = 0, double width = 50.0, double textOffsetY = 0.0, double alpha = 1.0)
 	{
 		Box box = g.Push(key, new Rect(v.x, v.y, width, 17.0), null, autoFocus, noHoverSound, gamepadUntargetable, ReticleMode.Quad, inactive ? null : onMouseDown, null, null, null, depth, rightHint, leftHint, upHint, downHint);
-		bool flag = !inactive && (box.IsHover() || showAsPressed);
-		Draw.Rect(box.rect.x, box.rect.y, box.rect.w, box.rect.h, (boxColor ?? (flag ? Colors.buttonBoxHover : Colors.buttonBoxNormal)).fadeAlpha(alpha));
-		Draw.Text(text, box.rect.x + box.rect.w / 2.0, box.rect.y + 6.0 + textOffsetY, null, (textColor ?? (inactive ? Colors.textFaint : (flag ? Colors.textBold : Colors.textMain))).fadeAlpha(alpha), null, null, null, TAlign.Center);
+		bool highlighted = !inactive && (box.IsHover() || showAsPressed);
+		Draw.Rect(box.rect.x, box.rect.y, box.rect.w, box.rect.h, (boxColor ?? (highlighted ? Colors.buttonBoxHover : Colors.buttonBoxNormal)).fadeAlpha(alpha));
+		Draw.Text(text, box.rect.x + box.rect.w / 2.0, box.rect.y + 6.0 + textOffsetY, null, (textColor ?? (inactive ? Colors.textFaint : (highlighted ? Colors.textBold : Colors.textMain))).fadeAlpha(alpha), null, null, null, TAlign.Center);
 		if (tooltip != null && box.IsHover())
 		{
 			g.tooltips.Add(box.rect.xy + new Vec(0.0, box.rect.h + 2.0), new TTText(tooltip));
