@@ -78,7 +78,7 @@ public class CannonCloner : AI
 
 	public override EnemyDecision PickNextIntent(State s, Combat c, Ship ownShip)
 	{
-		var damage = 4;
+		var damageCap = 4;
 		
 		var intents = new List<Intent>();
 		// Scans the enemy ship's own parts. Every cloned cannon has a key starting with "cannon",
@@ -97,7 +97,7 @@ public class CannonCloner : AI
 		// 2, and turn 3 onward deals 4.
 		intents.Add(new IntentAttack
 		{
-			damage = Math.Min(c.turn + 1, damage),
+			damage = Math.Min(c.turn + 1, damageCap),
 			key = "maincannon"
 		});
 
@@ -147,12 +147,12 @@ public class AInsertClonerCannon : CardAction
 	{
 		// Does nothing unless the enemy ship is flown by CannonCloner, because the counter lives
 		// on that AI.
-		if (c.otherShip.ai is not CannonCloner cc) return;
+		if (c.otherShip.ai is not CannonCloner cloner) return;
 
 		// Increment before building the key so every new cannon gets a fresh key. With cannonCount
 		// starting at 1, the first clone is "cannon2", then "cannon3", and so on.
-		cc.cannonCount += 1;
-		var partKey = "cannon" + cc.cannonCount;
+		cloner.cannonCount += 1;
+		var partKey = "cannon" + cloner.cannonCount;
 		c.otherShip.InsertPart(
 			s, left ? "cockpit.l" : "cockpit.r", "cannon1", left, new Part
 			{

@@ -18,7 +18,7 @@ public class PaybackBruiserZ1 : AI
 	{
 		// The difficulty value is used as shield capacity while hull stays at 6, so most of the
 		// durability is shields.
-		var maxHP = s.GetHarderElites() ? 16 : 12;
+		var maxShield = s.GetHarderElites() ? 16 : 12;
 
 		this.character = new Character { type = "spike" };
 
@@ -27,7 +27,7 @@ public class PaybackBruiserZ1 : AI
 			x = 8, // bramblepelt
 			hull = 6,
 			hullMax = 6,
-			shieldMaxBase = maxHP,
+			shieldMaxBase = maxShield,
 			ai = this,
 			chassisUnder = "chassis_bramblepelt",
 			parts = new List<Part>

@@ -7,28 +7,28 @@ public static class RunWinHelpers
 			Deck? deckType = ch.deckType;
 			if (deckType.HasValue)
 			{
-				Deck a = deckType.GetValueOrDefault();
+				Deck deck = deckType.GetValueOrDefault();
 				// Offered only below memory level 3. Colorless never gets a choice, and shard only
 				// at level 0.
-				if (s.storyVars.memoryUnlockLevel.GetValueOrDefault(a) < 3)
+				if (s.storyVars.memoryUnlockLevel.GetValueOrDefault(deck) < 3)
 				{
-					if (a == Deck.colorless)
+					if (deck == Deck.colorless)
 					{
 						return null;
 					}
-					if (a == Deck.shard && s.storyVars.memoryUnlockLevel.GetValueOrDefault(a) > 0)
+					if (deck == Deck.shard && s.storyVars.memoryUnlockLevel.GetValueOrDefault(deck) > 0)
 					{
 						return null;
 					}
 					return new Choice
 					{
-						label = $"<c={a.Key()}>{Character.GetDisplayName(a, s).ToUpperInvariant()}</c>.",
-						key = ".runWin_" + a.Key(),
+						label = $"<c={deck.Key()}>{Character.GetDisplayName(deck, s).ToUpperInvariant()}</c>.",
+						key = ".runWin_" + deck.Key(),
 						actions = 
 						{
 							new ARunWinCharChoice
 							{
-								deck = a
+								deck = deck
 							}
 						}
 					};
@@ -36,6 +36,6 @@ public static class RunWinHelpers
 			}
 			// No deck type means no choice. These nulls are dropped below.
 			return null;
-		}).Where((Choice a) => a != null).Select((Choice a) => a).ToList();
+		}).Where((Choice choice) => choice != null).Select((Choice choice) => choice).ToList();
 	}
 }
