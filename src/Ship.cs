@@ -95,13 +95,13 @@ public class Ship
 
     public int GetPartTypeCount(PType ptype, bool includeInactiveParts = false)
     {
-        int num = 0;
+        int count = 0;
         foreach (Part part in parts)
         {
             if (part.type == ptype && (part.active || includeInactiveParts))
-                num++;
+                count++;
         }
-        return num;
+        return count;
     }
 
     public double EscapeOffsetPixels()
@@ -123,10 +123,10 @@ public class Ship
 
     //for historical reasons, Set() has legacy behavior that we don't want everywhere
     //use Get() and userStatuses[...] = ... when you need the bare minimum of setting the status
-    public int Get(Status name)
+    public int Get(Status status)
     {
-        if (statusEffects.TryGetValue(name, out int value))
-            return value;
+        if (statusEffects.TryGetValue(status, out int amount))
+            return amount;
         return 0;
     }
 
@@ -407,15 +407,15 @@ public class Ship
         }
 
         // The keys are copied with ToList so entries can be removed while looping.
-        foreach (Status k in statusEffectPulses.Keys.ToList())
+        foreach (Status status in statusEffectPulses.Keys.ToList())
         {
-            statusEffectPulses[k] -= g.dt;
-            if (statusEffectPulses[k] < 0)
-                statusEffectPulses.Remove(k);
+            statusEffectPulses[status] -= g.dt;
+            if (statusEffectPulses[status] < 0)
+                statusEffectPulses.Remove(status);
         }
-        foreach (Part prt in parts)
+        foreach (Part part in parts)
         {
-            prt.pulse = Math.Max(0, prt.pulse - g.dt * 2);
+            part.pulse = Math.Max(0, part.pulse - g.dt * 2);
         }
     }
 
@@ -426,11 +426,11 @@ public class Ship
 
         // Only the hull actually restored is counted, so healing at full hull adds nothing. A
         // negative ghostHull marks freshly healed chunks in RenderHealthBar. The clamp below is
-        // defensive, since newFakes already caps hull at hullMax.
-        int newFakes = Math.Min(hullMax - hull, amount);
-        hull += newFakes;
+        // defensive, since restored already caps hull at hullMax.
+        int restored = Math.Min(hullMax - hull, amount);
+        hull += restored;
         ghostHpTimer = GHOST_HP_DURATION;
-        ghostHull -= newFakes;
+        ghostHull -= restored;
         
         if (hull > hullMax)
         {
@@ -451,8 +451,8 @@ public class Ship
             return;
 
         if (isPlayerShip)
-            foreach (Artifact fx in s.EnumerateAllArtifacts())
-                fx.OnPlayerLoseHull(s, c, amt);
+            foreach (Artifact artifact in s.EnumerateAllArtifacts())
+                artifact.OnPlayerLoseHull(s, c, amt);
 
         s.storyVars.damageHasBeenDealt = true;
         if (isPlayerShip) 
@@ -499,8 +499,8 @@ public class Ship
 		Part? target = maybeWorldGridX is {} worldX ? GetPartAtWorldX(worldX) : null;
 
         if (isPlayerShip)
-            foreach (Artifact fx  in s.EnumerateAllArtifacts())
-                fx.OnPlayerTakeNormalDamage(s, c, incomingDamage, target);
+            foreach (Artifact artifact  in s.EnumerateAllArtifacts())
+                artifact.OnPlayerTakeNormalDamage(s, c, incomingDamage, target);
 
         if (target is not null)
 		{
@@ -523,25 +523,25 @@ public class Ship
 			shake += 1;
 
 		// shield
-		int absorbed1 = 0;
-		int absorbed2 = 0;
+		int absorbedByTempShield = 0;
+		int absorbedByShield = 0;
 		if (!piercing)
 		{
             int tempShield = Get(Status.tempShield);
-			absorbed1 = incomingDamage > tempShield ? tempShield : incomingDamage;
-			tempShield -= absorbed1;
+			absorbedByTempShield = incomingDamage > tempShield ? tempShield : incomingDamage;
+			tempShield -= absorbedByTempShield;
             // Set is used so that clearing or lowering the shield goes through the normal pulse.
             Set(Status.tempShield, tempShield);
-			incomingDamage -= absorbed1;
+			incomingDamage -= absorbedByTempShield;
 
 			int shield = Get(Status.shield);
-			absorbed2 = incomingDamage > shield ? shield : incomingDamage;
-			shield -= absorbed2;
+			absorbedByShield = incomingDamage > shield ? shield : incomingDamage;
+			shield -= absorbedByShield;
             Set(Status.shield, shield);
-			incomingDamage -= absorbed2;
+			incomingDamage -= absorbedByShield;
 
-			ghostShield += absorbed2;
-			ghostTempShield += absorbed1;
+			ghostShield += absorbedByShield;
+			ghostTempShield += absorbedByTempShield;
 			ghostHpTimer = GHOST_HP_DURATION;
 		}
 
@@ -553,7 +553,7 @@ public class Ship
 		if (this == s.ship)
 		{
             double rumbleAmount = 0.50;
-			if (absorbed2 > 0 || absorbed1 > 0)
+			if (absorbedByShield > 0 || absorbedByTempShield > 0)
 			{
                 rumbleAmount = 0.50;
                 shieldOverlayPulse = SHIELD_OVERLAY_PULSE_DURATION;
@@ -578,10 +578,10 @@ public class Ship
         bool hasNoShields = shieldsAfter == 0;
         bool hitShield = hasShieldsAfter;
         bool hitHull = hullDamage > 0 || (hasNoShields && damageAfterParts == 0);
-        bool popShield = hasNoShields && (absorbed1 > 0 || absorbed2 > 0);
+        bool popShield = hasNoShields && (absorbedByTempShield > 0 || absorbedByShield > 0);
 
 
-        DamageDone dd = new DamageDone()
+        DamageDone damageDone = new DamageDone()
         {
             hitShield = hitShield,
     	    hitHull = hitHull,
@@ -592,7 +592,7 @@ public class Ship
         // When no grid X was given, the nullable arithmetic passes null through to the AI.
         ai?.AfterWasHit(s, c, this, maybeWorldGridX - this.x);
 
-		return dd;
+		return damageDone;
 	}
 
     private int ModifyDamageDueToParts(State s, Combat c, int incomingDamage, Part part, bool piercing = false)
@@ -964,12 +964,12 @@ public class Ship
 			BGTheCobalt.DrawSingularity(g, g.state.map.age, center + offset, 0.5, 0 + deathProgress.Value * 480.0);
         }
 
-		if (ai is TheCobaltV2 { specialExplosion: not null } turbo)
+		if (ai is TheCobaltV2 { specialExplosion: not null } cobalt)
 		{
 			Vec center = v + worldPos + new Vec(parts.Count * 16 / 2, 0.0);
-			g.state.shake = 1.0 + turbo.specialExplosion.Value;
-			g.state.flash = Color.Lerp(Colors.black, new Color(2.0, 1.0, 1.0, 1.0), turbo.specialExplosion.Value);
-			BGTheCobalt.DrawSingularity(g, g.state.map.age, center, 0.5, 0 + turbo.specialExplosion.Value * 480.0);
+			g.state.shake = 1.0 + cobalt.specialExplosion.Value;
+			g.state.flash = Color.Lerp(Colors.black, new Color(2.0, 1.0, 1.0, 1.0), cobalt.specialExplosion.Value);
+			BGTheCobalt.DrawSingularity(g, g.state.map.age, center, 0.5, 0 + cobalt.specialExplosion.Value * 480.0);
 		}
 	}
 
@@ -1158,10 +1158,10 @@ public class Ship
             }
             if (p.hilightToggle)
             {
-                Combat combat2 = g.state.route as Combat;
-                if (combat2 != null)
+                Combat combat = g.state.route as Combat;
+                if (combat != null)
                 {
-                    if (combat2.PlayerCanAct(g.state))
+                    if (combat.PlayerCanAct(g.state))
                     {
                         Draw.Sprite((p.active ? Spr.parts_move_off : Spr.parts_move_on), (int)partPos.x - 1, (int)partPos.y - 1, p.flip, !isPlayerShip, 0.0, null, null, null, null, null, BlendMode.Screen, null, null);
                     }
@@ -1187,13 +1187,13 @@ public class Ship
             }
             if (this.ai is FinaleFrienemy frienemy) {
                 var bigTimer = g.state.time * 0.5 + localX * 1.2;
-                var beans = Mutil.RemapClamped(0.5, 1, 1, 0, Mutil.Mod(bigTimer, 1));
-                var beans2 = Mutil.RemapClamped(0, 0.5, 0, 1, Mutil.Mod(bigTimer, 1));
-                var f = new Color(0.2 + Math.Sin(g.state.time + 0.0 + bigTimer * 0.5) * 0.2, 0.5, 0.75 + 0.25 * Math.Sin(g.state.time + Math.PI / 2 + bigTimer * 0.5));
-                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(f.fadeAlpha(alpha * beans)), null, null, null);
-                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(f.gain(beans * 2)), BlendMode.Screen, null, null);
-                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer+1),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(f.fadeAlpha(alpha * beans2)), null, null, null);
-                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer+1),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(f.gain(beans2 * 2)), BlendMode.Screen, null, null);
+                var currentFrameAlpha = Mutil.RemapClamped(0.5, 1, 1, 0, Mutil.Mod(bigTimer, 1));
+                var nextFrameAlpha = Mutil.RemapClamped(0, 0.5, 0, 1, Mutil.Mod(bigTimer, 1));
+                var tint = new Color(0.2 + Math.Sin(g.state.time + 0.0 + bigTimer * 0.5) * 0.2, 0.5, 0.75 + 0.25 * Math.Sin(g.state.time + Math.PI / 2 + bigTimer * 0.5));
+                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(tint.fadeAlpha(alpha * currentFrameAlpha)), null, null, null);
+                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(tint.gain(currentFrameAlpha * 2)), BlendMode.Screen, null, null);
+                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer+1),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(tint.fadeAlpha(alpha * nextFrameAlpha)), null, null, null);
+                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer+1),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(tint.gain(nextFrameAlpha * 2)), BlendMode.Screen, null, null);
             }
             else Draw.Sprite(sprite, bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(new Color(1.0, 1.0, 1.0, alpha)), null, null, null);
 
@@ -1293,18 +1293,18 @@ public class Ship
 
 	public void RenderShipUI(G g, Vec v, string keyPrefix, bool positionSelf = true, bool isPreview = false, bool partsAreFocusable = true)
 	{
-		if (ai is FinaleFrienemy fr)
+		if (ai is FinaleFrienemy frienemy)
 		{
-			if (fr.hideEnemy || fr.spawnAnimation > 0.0)
+			if (frienemy.hideEnemy || frienemy.spawnAnimation > 0.0)
 			{
 				return;
 			}
 		}
 
-		int playerX = (positionSelf ? this.GetX(g.state) : 0);
+		int shipX = (positionSelf ? this.GetX(g.state) : 0);
 		double partRowWidth = (double)(parts.Count * 16);
-		double rightEdgeX = (double)playerX + Math.Round(partRowWidth / 2.0);
-		g.Push(null, new Rect?(new Rect((double)playerX, 0.0, 0.0, 0.0) + v), null, false, false, false, ReticleMode.Quad, null, null, null, null, 0, null, null, null, null, !partsAreFocusable);
+		double rightEdgeX = (double)shipX + Math.Round(partRowWidth / 2.0);
+		g.Push(null, new Rect?(new Rect((double)shipX, 0.0, 0.0, 0.0) + v), null, false, false, false, ReticleMode.Quad, null, null, null, null, 0, null, null, null, null, !partsAreFocusable);
 		for (int i = 0; i < parts.Count; i++)
 		{
 			this.RenderPartUI(g, g.state.route as Combat, parts[i], i, keyPrefix, isPreview);
@@ -1420,15 +1420,15 @@ public class Ship
         }
 	}
 
-    void RenderStatusRow(G g, string keyPrefix, List<KeyValuePair<Status, int>> asList, int rowOffset, int iFrom,
+    void RenderStatusRow(G g, string keyPrefix, List<KeyValuePair<Status, int>> statuses, int rowOffset, int iFrom,
         int count)
     {
         var totalWidth = 0;
 
         // Measure the row
-        for (var i = iFrom; i < (iFrom + count) && i < asList.Count; i++)
+        for (var i = iFrom; i < (iFrom + count) && i < statuses.Count; i++)
         {
-            var kvp = asList[i];
+            var kvp = statuses[i];
 
             var plan = GetStatusSize(g, kvp.Key, kvp.Value);
 
@@ -1440,9 +1440,9 @@ public class Ship
             false, ReticleMode.Quad, null, null, null, null, 0, null, null, null, null, false);
 
         var cursor = 0;
-        for (var i = iFrom; i < (iFrom + count) && i < asList.Count; i++)
+        for (var i = iFrom; i < (iFrom + count) && i < statuses.Count; i++)
         {
-            var kvp = asList[i];
+            var kvp = statuses[i];
             var plan = GetStatusSize(g, kvp.Key, kvp.Value);
 
             string key = kvp.Key.Key();
@@ -1729,7 +1729,7 @@ public class Ship
 			return;
 		}
 
-		Intent? iinteger = part.intent;
+		Intent? intent = part.intent;
 
 		// Basic funtionality
 		PDamMod partDamageMod = part.GetDamageModifier();
@@ -1766,12 +1766,12 @@ public class Ship
 
 			g.tooltips.AddGlossary(hoverDisplayPos, "part." + part.type.Key());
 
-			if (combat != null && iinteger != null)
+			if (combat != null && intent != null)
 			{
-				List<Tooltip>? extracts = iinteger.GetTooltips(g.state, combat, this);
-				if (extracts != null)
+				List<Tooltip>? intentTooltips = intent.GetTooltips(g.state, combat, this);
+				if (intentTooltips != null)
 				{
-					g.tooltips.Add(hoverDisplayPos, extracts);
+					g.tooltips.Add(hoverDisplayPos, intentTooltips);
 				}
 			}
 
@@ -1815,10 +1815,10 @@ public class Ship
 
 		// Actual rendering
 		Spr? iconSprite = null;
-		if (iinteger != null)
+		if (intent != null)
 		{
-			iconSprite = iinteger.GetSprite(g.state);
-			iinteger.GetOtherRenderStuff(g.state, vecTopLeftAdjusted);
+			iconSprite = intent.GetSprite(g.state);
+			intent.GetOtherRenderStuff(g.state, vecTopLeftAdjusted);
 		}
 
 		// Top icon
@@ -1941,9 +1941,9 @@ public class Ship
 
         if (insertLeft)
         {
-            for (var _ = 0; _ < parts.Count; _++)
+            for (var i = 0; i < parts.Count; i++)
             {
-                var part = parts[_];
+                var part = parts[i];
                 part.xLerped = part.xLerped + insertParts.Count;
             }
         }
