@@ -1264,7 +1264,7 @@ public class Ship
             if (chassisOver == "chassis_cobalt_over_phase1")
                 offset += 40;
             Draw.Sprite( DB.parts.GetOrNull(chassisOver),
-                         (double) v.x + centerPos.x, (double) v.y + (double) centerPos.y + (double) (isPlayerShip ? -1 : 1) * (double) offset, false, false, 0.0,
+                         v.x + centerPos.x, v.y + centerPos.y + (double) (isPlayerShip ? -1 : 1) * (double) offset, false, false, 0.0,
                          null, new Vec(0.5, 0), new Vec(1, 1) * (double) (isPlayerShip ? 1 : -1), null, null, null, null, null);
         }
 
