@@ -38,7 +38,7 @@ public class Shout
 	/// Starts at minus the babble interval so the first letter printed already passes the "progress
 	/// &gt; lastBabble + 4" test.
 	/// </summary>
-	public double lastBabble = -4.0;
+	public double lastBabble = -BABBLE_INTERVAL_LETTERS;
 
 	public string choiceFunc;
 
@@ -104,7 +104,7 @@ public class Shout
 		}
 		// Converts printed letters to animation frames at 12 per second: 25 letters at 50
 		// letters/s is 0.5 s, giving frame 6.
-		return progress * 12.0 / 50.0;
+		return progress * 12.0 / LETTERS_PER_SECOND;
 	}
 
 	/// <summary>
@@ -154,21 +154,21 @@ public class Shout
 		}
 		if (delay == 0.0)
 		{
-			progress += g.dt * 50.0;
+			progress += g.dt * LETTERS_PER_SECOND;
 			// Babbles at most once every 4 letters and only while letters remain, so 20 letters
 			// give about 5 sounds.
-			if (progress <= (double)GetTextWithoutTags().Length && progress > lastBabble + 4.0)
+			if (progress <= (double)GetTextWithoutTags().Length && progress > lastBabble + BABBLE_INTERVAL_LETTERS)
 			{
 				lastBabble = progress;
-				string text = who;
+				string voice = who;
 				// Peri uses a separate voice when the loop tag mentions "baby".
 				if (who == "peri" && loopTag.Contains("baby"))
 				{
-					text = "periBaby";
+					voice = "periBaby";
 				}
 				if (!IsSilentLine())
 				{
-					Audio.Play(GetCharBabble(text));
+					Audio.Play(GetCharBabble(voice));
 				}
 			}
 		}
