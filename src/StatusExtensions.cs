@@ -11,12 +11,12 @@ public static class StatusExtensions
 
 	public static string GetLocNameKey(this Status status)
 	{
-		if (!statusLocKeys.TryGetValue(status, out var value))
+		if (!statusLocKeys.TryGetValue(status, out var locKey))
 		{
 			// Key shape, for example "status.shield.name" for the shield status.
-			value = (statusLocKeys[status] = "status." + status.Key() + ".name");
+			locKey = (statusLocKeys[status] = "status." + status.Key() + ".name");
 		}
-		return value;
+		return locKey;
 	}
 
 	public static string GetLocName(this Status status)

@@ -48,26 +48,26 @@ public static class StatusMeta
 	{
 		// The first tooltip always describes the status itself with the amount in bold pink; some
 		// statuses add a tooltip for a related card or term.
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary("status." + status.Key(), "<c=boldPink>" + amt + "</c>")
 		};
 		switch (status)
 		{
 		case Status.endlessMagazine:
-			list.Add(new TTCard
+			tooltips.Add(new TTCard
 			{
 				card = new ChipShot()
 			});
 			break;
 		case Status.stunCharge:
-			list.Add(new TTGlossary("action.stun"));
+			tooltips.Add(new TTGlossary("action.stun"));
 			break;
 		case Status.bubbleJuice:
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 			break;
 		}
-		return list;
+		return tooltips;
 	}
 
 	public static GUID GetSound(Status status, bool isIncrease)

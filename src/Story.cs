@@ -41,9 +41,9 @@ public class Story
 		{
 			return null;
 		}
-		if (all.TryGetValue(key, out var value))
+		if (all.TryGetValue(key, out var node))
 		{
-			return value;
+			return node;
 		}
 		return null;
 	}
@@ -67,8 +67,8 @@ public class Story
 		}
 		if (query.Length >= 2 && query[0] == '.')
 		{
-			string item = query.Substring(1, query.Length - 1);
-			return Query(s, null, new HashSet<string> { item });
+			string lookupName = query.Substring(1, query.Length - 1);
+			return Query(s, null, new HashSet<string> { lookupName });
 		}
 		return query;
 	}
@@ -94,22 +94,22 @@ public class Story
 		{
 			storySearch.unlockedChars.Add(unlockedChar.Key());
 		}
-		foreach (Artifact item in s.EnumerateAllArtifacts())
+		foreach (Artifact artifact in s.EnumerateAllArtifacts())
 		{
-			storySearch.artifactKeys.Add(item.Key());
+			storySearch.artifactKeys.Add(artifact.Key());
 		}
 		// Enemy facts are gathered only during combat; the enemy's character counts as present.
 		if (s.route is Combat combat)
 		{
 			storySearch.charactersConsideredPresent.Add(combat.otherShip.ai.character.type);
-			foreach (Part part3 in combat.otherShip.parts)
+			foreach (Part part in combat.otherShip.parts)
 			{
-				if (part3.intent?.dialogueTag != null)
+				if (part.intent?.dialogueTag != null)
 				{
-					storySearch.allEnemyIntents.Add(part3.intent.dialogueTag);
+					storySearch.allEnemyIntents.Add(part.intent.dialogueTag);
 				}
-				storySearch.allEnemyParts.Add(part3.type.Key());
-				switch (part3.GetDamageModifier())
+				storySearch.allEnemyParts.Add(part.type.Key());
+				switch (part.GetDamageModifier())
 				{
 				case PDamMod.weak:
 					storySearch.enemyHasWeakPart = true;
@@ -119,7 +119,7 @@ public class Story
 					break;
 				case PDamMod.brittle:
 					// A brittle part counts only when its brittleness is visible to the player.
-					if (!part3.brittleIsHidden)
+					if (!part.brittleIsHidden)
 					{
 						storySearch.enemyHasBrittlePart = true;
 					}
@@ -127,39 +127,39 @@ public class Story
 				}
 			}
 			storySearch.specialFight = combat.specialFight;
-			foreach (KeyValuePair<int, StuffBase> item2 in combat.stuff)
+			foreach (KeyValuePair<int, StuffBase> pair in combat.stuff)
 			{
-				StuffBase value = item2.Value;
-				string dialogueTag = value.GetDialogueTag();
+				StuffBase thing = pair.Value;
+				string dialogueTag = thing.GetDialogueTag();
 				if (dialogueTag != null)
 				{
 					storySearch.allDroneTypes.Add(dialogueTag);
 				}
-				if (value.IsHostile() && dialogueTag != null)
+				if (thing.IsHostile() && dialogueTag != null)
 				{
 					storySearch.allHostileDroneTypes.Add(dialogueTag);
 				}
-				if (value.IsFriendly() && dialogueTag != null)
+				if (thing.IsFriendly() && dialogueTag != null)
 				{
 					storySearch.allFriendlyDroneTypes.Add(dialogueTag);
 				}
 			}
 		}
 		_candidateCache.Clear();
-		foreach (KeyValuePair<string, StoryNode> item3 in all)
+		foreach (KeyValuePair<string, StoryNode> pair in all)
 		{
-			if (StoryNode.Filter(item3.Key, item3.Value, s, storySearch))
+			if (StoryNode.Filter(pair.Key, pair.Value, s, storySearch))
 			{
-				_candidateCache.Add(item3);
+				_candidateCache.Add(pair);
 			}
 		}
 		// When every matching node has been seen, their seen marks are cleared so they can play
 		// again; otherwise already seen nodes are removed and fresh ones win.
 		if (_candidateCache.Count((KeyValuePair<string, StoryNode> kv) => !s.storyVars.visitedNodes.Contains(kv.Key)) == 0)
 		{
-			foreach (KeyValuePair<string, StoryNode> item4 in _candidateCache)
+			foreach (KeyValuePair<string, StoryNode> candidate in _candidateCache)
 			{
-				s.storyVars.visitedNodes.Remove(item4.Key);
+				s.storyVars.visitedNodes.Remove(candidate.Key);
 			}
 		}
 		else
@@ -167,11 +167,11 @@ public class Story
 			_candidateCache.RemoveAll((KeyValuePair<string, StoryNode> kv) => s.storyVars.visitedNodes.Contains(kv.Key));
 		}
 		_priorityCache.Clear();
-		foreach (KeyValuePair<string, StoryNode> item5 in _candidateCache)
+		foreach (KeyValuePair<string, StoryNode> candidate in _candidateCache)
 		{
-			if (item5.Value.priority)
+			if (candidate.Value.priority)
 			{
-				_priorityCache.Add(item5);
+				_priorityCache.Add(candidate);
 			}
 		}
 		// Priority nodes always beat normal ones; returns null when nothing matches.
@@ -192,7 +192,7 @@ public class Story
 	/// </summary>
 	public void MarkNodeSeen(State s, string key)
 	{
-		if (key != null && all.TryGetValue(key, out var value))
+		if (key != null && all.TryGetValue(key, out var node))
 		{
 			s.storyVars.visitedNodes.Add(key);
 			// Seeing this particular node unlocks the shard crew member.
@@ -205,24 +205,24 @@ public class Story
 				s.storyVars.visitedNodesCount[key] = 0;
 			}
 			s.storyVars.visitedNodesCount[key]++;
-			if (value.oncePerRun)
+			if (node.oncePerRun)
 			{
 				s.storyVars.oncePerRunTags.Add(key);
 			}
-			if (value.oncePerCombat)
+			if (node.oncePerCombat)
 			{
 				s.storyVars.oncePerCombatTags.Add(key);
 			}
-			if (value.oncePerRunTags != null)
+			if (node.oncePerRunTags != null)
 			{
-				foreach (string oncePerRunTag in value.oncePerRunTags)
+				foreach (string oncePerRunTag in node.oncePerRunTags)
 				{
 					s.storyVars.oncePerRunTags.Add(oncePerRunTag);
 				}
 			}
-			if (value.oncePerCombatTags != null)
+			if (node.oncePerCombatTags != null)
 			{
-				foreach (string oncePerCombatTag in value.oncePerCombatTags)
+				foreach (string oncePerCombatTag in node.oncePerCombatTags)
 				{
 					s.storyVars.oncePerCombatTags.Add(oncePerCombatTag);
 				}

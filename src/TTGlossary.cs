@@ -18,8 +18,8 @@ public class TTGlossary : Tooltip
 
 	public override string GetText()
 	{
-		string text = Loc.T("glossary." + key + ".name", key);
-		string text2 = Loc.T("glossary." + key + ".desc", "", vals);
-		return (text2.Length == 0) ? ("<c=textBold>" + text + "</c>") : ("<c=textBold>" + text + "</c>\n" + text2);
+		string name = Loc.T("glossary." + key + ".name", key);
+		string desc = Loc.T("glossary." + key + ".desc", "", vals);
+		return (desc.Length == 0) ? ("<c=textBold>" + name + "</c>") : ("<c=textBold>" + name + "</c>\n" + desc);
 	}
 }
