@@ -28,22 +28,20 @@ public static class Storage
 	public static T Load<T>(string path) where T : new()
 	{
 		using FileStream stream = File.OpenRead(SavePath(path));
-		Stream stream2;
+		Stream readStream;
 		// Files ending in .gz are read through gzip decompression; anything else is read as plain
 		// JSON.
 		if (!path.EndsWith(".gz"))
 		{
-			Stream stream3 = stream;
-			stream2 = stream3;
+			readStream = stream;
 		}
 		else
 		{
-			stream2 = new GZipStream(stream, CompressionMode.Decompress);
+			readStream = new GZipStream(stream, CompressionMode.Decompress);
 		}
-		Stream stream4 = stream2;
-		using StreamReader reader = new StreamReader(stream4);
-		using JsonReader reader2 = new JsonTextReader(reader);
-		return JSONSettings.serializer.Deserialize<T>(reader2);
+		using StreamReader reader = new StreamReader(readStream);
+		using JsonReader jsonReader = new JsonTextReader(reader);
+		return JSONSettings.serializer.Deserialize<T>(jsonReader);
 	}
 
 	/// <summary>
@@ -56,50 +54,48 @@ public static class Storage
 		{
 			return Load<T>(path);
 		}
-		catch (Exception message)
+		catch (Exception e)
 		{
 			if (!failSilently)
 			{
-				Log.Line(message);
+				Log.Line(e);
 			}
 			return new T();
 		}
 	}
 
-	public static void Save<T>(T obj, string path)
+	public static void Save<T>(T data, string path)
 	{
-		string text = SavePath(path);
-		Log.Line("Writing to " + text);
-		string directoryName = Path.GetDirectoryName(text);
+		string savePath = SavePath(path);
+		Log.Line("Writing to " + savePath);
+		string directoryName = Path.GetDirectoryName(savePath);
 		if (directoryName != null && directoryName.Length > 0 && !Directory.Exists(directoryName))
 		{
 			Directory.CreateDirectory(directoryName);
 		}
-		bool flag = true;
+		bool useTempFile = true;
 		// Writes to a .tmp file first and then moves it over the real file, so a crash mid-write
 		// leaves the previous save intact.
-		string text2 = ((!flag) ? text : (text + ".tmp"));
-		using (FileStream stream = File.Open(text2, FileMode.Create))
+		string writePath = ((!useTempFile) ? savePath : (savePath + ".tmp"));
+		using (FileStream stream = File.Open(writePath, FileMode.Create))
 		{
-			Stream stream2;
+			Stream writeStream;
 			if (!path.EndsWith(".gz"))
 			{
-				Stream stream3 = stream;
-				stream2 = stream3;
+				writeStream = stream;
 			}
 			else
 			{
 				// The gzip stream must be disposed before the move so the compressed data is fully
 				// flushed into the temp file.
-				stream2 = new GZipStream(stream, CompressionMode.Compress);
+				writeStream = new GZipStream(stream, CompressionMode.Compress);
 			}
-			Stream stream4 = stream2;
-			using StreamWriter writer = new StreamWriter(stream4, new UTF8Encoding(encoderShouldEmitUTF8Identifier: false));
-			JSONSettings.serializer.Serialize(writer, obj);
+			using StreamWriter writer = new StreamWriter(writeStream, new UTF8Encoding(encoderShouldEmitUTF8Identifier: false));
+			JSONSettings.serializer.Serialize(writer, data);
 		}
-		if (flag)
+		if (useTempFile)
 		{
-			File.Move(text2, text, overwrite: true);
+			File.Move(writePath, savePath, overwrite: true);
 		}
 	}
 
