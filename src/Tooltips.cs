@@ -28,14 +28,14 @@ public class Tooltips
 	/// </summary>
 	public void Render(G g)
 	{
-		Dictionary<Vec, double> dictionary = new Dictionary<Vec, double>();
+		Dictionary<Vec, double> heightByPos = new Dictionary<Vec, double>();
 		foreach ((Vec pos, Tooltip tt) in tooltips)
 		{
-			double valueOrDefault = dictionary.GetValueOrDefault(pos);
-			Vec vec = tt.Render(g, Vec.Zero, dontDraw: true);
-			Vec v = new Vec(Math.Min(pos.x, G.screenSize.x - vec.x), Math.Min(pos.y + valueOrDefault, G.screenSize.y - vec.y));
+			double stackHeight = heightByPos.GetValueOrDefault(pos);
+			Vec size = tt.Render(g, Vec.Zero, dontDraw: true);
+			Vec v = new Vec(Math.Min(pos.x, G.screenSize.x - size.x), Math.Min(pos.y + stackHeight, G.screenSize.y - size.y));
 			tt.Render(g, v);
-			dictionary[pos] = valueOrDefault + vec.y + 1.0;
+			heightByPos[pos] = stackHeight + size.y + 1.0;
 		}
 		tooltips.Clear();
 	}

@@ -26,8 +26,8 @@ public struct Vec
 
 	public Vec normalized()
 	{
-		double num = len();
-		return (num == 0.0) ? Zero : new Vec(x / num, y / num);
+		double length = len();
+		return (length == 0.0) ? Zero : new Vec(x / length, y / length);
 	}
 
 	public static Vec operator +(Vec a, Vec b) => new Vec(a.x + b.x, a.y + b.y);

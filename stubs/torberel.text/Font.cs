@@ -45,23 +45,23 @@ public class Font
 	/// </summary>
 	public static void MakeAtlas(GraphicsDevice gd)
 	{
-		int num = glyphs.Length * GLYPH_W;
-		Microsoft.Xna.Framework.Color[] array = new Microsoft.Xna.Framework.Color[num * GLYPH_H];
+		int atlasWidth = glyphs.Length * GLYPH_W;
+		Microsoft.Xna.Framework.Color[] pixels = new Microsoft.Xna.Framework.Color[atlasWidth * GLYPH_H];
 		for (int i = 0; i < glyphs.Length; i++)
 		{
 			for (int j = 0; j < GLYPH_H; j++)
 			{
-				int num2 = glyphs[i][j] - '0';
+				int rowBits = glyphs[i][j] - '0';
 				for (int k = 0; k < GLYPH_W; k++)
 				{
-					if ((num2 & (4 >> k)) != 0)
+					if ((rowBits & (4 >> k)) != 0)
 					{
-						array[j * num + i * GLYPH_W + k] = Microsoft.Xna.Framework.Color.White;
+						pixels[j * atlasWidth + i * GLYPH_W + k] = Microsoft.Xna.Framework.Color.White;
 					}
 				}
 			}
 		}
-		atlas = new Texture2D(gd, num, GLYPH_H);
-		atlas.SetData(array);
+		atlas = new Texture2D(gd, atlasWidth, GLYPH_H);
+		atlas.SetData(pixels);
 	}
 }
