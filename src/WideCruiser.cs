@@ -29,7 +29,7 @@ public class WideCruiser : AI
 	{
 		// On harder elites, both wings are armored. The brittle cockpit is the intended target
 		// spot.
-		var harderElites = s.GetHarderElites() ? PDamMod.armor : PDamMod.none;
+		var wingDamageModifier = s.GetHarderElites() ? PDamMod.armor : PDamMod.none;
 		this.character = new Character { type = "miner" };
 		return new Ship
 		{
@@ -42,7 +42,7 @@ public class WideCruiser : AI
 			chassisUnder = "chassis_pupa_wide",
 			parts = new List<Part>
 			{
-				new Part { type = PType.wing, skin = "wing_sandwich", key = "wing1", damageModifier = harderElites},
+				new Part { type = PType.wing, skin = "wing_sandwich", key = "wing1", damageModifier = wingDamageModifier},
 				new Part { type = PType.cannon, skin = "cannon_sandwich", key = "cannonOuterL" }, 
 				new Part { type = PType.cannon, skin = "cannon_sandwich", key = "cannonMidL" }, 
 				new Part { type = PType.cannon, skin = "cannon_sandwich", key = "cannonInnerL" }, 
@@ -50,7 +50,7 @@ public class WideCruiser : AI
 				new Part { type = PType.cannon, skin = "cannon_sandwich", key = "cannonInnerR" },
 				new Part { type = PType.cannon, skin = "cannon_sandwich", key = "cannonMidR" },
 				new Part { type = PType.cannon, skin = "cannon_sandwich", key = "cannonOuterR" },
-				new Part { type = PType.wing, skin = "wing_sandwich", key = "wing2", damageModifier = harderElites, flip = true },
+				new Part { type = PType.wing, skin = "wing_sandwich", key = "wing2", damageModifier = wingDamageModifier, flip = true },
 			}
 		};
 	}

@@ -178,14 +178,14 @@ public class Z1BossFreeze : AI
 			crystalAttackDamage[partToIncrease.key] += scalingAmount;
 		}
 
-		foreach (var kv in partsToReform)
+		foreach (var part in partsToReform)
 		{
-			if (kv.key != null)
+			if (part.key != null)
 			{
 				// Queued immediately so reformed crystals exist before their attacks resolve.
 				// Their intents are set inside the action, because the loop below sees these slots
 				// as still empty.
-				c.QueueImmediate(new ABossFreezeCrystalReform { key = kv.key });
+				c.QueueImmediate(new ABossFreezeCrystalReform { key = part.key });
 			}
 		}
 
