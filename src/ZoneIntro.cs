@@ -87,25 +87,13 @@ public class ZoneIntro : Route
 		double amt = Mutil.RemapClamped(0.0f, 1f, 0.0f, 1f, this.titleTimer);
 		// Text alpha: the first term steps to 1 right after 1s, and the second fades from 1 to 0
 		// between 3.5s and 4s. For example, titleTimer 3.75 gives 0.5.
-		double num = Math.Min(Mutil.RemapClamped(1f, 1.00001, 0.0f, 1f, this.titleTimer), Mutil.RemapClamped(3.5f, 4f, 1f, 0.0f, this.titleTimer));
-		Vec vec1 = G.screenSize;
-		string text1 = MapRoute.MapName(g, g.state.map);
-		double x = vec1.x / 2f;
-		double y1 = vec1.y / 2f - 3f;
-		Font dbFont = DB.stapler;
-		Color? nullable = new Color?(Colors.white.fadeAlpha(num));
-		TAlign? talign1 = new TAlign?(TAlign.Center);
-		Draw.Text(text1, x, y1, dbFont, nullable, new Color?(), new double?(), new double?(), talign1);
-		Color color = new Color("ff85e1");
-		string text2 = Loc.T("zoneIntro.enteringNewZone", "ENTERING NEW ZONE");
-		double x1 = (double)vec1.x / 2f;
-		double y2 = (double)vec1.y / 2f - 12f;
-		Color? nullable1 = new Color?(color.fadeAlpha(num));
-		TAlign? talign2 = new TAlign?(TAlign.Center);
-		Draw.Text(text2, x1, y2, (Font)null, nullable1, new Color?(), new double?(), new double?(), talign2);
+		double textAlpha = Math.Min(Mutil.RemapClamped(1f, 1.00001, 0.0f, 1f, this.titleTimer), Mutil.RemapClamped(3.5f, 4f, 1f, 0.0f, this.titleTimer));
+		Vec screen = G.screenSize;
+		Draw.Text(MapRoute.MapName(g, g.state.map), screen.x / 2f, screen.y / 2f - 3f, DB.stapler, new Color?(Colors.white.fadeAlpha(textAlpha)), new Color?(), new double?(), new double?(), new TAlign?(TAlign.Center));
+		Draw.Text(Loc.T("zoneIntro.enteringNewZone", "ENTERING NEW ZONE"), screen.x / 2f, screen.y / 2f - 12f, null, new Color?(new Color("ff85e1").fadeAlpha(textAlpha)), new Color?(), new double?(), new double?(), new TAlign?(TAlign.Center));
 		// Drawn after both texts so the fade from black covers them too. It reaches 100 units past
 		// every screen edge.
-		Draw.Rect(-100f, -100f, vec1.x + 100f, vec1.y + 100f, new Color?(Colors.black.fadeAlpha(1f - amt)));
+		Draw.Rect(-100f, -100f, screen.x + 100f, screen.y + 100f, new Color?(Colors.black.fadeAlpha(1f - amt)));
 		// Demo maps leave as soon as the title phase begins. This needs warpTimer to have overshot
 		// WARP_DURATION, not just equal it.
 		if (g.state.map is MapDemo && this.warpTimer > WARP_DURATION)
@@ -135,42 +123,14 @@ public class ZoneIntro : Route
 		double progress = this.warpTimer / WARP_DURATION % 1.0;
 		// The fifth-power curve makes the ship rush in, hang near the centre, then rush out. The
 		// inner term is 0 at progress ≈0.4545, which gives x ≈ 0.5·width + 4.5.
-		double x = (0.5 + Math.Pow(-1.0 + 2.0 * progress * 1.1, 5.0)) * (double)G.screenSize.x - 100.0 * progress + 50.0;
+		double x = (0.5 + Math.Pow(-1.0 + 2.0 * progress * 1.1, 5.0)) * G.screenSize.x - 100.0 * progress + 50.0;
 		// Grows from 0 to 200 only during the last 5% of progress. It feeds the glow sprite's size
 		// vector.
-		double num1 = Mutil.RemapClamped(0.95, 1.0, 0.0, 1.0, progress) * 200.0;
-		Spr? sprId = new Spr?(Spr.bg_ship_warp);
-		double x1 = x;
-		double y1 = (double)G.screenSize.y / 2f;
-		bool flipX = false;
-		bool flipY = false;
-		double rotation = 0.0f;
-		Vec? origin = new Vec?(new Vec(1.0f, 0.5f));
-		BlendState blend1 = BlendMode.Screen;
-		Vec? scale = new Vec?();
-		Vec? shear = new Vec?();
-		Rect? sourceRect = new Rect?();
-		Color? color = new Color?();
-		Draw.Sprite(sprId, x1, y1, flipX, flipY, rotation, scale, origin, shear, sourceRect, color, blend1);
-		Vec vec1 = new Vec(-1400.0, 0.0) * g.state.map.age;
-		BGComponents.RegularGlowMono(g, vec1, g.state.map.GetVanillaGlowColor());
+		double glowScaleY = Mutil.RemapClamped(0.95, 1.0, 0.0, 1.0, progress) * 200.0;
+		Draw.Sprite(new Spr?(Spr.bg_ship_warp), x, G.screenSize.y / 2f, false, false, 0.0f, new Vec?(), new Vec?(new Vec(1.0f, 0.5f)), new Vec?(), new Rect?(), new Color?(), BlendMode.Screen);
+		BGComponents.RegularGlowMono(g, new Vec(-1400.0, 0.0) * g.state.map.age, g.state.map.GetVanillaGlowColor());
 		// Shake is set again on every warp frame.
 		g.state.shake = 1.0;
-		Spr? sprId1 = new Spr?(Spr.bg_warp_glow);
-		double x3 = (double)G.screenSize.x / 2f;
-		double y2 = (double)G.screenSize.y / 2f;
-		bool flipX1 = false;
-		bool flipY1 = false;
-		double rotation1 = 0.0f;
-		Vec? nullable1 = new Vec?(new Vec(0.5f, 0.5f));
-		Vec? nullable2 = new Vec?(new Vec(500.0, num1));
-		BlendState blend2 = BlendMode.Screen;
-		SamplerState linearClamp = SamplerState.LinearClamp;
-		Vec? scale1 = new Vec?();
-		Vec? shear1 = nullable1;
-		Vec? origin1 = nullable2;
-		Rect? sourceRect1 = new Rect?();
-		Color? color1 = new Color?();
-		Draw.Sprite(sprId1, x3, y2, flipX1, flipY1, rotation1, scale1, shear1, origin1, sourceRect1, color1, blend2, linearClamp);
+		Draw.Sprite(new Spr?(Spr.bg_warp_glow), G.screenSize.x / 2f, G.screenSize.y / 2f, false, false, 0.0f, new Vec?(), new Vec?(new Vec(0.5f, 0.5f)), new Vec?(new Vec(500.0, glowScaleY)), new Rect?(), new Color?(), BlendMode.Screen, SamplerState.LinearClamp);
 	}
 }
