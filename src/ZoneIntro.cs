@@ -87,7 +87,7 @@ public class ZoneIntro : Route
 		double amt = Mutil.RemapClamped(0.0f, 1f, 0.0f, 1f, this.titleTimer);
 		// Text alpha: the first term steps to 1 right after 1s, and the second fades from 1 to 0
 		// between 3.5s and 4s. For example, titleTimer 3.75 gives 0.5.
-		double textAlpha = Math.Min(Mutil.RemapClamped(1f, 1.00001, 0.0f, 1f, this.titleTimer), Mutil.RemapClamped(3.5f, 4f, 1f, 0.0f, this.titleTimer));
+		double textAlpha = Math.Min(Mutil.RemapClamped(1f, 1.00001, 0.0f, 1f, this.titleTimer), Mutil.RemapClamped(3.5f, TITLE_DURATION, 1f, 0.0f, this.titleTimer));
 		Vec screen = G.screenSize;
 		Draw.Text(MapRoute.MapName(g, g.state.map), screen.x / 2f, screen.y / 2f - 3f, DB.stapler, new Color?(Colors.white.fadeAlpha(textAlpha)), new Color?(), new double?(), new double?(), new TAlign?(TAlign.Center));
 		Draw.Text(Loc.T("zoneIntro.enteringNewZone", "ENTERING NEW ZONE"), screen.x / 2f, screen.y / 2f - 12f, null, new Color?(new Color("ff85e1").fadeAlpha(textAlpha)), new Color?(), new double?(), new double?(), new TAlign?(TAlign.Center));
