@@ -30,7 +30,7 @@ public class AI
     public virtual Song? GetSong(State s) => null;
     public virtual MusicState? GetMusicState(State s) => null;
     public virtual FightModifier? GetModifier(State s, Combat c) => null;
-    public virtual void AfterWasHit(State s, Combat c, Ship selfShip, int? part) { }
+    public virtual void AfterWasHit(State s, Combat c, Ship selfShip, int? localX) { }
     public virtual void DrawUnderPart(G g, Ship ship, int partIdx, Vec v) { }
     public virtual bool HasCoolerExplosion() => false;
     public virtual bool DoWarpInAnimation() => true;

@@ -217,7 +217,7 @@ public class StoneGuy : AI
 		return new MStoneGuyWalls();
     }
 
-	public override void AfterWasHit(State s, Combat c, Ship selfShip, int? part)
+	public override void AfterWasHit(State s, Combat c, Ship selfShip, int? localX)
 	{
 		// Only the first hit wakes it. The flag is shared with the timed wake in PickNextIntent,
 		// so the sequence never runs twice.
