@@ -32,7 +32,7 @@ public static class ParticleBursts
 	/// </summary>
 	public static void DroneSpawn(int worldX, bool fromPlayer)
 	{
-		Vec center = new Vec(worldX * 16 + 8, 60.0);
+		Vec center = new Vec(worldX * 16 + 8, Combat.MIDROW_Y);
 		for (int i = 0; i < 16; i++)
 		{
 			Vec dir = Mutil.RandVel().normalized();

@@ -943,9 +943,9 @@ public class Ship
     public Vec GetWorldPos(State s, Combat c)
 	{
 		if (isPlayerShip)
-			return new Vec(GetX(s), 111 + EscapeOffsetPixels() + Mutil.AnimHelper(c.introTimer, 300, 0, 1200, 0)).round();
+			return new Vec(GetX(s), FxPositions.PLAYER_Y + EscapeOffsetPixels() + Mutil.AnimHelper(c.introTimer, 300, 0, 1200, 0)).round();
 		else
-			return new Vec(GetX(s), 19 - EscapeOffsetPixels() +
+			return new Vec(GetX(s), FxPositions.ENEMY_Y - EscapeOffsetPixels() +
 				(ai?.DoWarpInAnimation() == true
 					? Mutil.AnimHelper(c.introTimer, -300, 0, 1200, 0.2)
 					: (c.introTimer < Ship.STATUS_CHANGE_PULSE_DURATION

@@ -59,7 +59,7 @@ public class SpaceMine : StuffBase
         s.AddShake(1.0);
         c.fx.Add(new DroneExplosion()
         {
-            pos = new Vec((double)this.x * 16.0, 60.0) + new Vec(7.5, 4.0)
+            pos = new Vec(this.x * 16.0, Combat.MIDROW_Y) + new Vec(7.5, 4.0)
         });
     }
 }

@@ -60,7 +60,7 @@ public class StuffBase
 	/// </summary>
 	public virtual void DoDestroyedEffect(State s, Combat c)
 	{
-		Vec pos = new Vec(x * 16.0, 60.0) + new Vec(7.5, 4.0);
+		Vec pos = new Vec(x * 16.0, Combat.MIDROW_Y) + new Vec(7.5, 4.0);
 		c.fx.Add(this is Asteroid or Geode ? new AsteroidExplosion { pos = pos } : new DroneExplosion { pos = pos });
 	}
 

@@ -91,7 +91,7 @@ public class LogBook : Route, OnInputPhase, OnMouseDown
 
                     // Only three-character crews with at least one win are kept, so a key's
                     // presence in byCharCombo means the crew has won.
-                    if (combo.decks.Length == 3 && kv.Value.wins > 0)
+                    if (combo.decks.Length == NewRunOptions.CREW_SIZE && kv.Value.wins > 0)
                     {
                         // This key has to match the key MakeComboKeyJustChars builds below, or no
                         // crew would ever show as won.
