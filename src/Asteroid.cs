@@ -39,7 +39,7 @@ public class Asteroid : StuffBase
 	{
 		// Flips are seeded by column x, so an asteroid in a given column always renders with the
 		// same flips.
-		base.DrawWithHilight(g, Spr.drones_asteroid, v + this.GetOffset(g), Mutil.Rand((double)this.x + 0.1) > 0.5, Mutil.Rand((double)this.x + 0.2) > 0.5);
+		base.DrawWithHilight(g, Spr.drones_asteroid, v + this.GetOffset(g), Mutil.Rand(this.x + 0.1) > 0.5, Mutil.Rand(this.x + 0.2) > 0.5);
 	}
 
 	/// <summary>

@@ -19,7 +19,7 @@ public class AsteroidExplosion : FX
 		Glow.Draw(v + pos, 90.0 * glow, new Color(0.5, 0.5, 0.5, glow));
 		if (!(base.age >= lifetime))
 		{
-			Spr? sprite = sprites.GetClamped((int)((double)sprites.Count * base.age / lifetime));
+			Spr? sprite = sprites.GetClamped((int)(sprites.Count * base.age / lifetime));
 			double x = v.x + pos.x;
 			double y = v.y + pos.y;
 			// Rotation is a whole number of quarter turns taken from seed. A seed above 0.5 flips

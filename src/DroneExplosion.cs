@@ -18,7 +18,7 @@ public class DroneExplosion : FX
 		if (!(base.age >= duration))
 		{
 			// The frame index scales with age, so with 10 frames, age 0.5 shows frame 5.
-			Spr? frame = sprites.GetClamped((int)((double)sprites.Count * base.age / duration));
+			Spr? frame = sprites.GetClamped((int)(sprites.Count * base.age / duration));
 			double x = v.x + pos.x;
 			double y = v.y + pos.y;
 			// Rotation is a whole number of quarter turns taken from seed. A seed above 0.5 flips

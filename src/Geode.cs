@@ -37,7 +37,7 @@ public class Geode : StuffBase
 
 	public override void Render(G g, Vec v)
 	{
-		base.DrawWithHilight(g, Spr.drones_asteroidShard, v + this.GetOffset(g), Mutil.Rand((double)this.x + 0.1) > 0.5, Mutil.Rand((double)this.x + 0.2) > 0.5);
+		base.DrawWithHilight(g, Spr.drones_asteroidShard, v + this.GetOffset(g), Mutil.Rand(this.x + 0.1) > 0.5, Mutil.Rand(this.x + 0.2) > 0.5);
 	}
 
 	public override List<CardAction> GetActionsOnDestroyed(State s, Combat c, bool wasPlayer, int worldX)

@@ -109,7 +109,7 @@ public class MG : Game
 		int margin = (fullscreen ? 0 : 100);
 		// Largest whole scale that fits: a 1920x1080 fullscreen gives min(4, 4) = 4.
 		int renderScale = Math.Min((currentDisplayMode.Width - margin) / PIX_W, (currentDisplayMode.Height - margin) / PIX_H);
-		int fittingScale = renderScale;
+		int windowScale = renderScale;
 		int minScale = 4;
 		// Internal render target never drops below 4x, even when the window itself is drawn at a
 		// smaller scale.
@@ -118,7 +118,6 @@ public class MG : Game
 			renderScale = minScale;
 		}
 		PIX_SCALE = renderScale;
-		int windowScale = fittingScale;
 		int backBufferWidth = ((!fullscreen) ? (PIX_W * windowScale) : currentDisplayMode.Width);
 		int backBufferHeight = ((!fullscreen) ? (PIX_H * windowScale) : currentDisplayMode.Height);
 		int targetWidth = PIX_SCALE * PIX_W;
@@ -188,7 +187,7 @@ public class MG : Game
 			loadingQueue = null;
 		}
 		// Progress from 0 to 1; loadingQueueCount is set before loading starts.
-		double percentDone = (loadingQueueCount - (double)(loadingQueue?.Count ?? 0)) / loadingQueueCount;
+		double percentDone = (loadingQueueCount - (loadingQueue?.Count ?? 0)) / loadingQueueCount;
 		g.DrawLoadScreen(percentDone);
 	}
 

@@ -87,7 +87,7 @@ public class Missile : StuffBase
 	/// <summary>
 	/// The "sword" skin swaps only the icon; damage and behaviour still come from missileType.
 	/// </summary>
-	public override Spr? GetIcon() => new Spr?(skin == "sword" ? Spr.icons_missile_heavy_sword : missileData[missileType].icon);
+	public override Spr? GetIcon() => skin == "sword" ? Spr.icons_missile_heavy_sword : missileData[missileType].icon;
 
     public override string GetDialogueTag() => missileData[missileType].key;
 
@@ -153,11 +153,11 @@ public class Missile : StuffBase
 		Vec offset = GetOffset(g, true);
 		// Per-frame wobble phased by x so neighbouring missiles don't bob in sync; the added half
 		// pi shifts the cosine by a quarter turn.
-		Vec wobble = new Vec(Math.Sin((double)this.x + g.state.time * 10.0), Math.Cos((double)this.x + g.state.time * 20.0 + 1.5707963267948966)).round();
+		Vec wobble = new Vec(Math.Sin(this.x + g.state.time * 10.0), Math.Cos(this.x + g.state.time * 20.0 + 1.5707963267948966)).round();
 		if (this.missileType == MissileType.punch)
 		{
 			// Punch sways sideways in its travel direction, scaled by xDir and doubled.
-			wobble = new Vec(Math.Sin((double)this.x + g.state.time * 10.0) * (double)this.xDir * 2, Math.Cos((double)this.x + g.state.time * 20.0 + 1.5707963267948966) + Math.Sin((double)this.x + g.state.time * 10.0) * 2.0).round();
+			wobble = new Vec(Math.Sin(this.x + g.state.time * 10.0) * this.xDir * 2, Math.Cos(this.x + g.state.time * 20.0 + 1.5707963267948966) + Math.Sin(this.x + g.state.time * 10.0) * 2.0).round();
 		}
 		offset += wobble;
 		int seekDir = 0;
@@ -166,7 +166,7 @@ public class Missile : StuffBase
 		{
 			// -1, 0 or +1 toward the column the seeker will hit, used to pick the banked sprite
 			// and the flip.
-			seekDir = Math.Sign((double)GetSeekerImpact(g.state, combat) - (double)this.x);
+			seekDir = Math.Sign(GetSeekerImpact(g.state, combat) - this.x);
 		}
 		int turnDir = seekDir;
 		bool flip = false;
@@ -235,7 +235,7 @@ public class Missile : StuffBase
 		// Skinned missiles get no exhaust or glow.
 		if (skin == null)
 		{
-			Draw.Sprite(exhaustSprites.GetModulo((int)(g.state.time * 36.0 + (double)this.x * 10.0)), pos.x - 5.0, pos.y + (targetPlayer ? 0 : 14), flip, !targetPlayer, 0.0, null, new Vec?(new Vec(0.0, 1.0)), null, null, missileData[missileType].exhaustColor, null, null, null);
+			Draw.Sprite(exhaustSprites.GetModulo((int)(g.state.time * 36.0 + this.x * 10.0)), pos.x - 5.0, pos.y + (targetPlayer ? 0 : 14), flip, !targetPlayer, 0.0, null, new Vec(0.0, 1.0), null, null, missileData[missileType].exhaustColor, null, null, null);
 		}
 		this.DrawWithHilight(g, spr, drawPos, flip, flipY);
 		if (skin == null)
@@ -257,7 +257,7 @@ public class Missile : StuffBase
 			{
 				// 16 px per column; the full column difference is reached when the ease factor
 				// hits 1.
-				offset.x += ((double)this.GetSeekerImpact(g.state, combat) - (double)this.x) * 16.0 * howFastToApproachTargetWithXS;
+				offset.x += (this.GetSeekerImpact(g.state, combat) - this.x) * 16.0 * howFastToApproachTargetWithXS;
 			}
 		}
 		return offset;
@@ -333,7 +333,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = this.x, outgoingDamage = damage, targetPlayer = this.targetPlayer, status = new Status?(Status.corrode), statusAmount = 1
+					worldX = this.x, outgoingDamage = damage, targetPlayer = this.targetPlayer, status = Status.corrode, statusAmount = 1
 				}
 			};
 
@@ -352,7 +352,7 @@ public class Missile : StuffBase
 				new AMissileHit
 				{
 					// Push of 3 columns in the sign of xDir; an xDir of 0 gives no push.
-					worldX = impact, outgoingDamage = damage, targetPlayer = this.targetPlayer, xPush = Math.Sign((double)this.xDir) * 3
+					worldX = impact, outgoingDamage = damage, targetPlayer = this.targetPlayer, xPush = Math.Sign(this.xDir) * 3
 				}
 			};
 
@@ -370,7 +370,7 @@ public class Missile : StuffBase
 			{
 				new AMissileHit
 				{
-					worldX = impact, outgoingDamage = damage, targetPlayer = this.targetPlayer, status = new Status?(Status.drawLessNextTurn), statusAmount = 1
+					worldX = impact, outgoingDamage = damage, targetPlayer = this.targetPlayer, status = Status.drawLessNextTurn, statusAmount = 1
 				}
 			};
 

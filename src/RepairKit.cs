@@ -19,7 +19,7 @@ public class RepairKit : StuffBase
         return tooltips;
     }
 
-    public override Spr? GetIcon() => new Spr?(Spr.icons_repairKit);
+    public override Spr? GetIcon() => Spr.icons_repairKit;
 
     public override string GetDialogueTag() => "repairKit";
     
@@ -30,7 +30,7 @@ public class RepairKit : StuffBase
     public override void Render(G g, Vec v)
     {
         Vec offset = this.GetOffset(g, false);
-        DrawWithHilight(g, Spr.drones_repairKit, v + offset, Mutil.Rand((double)this.x + 0.1) > 0.5, false);
+        DrawWithHilight(g, Spr.drones_repairKit, v + offset, Mutil.Rand(this.x + 0.1) > 0.5, false);
         // Emits 20 particles a second; the fractional remainder carries across frames so low frame
         // rates lose none.
         this.particlesToEmit += g.dt * 20.0;
@@ -39,7 +39,7 @@ public class RepairKit : StuffBase
             PFX.combatAdd.Add(new Particle
             {
                 color = new Color(0.1, 0.3, 1.0, 1.0),
-                pos = new Vec((double)this.x * 16.0 + 1.0, v.y - 24.0) + offset + new Vec(7.5, 7.5) + Mutil.RandVel().normalized() * 6.0,
+                pos = new Vec(this.x * 16.0 + 1.0, v.y - 24.0) + offset + new Vec(7.5, 7.5) + Mutil.RandVel().normalized() * 6.0,
                 vel = Mutil.RandVel() * 20.0,
                 lifetime = 1.0,
                 size = 2.0 + Mutil.NextRand() * 3.0,

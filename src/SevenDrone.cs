@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class SevenDrone : StuffBase
 {
-    public override Spr? GetIcon() => new Spr?(Spr.icons_sevenDrone);
+    public override Spr? GetIcon() => Spr.icons_sevenDrone;
 
     public override string GetDialogueTag() => "sevenDrone";
     

@@ -28,10 +28,10 @@ public class ShieldDrone : StuffBase
                 // Fires from the drone's own column, so the shield lands on whatever part is
                 // opposite it.
                 isBeam = true,
-                fromDroneX = new int?(this.x),
+                fromDroneX = this.x,
                 targetPlayer = this.targetPlayer,
                 damage = 0,
-                status = new Status?(Status.shield),
+                status = Status.shield,
                 statusAmount = 1
             }
         };
@@ -53,7 +53,7 @@ public class ShieldDrone : StuffBase
         return tooltips;
     }
 
-    public override Spr? GetIcon() => new Spr?(Spr.icons_shieldDrone);
+    public override Spr? GetIcon() => Spr.icons_shieldDrone;
 
     public override string GetDialogueTag() => "shieldDrone";
 

@@ -1190,12 +1190,12 @@ public class Ship
                 var currentFrameAlpha = Mutil.RemapClamped(0.5, 1, 1, 0, Mutil.Mod(bigTimer, 1));
                 var nextFrameAlpha = Mutil.RemapClamped(0, 0.5, 0, 1, Mutil.Mod(bigTimer, 1));
                 var tint = new Color(0.2 + Math.Sin(g.state.time + 0.0 + bigTimer * 0.5) * 0.2, 0.5, 0.75 + 0.25 * Math.Sin(g.state.time + Math.PI / 2 + bigTimer * 0.5));
-                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(tint.fadeAlpha(alpha * currentFrameAlpha)), null, null, null);
-                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(tint.gain(currentFrameAlpha * 2)), BlendMode.Screen, null, null);
-                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer+1),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(tint.fadeAlpha(alpha * nextFrameAlpha)), null, null, null);
-                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer+1),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(tint.gain(nextFrameAlpha * 2)), BlendMode.Screen, null, null);
+                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, tint.fadeAlpha(alpha * currentFrameAlpha), null, null, null);
+                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, tint.gain(currentFrameAlpha * 2), BlendMode.Screen, null, null);
+                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer+1),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, tint.fadeAlpha(alpha * nextFrameAlpha), null, null, null);
+                Draw.Sprite(frienemy.GetPart(p.type, (int)bigTimer+1),bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, tint.gain(nextFrameAlpha * 2), BlendMode.Screen, null, null);
             }
-            else Draw.Sprite(sprite, bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color?(new Color(1.0, 1.0, 1.0, alpha)), null, null, null);
+            else Draw.Sprite(sprite, bonusPos.x, bonusPos.y, p.flip, !isPlayerShip, 0.0, null, null, null, null, new Color(1.0, 1.0, 1.0, alpha), null, null, null);
 
 
             if (p.intent != null)
@@ -1264,8 +1264,8 @@ public class Ship
             if (chassisOver == "chassis_cobalt_over_phase1")
                 offset += 40;
             Draw.Sprite( DB.parts.GetOrNull(chassisOver),
-                         v.x + centerPos.x, v.y + centerPos.y + (double) (isPlayerShip ? -1 : 1) * (double) offset, false, false, 0.0,
-                         null, new Vec(0.5, 0), new Vec(1, 1) * (double) (isPlayerShip ? 1 : -1), null, null, null, null, null);
+                         v.x + centerPos.x, v.y + centerPos.y + (isPlayerShip ? -1 : 1) * offset, false, false, 0.0,
+                         null, new Vec(0.5, 0), new Vec(1, 1) * (isPlayerShip ? 1 : -1), null, null, null, null, null);
         }
 
         if (chassisUnder == "chassis_cobalt_alt" || chassisUnder == "chassis_cobalt_cracked")
@@ -1302,15 +1302,15 @@ public class Ship
 		}
 
 		int shipX = (positionSelf ? this.GetX(g.state) : 0);
-		double partRowWidth = (double)(parts.Count * 16);
-		double rightEdgeX = (double)shipX + Math.Round(partRowWidth / 2.0);
-		g.Push(null, new Rect?(new Rect((double)shipX, 0.0, 0.0, 0.0) + v), null, false, false, false, ReticleMode.Quad, null, null, null, null, 0, null, null, null, null, !partsAreFocusable);
+		double partRowWidth = parts.Count * 16;
+		double rightEdgeX = shipX + Math.Round(partRowWidth / 2.0);
+		g.Push(null, new Rect(shipX, 0.0, 0.0, 0.0) + v, null, false, false, false, ReticleMode.Quad, null, null, null, null, 0, null, null, null, null, !partsAreFocusable);
 		for (int i = 0; i < parts.Count; i++)
 		{
 			this.RenderPartUI(g, g.state.route as Combat, parts[i], i, keyPrefix, isPreview);
 		}
 		g.Pop();
-		g.Push(null, new Rect?(new Rect((double)(int)(rightEdgeX + 0.0), 0.0, 0.0, 0.0) + v), null, false, false, false, ReticleMode.Quad, null, null, null, null, 0, null, null, null, null, false);
+		g.Push(null, new Rect((int)(rightEdgeX + 0.0), 0.0, 0.0, 0.0) + v, null, false, false, false, ReticleMode.Quad, null, null, null, null, 0, null, null, null, null, false);
 		this.RenderHealthBar(g, isPreview, keyPrefix);
 		if (!isPreview)
 		{
@@ -1436,7 +1436,7 @@ public class Ship
         }
 
         // Centering
-        g.Push(null, new Rect?(new Rect(-(totalWidth / 2), isPlayerShip ? 12 : -12, 0.0, 0.0)), null, false, false,
+        g.Push(null, new Rect(-(totalWidth / 2), isPlayerShip ? 12 : -12, 0.0, 0.0), null, false, false,
             false, ReticleMode.Quad, null, null, null, null, 0, null, null, null, null, false);
 
         var cursor = 0;
@@ -1536,7 +1536,7 @@ public class Ship
                 Color barColor = new Color("b2f2ff");
 
                 for (int j = 0; j < plan.barMax; j++)
-                    Draw.Rect(vecBoxRect.x + 14 + (j * (plan.barTickWidth + 1)), vecBoxRect.y + 4, plan.barTickWidth, 5, new Color?(
+                    Draw.Rect(vecBoxRect.x + 14 + (j * (plan.barTickWidth + 1)), vecBoxRect.y + 4, plan.barTickWidth, 5, (
                         (j < kvp.Value) ? barColor : barColor.fadeAlpha(0.3)));
             }
 
@@ -1724,7 +1724,7 @@ public class Ship
 	{
 		// Part UI is skipped while the part is still sliding, so hover zones never sit between
 		// slots.
-		if (part.xLerped != (double)localX)
+		if (part.xLerped != localX)
 		{
 			return;
 		}

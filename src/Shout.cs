@@ -130,7 +130,7 @@ public class Shout
 
 	public bool IsDonePrinting()
 	{
-		return progress > (double)GetTextWithoutTags().Length;
+		return progress > GetTextWithoutTags().Length;
 	}
 
 	public void SkipToEnd()
@@ -157,7 +157,7 @@ public class Shout
 			progress += g.dt * LETTERS_PER_SECOND;
 			// Babbles at most once every 4 letters and only while letters remain, so 20 letters
 			// give about 5 sounds.
-			if (progress <= (double)GetTextWithoutTags().Length && progress > lastBabble + BABBLE_INTERVAL_LETTERS)
+			if (progress <= GetTextWithoutTags().Length && progress > lastBabble + BABBLE_INTERVAL_LETTERS)
 			{
 				lastBabble = progress;
 				string voice = who;

@@ -26,7 +26,7 @@ public class SpaceMine : StuffBase
         return tooltips;
     }
 
-    public override Spr? GetIcon() => new Spr?((Spr)(this.bigMine ? 1951 : 1950));
+    public override Spr? GetIcon() => (Spr)(this.bigMine ? 1951 : 1950);
 
     public override string GetDialogueTag() => "spaceMine";
     
@@ -38,7 +38,7 @@ public class SpaceMine : StuffBase
     {
         Vec offset = this.GetOffset(g, false);
         // Flips are seeded from x, so a mine keeps the same orientation every frame.
-        DrawWithHilight(g, (Spr)(this.bigMine ? 1328 : 1327), v + offset, Mutil.Rand((double)this.x + 0.1) > 0.5, Mutil.Rand((double)this.x + 0.2) > 0.5);
+        DrawWithHilight(g, (Spr)(this.bigMine ? 1328 : 1327), v + offset, Mutil.Rand(this.x + 0.1) > 0.5, Mutil.Rand(this.x + 0.2) > 0.5);
     }
 
     public override List<CardAction> GetActionsOnDestroyed(State s, Combat c, bool wasPlayer, int worldX)
