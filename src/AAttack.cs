@@ -174,23 +174,23 @@ public class AAttack : CardAction
 		{
 			part.hilight |= !targetPlayer && fromDroneX == null && part.type == PType.cannon && part.active;
 		}
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(piercing ? "action.attackPiercing" : "action.attack", $"<c=damage>{damage}</c>")
 		};
 		if (status.HasValue)
 		{
-			list.AddRange(StatusMeta.GetTooltips(status.Value, statusAmount));
+			tooltips.AddRange(StatusMeta.GetTooltips(status.Value, statusAmount));
 		}
 		if (stunEnemy)
 		{
-			list.Add(new TTGlossary("action.stun"));
+			tooltips.Add(new TTGlossary("action.stun"));
 		}
 		if (weaken)
 		{
-			list.Add(new TTGlossary("parttrait.weak"));
+			tooltips.Add(new TTGlossary("parttrait.weak"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override Icon? GetIcon(State s)

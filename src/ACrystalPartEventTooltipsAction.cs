@@ -4,14 +4,14 @@ public class ACrystalPartEventTooltipsAction : CardAction
 
 	public override List<Tooltip> GetTooltips(State s)
 	{
-		List<Tooltip> list = new List<Tooltip>();
-		list.Add(new TTGlossary("parttrait.breakable"));
+		List<Tooltip> tooltips = new List<Tooltip>();
+		tooltips.Add(new TTGlossary("parttrait.breakable"));
 		// Brittle is listed only in hard mode, always after breakable.
 		if (hardMode)
 		{
-			list.Add(new TTGlossary("parttrait.brittle"));
+			tooltips.Add(new TTGlossary("parttrait.brittle"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override void Begin(G g, State s, Combat c)

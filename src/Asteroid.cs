@@ -24,15 +24,15 @@ public class Asteroid : StuffBase
 
 	public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(base.MKGlossary("asteroid"))
 		};
 		if (this.bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override void Render(G g, Vec v)

@@ -72,21 +72,21 @@ public class AttackDrone : StuffBase
 
 	public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>();
+		List<Tooltip> tooltips = new List<Tooltip>();
 		if (this.upgraded)
 		{
 			// The upgraded form uses its own glossary key, icon and dialogue tag, as shown below.
-			list.Add(new TTGlossary(base.MKGlossary("attackDroneMk2"), "<c=damage>" + this.AttackDamage() + "</c>") { flipIconY = this.targetPlayer });
+			tooltips.Add(new TTGlossary(base.MKGlossary("attackDroneMk2"), "<c=damage>" + this.AttackDamage() + "</c>") { flipIconY = this.targetPlayer });
 		}
 		else
 		{
-			list.Add(new TTGlossary(base.MKGlossary("drone"), "<c=damage>" + this.AttackDamage() + "</c>") { flipIconY = this.targetPlayer });
+			tooltips.Add(new TTGlossary(base.MKGlossary("drone"), "<c=damage>" + this.AttackDamage() + "</c>") { flipIconY = this.targetPlayer });
 		}
 		if (this.bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override Spr? GetIcon()

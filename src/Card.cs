@@ -270,18 +270,18 @@ public class Card : OnMouseDownRight
 
 	public static List<string> GetTraitNames(CardData data)
 	{
-		List<string> list = new List<string>();
-		if (data.unplayable) list.Add("unplayable");
-		if (data.temporary) list.Add("temporary");
-		if (data.exhaust) list.Add("exhaust");
-		if (data.singleUse) list.Add("singleUse");
-		if (data.retain) list.Add("retain");
-		if (data.recycle) list.Add("recycle");
-		if (data.infinite) list.Add("infinite");
-		if (data.buoyant) list.Add("buoyant");
-		if (data.flippable) list.Add("flippable");
-		if (data.floppable) list.Add("floppable");
-		return list;
+		List<string> names = new List<string>();
+		if (data.unplayable) names.Add("unplayable");
+		if (data.temporary) names.Add("temporary");
+		if (data.exhaust) names.Add("exhaust");
+		if (data.singleUse) names.Add("singleUse");
+		if (data.retain) names.Add("retain");
+		if (data.recycle) names.Add("recycle");
+		if (data.infinite) names.Add("infinite");
+		if (data.buoyant) names.Add("buoyant");
+		if (data.flippable) names.Add("flippable");
+		if (data.floppable) names.Add("floppable");
+		return names;
 	}
 
 	/// <summary>
@@ -289,17 +289,17 @@ public class Card : OnMouseDownRight
 	/// </summary>
 	public List<Tooltip> GetAllTooltips(State s)
 	{
-		List<Tooltip> list = new List<Tooltip>();
+		List<Tooltip> tooltips = new List<Tooltip>();
 		CardData data = GetDataWithOverrides(s);
 		foreach (string trait in GetTraitNames(data))
 		{
-			list.Add(new TTGlossary("cardtrait." + trait));
+			tooltips.Add(new TTGlossary("cardtrait." + trait));
 		}
 		foreach (string item in GetMeta().extraGlossary)
 		{
-			list.Add(new TTGlossary(item));
+			tooltips.Add(new TTGlossary(item));
 		}
-		list.AddRange(CardAction.GetTooltipsForActions(s, GetActionsOverridden(s, (s.route as Combat) ?? FakeCombat())));
-		return list;
+		tooltips.AddRange(CardAction.GetTooltipsForActions(s, GetActionsOverridden(s, (s.route as Combat) ?? FakeCombat())));
+		return tooltips;
 	}
 }

@@ -32,15 +32,15 @@ public class CrystalDrone : StuffBase
 
 	public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(base.MKGlossary("crystalDrone"), 1) { flipIconY = this.targetPlayer }
 		};
 		if (this.bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override Spr? GetIcon()

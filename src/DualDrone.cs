@@ -50,13 +50,13 @@ public class DualDrone : StuffBase
 
 	public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>();
-		list.Add(new TTGlossary(base.MKGlossary("dualDrone"), "<c=damage>" + this.AttackDamage() + "</c>") { flipIconY = this.targetPlayer });
+		List<Tooltip> tooltips = new List<Tooltip>();
+		tooltips.Add(new TTGlossary(base.MKGlossary("dualDrone"), "<c=damage>" + this.AttackDamage() + "</c>") { flipIconY = this.targetPlayer });
 		if (this.bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override Spr? GetIcon()

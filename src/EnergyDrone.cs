@@ -44,15 +44,15 @@ public class EnergyDrone : StuffBase
 
 	public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(MKGlossary("energyDrone")) { flipIconY = targetPlayer }
 		};
 		if (bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override Spr? GetIcon()

@@ -4,15 +4,15 @@ public class Football : StuffBase
 {
 	public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(MKGlossary("football"))
 		};
 		if (bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	/// <summary>

@@ -7,15 +7,15 @@ public class FootballGoal : StuffBase
 
     public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(MKGlossary(isPlayerGoal ? "footballGoalGood" : "footballGoalBad"))
 		};
 		if (bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override bool Invincible()

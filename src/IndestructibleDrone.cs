@@ -19,7 +19,7 @@ public class IndestructibleDrone : StuffBase
 
 	public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(base.MKGlossary("indestructibleDrone"))
 			{
@@ -30,9 +30,9 @@ public class IndestructibleDrone : StuffBase
 		};
 		if (this.bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override void Render(G g, Vec v)

@@ -45,19 +45,19 @@ public class IntentAttack : Intent
 
 	public override List<Tooltip>? GetTooltips(State s, Combat c, Ship fromShip)
 	{
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(GetSingleTooltip(s, c, fromShip), $"<c=damage>{GetDamage(fromShip)}</c>", multiHit)
 		};
 		if (status.HasValue)
 		{
-			list.AddRange(StatusMeta.GetTooltips(status.Value, statusAmount));
+			tooltips.AddRange(StatusMeta.GetTooltips(status.Value, statusAmount));
 		}
 		if (cardOnHit != null)
 		{
-			list.Add(new TTCard { card = cardOnHit });
+			tooltips.Add(new TTCard { card = cardOnHit });
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override Spr? GetSprite(State s) => Spr.icons_hurt;

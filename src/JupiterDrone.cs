@@ -28,15 +28,15 @@ public class JupiterDrone : StuffBase
 	/// </summary>
 	public override List<Tooltip> GetTooltips()
 	{
-		List<Tooltip> list = new List<Tooltip>
+		List<Tooltip> tooltips = new List<Tooltip>
 		{
 			new TTGlossary(MKGlossary("cannonDrone")) { flipIconY = targetPlayer }
 		};
 		if (bubbleShield)
 		{
-			list.Add(new TTGlossary("midrow.bubbleShield"));
+			tooltips.Add(new TTGlossary("midrow.bubbleShield"));
 		}
-		return list;
+		return tooltips;
 	}
 
 	public override Spr? GetIcon()

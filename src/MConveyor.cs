@@ -25,9 +25,9 @@ public class MConveyor : FightModifier
 
 	public override List<Tooltip> GetTooltips(State s, Combat c)
 	{
-		List<Tooltip> list = new List<Tooltip>();
-		list.Add(new TTText(Loc.T("env.MConveyor.desc", "You are in a factory of some kind. Before the start of your turn, <c=drone>midrow objects</c> <c=keyword>move right {0}</c>. The walls are sharp- watch out!", dir)));
-		return list;
+		List<Tooltip> tooltips = new List<Tooltip>();
+		tooltips.Add(new TTText(Loc.T("env.MConveyor.desc", "You are in a factory of some kind. Before the start of your turn, <c=drone>midrow objects</c> <c=keyword>move right {0}</c>. The walls are sharp- watch out!", dir)));
+		return tooltips;
 	}
 
 	public override List<CardAction> GetCombatStartActions(State s, Combat c)

@@ -17,9 +17,9 @@ public class MIonStorm : FightModifier
 
 	public override List<Tooltip> GetTooltips(State s, Combat c)
 	{
-		List<Tooltip> list = new List<Tooltip>();
-		list.Add(new TTText(Loc.T("env.MIonStorm.desc", "The local nebula is sapping your shields. At the start of your turn, both you and the enemy lose {0} <c=status>SHIELD</c>.", "<c=keyword>" + shieldSapAmount + "</c>")));
-		return list;
+		List<Tooltip> tooltips = new List<Tooltip>();
+		tooltips.Add(new TTText(Loc.T("env.MIonStorm.desc", "The local nebula is sapping your shields. At the start of your turn, both you and the enemy lose {0} <c=status>SHIELD</c>.", "<c=keyword>" + shieldSapAmount + "</c>")));
+		return tooltips;
 	}
 
 	public override List<CardAction> GetEnvironmentTurnActions(State s, Combat c)

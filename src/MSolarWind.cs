@@ -36,9 +36,9 @@ public class MSolarWind : FightModifier
 
 	public override List<Tooltip> GetTooltips(State s, Combat c)
 	{
-		List<Tooltip> list = new List<Tooltip>();
+		List<Tooltip> tooltips = new List<Tooltip>();
 		// Shows the magnitude, so a dir of -2 reads as move left 2.
-		list.Add(new TTText(Loc.T("env.MSolarWind.desc", "A thin plasma stream is pulling small objects in its wake. Before the start of your turn, <c=drone>midrow objects</c> <c=keyword>move {0} {1}</c>.", (dir > 0) ? Loc.T("env.MSolarWind.desc.right", "right") : Loc.T("env.MSolarWind.desc.left", "left"), "<c=boldPink>" + Math.Abs(dir) + "</c>")));
-		return list;
+		tooltips.Add(new TTText(Loc.T("env.MSolarWind.desc", "A thin plasma stream is pulling small objects in its wake. Before the start of your turn, <c=drone>midrow objects</c> <c=keyword>move {0} {1}</c>.", (dir > 0) ? Loc.T("env.MSolarWind.desc.right", "right") : Loc.T("env.MSolarWind.desc.left", "left"), "<c=boldPink>" + Math.Abs(dir) + "</c>")));
+		return tooltips;
 	}
 }

@@ -33,9 +33,9 @@ public class MSports : FightModifier
 	{
 		Loc.T("mSports.left", "left");
 		Loc.T("mSports.right", "right");
-		List<Tooltip> list = new List<Tooltip>();
+		List<Tooltip> tooltips = new List<Tooltip>();
 		// The goal side is always shown as left.
-		list.Add(new TTText(Loc.T("env.MSports.desc", "Sports! Score a goal on the {0} to win! The excitement of sports lets you start the fight with {1} <c=status>ACE</c>.", "<c=keyword>" + Loc.T("mSports.left") + "</c>", "1")));
-		return list;
+		tooltips.Add(new TTText(Loc.T("env.MSports.desc", "Sports! Score a goal on the {0} to win! The excitement of sports lets you start the fight with {1} <c=status>ACE</c>.", "<c=keyword>" + Loc.T("mSports.left") + "</c>", "1")));
+		return tooltips;
 	}
 }
